@@ -1,0 +1,32 @@
+using Android.Views.InputMethods;
+using Android.Widget;
+using SELRIREN.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace SELRIREN.Droid.Effects
+{
+    public class EntryMoveNextEffect : PlatformEffect
+    {
+        protected override void OnAttached()
+        {
+            Element xfControl = Element;
+            // Only entries that have a next entry get the Next keyboard action. Other entries keep
+            // their default action.
+            if (xfControl is MultiTextEntry && (xfControl as MultiTextEntry).NextEntry != null)
+            {
+                var nControl = (EditText)Control;
+                nControl.ImeOptions = ImeAction.Next;
+                // Every editor action on this field calls OnNext, whichever key raised it.
+                nControl.EditorAction += (sender, args) =>
+                {
+                    (xfControl as MultiTextEntry).OnNext();
+                };
+            }
+        }
+        protected override void OnDetached()
+        {
+
+        }
+    }
+}

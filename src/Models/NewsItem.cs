@@ -1,0 +1,33 @@
+using Xamarin.Forms;
+
+namespace SELRIREN.Models
+{
+    /// <summary>
+    /// Plain holder for one news entry; ImgSource is kept beside the raw PublishingPageImage
+    /// string, and Created stays text as received.
+    /// </summary>
+    public class NewsItem
+    {
+        /// <summary>
+        /// Parameter names shadow the properties, so every assignment needs the this prefix.
+        /// </summary>
+        public NewsItem(string Title, string PublishingPageImage, ImageSource ImgSource, string PublishingPageContent, string ID, string Created, string Author)
+        {
+            this.Title = Title;
+            this.PublishingPageImage = PublishingPageImage;
+            this.ImgSource = ImgSource;
+            this.PublishingPageContent = PublishingPageContent;
+            this.ID = ID;
+            this.Created = Created;
+            this.Author = Author;
+        }
+
+        public string Title { get; set; }
+        public string PublishingPageImage { get; set; }
+        public ImageSource ImgSource { get; set; }
+        public string PublishingPageContent { get; set; }
+        public string ID { get; set; }
+        public string Created { get; set; }
+        public string Author { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using MvvmCross.Navigation;
+using MvvmCross.ViewModels;
+using SELRIREN.Interfaces;
+
+namespace SELRIREN.ViewModels
+{
+    /// <summary>
+    /// Settings page view model; it keeps only its injected services.
+    /// </summary>
+    public class SettingsViewModel : MvxViewModel
+    {
+        private readonly IApiService _api;
+        private readonly IMvxNavigationService _navigationService;
+
+        public SettingsViewModel(IMvxNavigationService navigationService, IApiService apiService)
+        {
+            _navigationService = navigationService;
+            _api = apiService;
+        }
+        
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SELRIREN.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class BoardDirectors : ContentPage
+    {
+        public BoardDirectors()
+        {
+            // Builds the layout from markup; named elements exist only afterwards.
+            InitializeComponent();
+        }
+
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using MvvmCross.Forms.Views;
+using SELRIREN.Controls;
+using SELRIREN.Converters;
+using SELRIREN.Resx;
+using SELRIREN.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SELRIREN.Views
+{
+    public partial class FaqAgeClassificationPage : MvxContentPage<FaqAgeClassificationViewModel>
+    {
+        /// <summary>
+        /// Builds the page in code: the scroll view's top margin of -50 equals the header's
+        /// HeightRequest of 50, so the card starts over the coloured strip; change both together.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            Resources = new ResourceDictionary
+            {
+                { "PropertyConverter", new InstantConverter() }
+            };
+            BackgroundColor = GetStaticColor("PageBackground");
+
+            var headerBoxView = new BoxView
+            {
+                HeightRequest = 50,
+                BackgroundColor = GetStaticColor("LogoPrimary")
+            };
+
+            var lineSeparatorColor = GetStaticColor("LineSeprator");
+
+            var questionsStackLayout = new StackLayout { Orientation = StackOrientation.Vertical };
+            var questions = questionsStackLayout.Children;
+            questions.Add(CreateSection("FaqAgeQuestian1Text", LoadQuestian1Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian2Text", LoadQuestian2Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian3Text", LoadQuestian3Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian4Text", LoadQuestian4Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian5Text", LoadQuestian5Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian6Text", LoadQuestian6Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian7Text", LoadQuestian7Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian8Text", LoadQuestian8Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian9Text", LoadQuestian9Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian10Text", LoadQuestian10Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian11Text", LoadQuestian11Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian14Text", LoadQuestian14Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian15Text", LoadQuestian15Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian16Text", LoadQuestian16Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian17Text", LoadQuestian17Template));
+            questions.Add(CreateSeparator(lineSeparatorColor));
+            questions.Add(CreateSection("FaqAgeQuestian18Text", LoadQuestian18Template));
+
+            var cardFrame = new Frame
+            {
+                Margin = new Thickness(7, 5, 7, 7),
+                Padding = new Thickness(0, 5, 0, 5),
+                IsClippedToBounds = true,
+                CornerRadius = 15f,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                BorderColor = Device.RuntimePlatform == Device.iOS ? lineSeparatorColor : default(Color),
+                Content = questionsStackLayout
+            };
+
+            var contentStackLayout = new StackLayout();
+            contentStackLayout.Children.Add(cardFrame);
+
+            var scrollView = new ScrollView
+            {
+                Margin = new Thickness(0, -50, 0, 0),
+                VerticalScrollBarVisibility = ScrollBarVisibility.Never,
+                Content = contentStackLayout
+            };
+
+            var mainStackLayout = new StackLayout();
+            mainStackLayout.Children.Add(headerBoxView);
+            mainStackLayout.Children.Add(scrollView);
+
+            Content = mainStackLayout;
+        }
+
+        private static AccordionSectionView CreateSection(string titleKey, Func<object> loadTemplate)
+        {
+            var section = new AccordionSectionView { Title = Translate(titleKey) };
+            // Each section gets its own DataTemplate, so its content is built from loadTemplate.
+            section.SetValue(AccordionSectionView.ItemTemplateProperty, new DataTemplate(loadTemplate));
+            return section;
+        }
+
+        private static BoxView CreateSeparator(Color color)
+        {
+            return new BoxView
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HeightRequest = 1,
+                Margin = new Thickness(10, 0, 10, 0),
+                BackgroundColor = color
+            };
+        }
+
+        private static string Translate(string key)
+        {
+            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+        }
+
+        private static Color GetStaticColor(string key)
+        {
+            // Throws if the key is missing from the application resources or holds no Color.
+            return (Color)Application.Current.Resources[key];
+        }
+    }
+}

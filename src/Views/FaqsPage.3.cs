@@ -1,0 +1,42 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using SELRIREN.Resx;
+
+namespace SELRIREN.Views {
+
+    public partial class FaqsPage : global::MvvmCross.Forms.Views.MvxContentPage<global::SELRIREN.ViewModels.FaqsViewModel> {
+
+        private ViewCell LoadAnswer13Template() {
+            var stackLayout = new StackLayout ();
+            stackLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
+            // The margin is bound to the cell's whole binding context and computed by the shared
+            // converter, keyed by "FaqItemAnswr".
+            stackLayout.SetBinding (View.MarginProperty, new Binding (".", converter: (IValueConverter)FindResource ("PropertyConverter"), converterParameter: "FaqItemAnswr"));
+            stackLayout.Padding = new Thickness (10);
+            stackLayout.Orientation = StackOrientation.Horizontal;
+
+            var stlabel = new Label ();
+            // If "ParagraphColor" is missing, the null cast to Color throws.
+            stlabel.TextColor = (Color)FindResource ("ParagraphColor");
+            stlabel.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "Answer13Text" }).ProvideValue (null);
+            stackLayout.Children.Add (stlabel);
+
+            var viewcell = new ViewCell ();
+            viewcell.View = stackLayout;
+            return viewcell;
+        }
+
+        /// <summary>
+        /// Looks up the key in the page's own resources first, then the application's, so a
+        /// page-level entry overrides an app-wide one; returns null when neither holds it.
+        /// </summary>
+        private object FindResource(string key) {
+            object value;
+            if (Resources != null && Resources.TryGetValue (key, out value))
+                return value;
+            if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue (key, out value))
+                return value;
+            return null;
+        }
+    }
+}
