@@ -3,9 +3,7 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using Plugin.Settings.Abstractions;
 using MvvmCross.IoC;
-using Plugin.CurrentActivity;
 
 using MvvmCross;
 using MvvmCross.ViewModels;

@@ -1,7 +1,6 @@
 using Microsoft.Rest;
 using Newtonsoft.Json;
 using SELRIREN.Constants;
-using SELRIREN.Extensions;
 using SELRIREN.Interface;
 using SELRIREN.Models;
 using System;

@@ -1,21 +1,14 @@
 using MvvmCross.Commands;
-using MvvmCross.Logging;
-using RALVINEX.ViewModels.MediaContent;
-using SELRIREN.Enums;
 using MvvmCross.ViewModels;
 using SELRIREN.Interfaces;
 using System.Threading.Tasks;
 
 using MvvmCross.Navigation;
-using Android.Widget;
 using SELRIREN.Resx;
 using SELRIREN.Views;
 using SELRIREN.Models;
-using MessageProviders;
 using System.Collections.ObjectModel;
 using Xamarin.Forms.Internals;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 

@@ -1,18 +1,13 @@
 using System;
 using MvvmCross.Commands;
-using MvvmCross.Logging;
-using RALVINEX.ViewModels.MediaContent;
-using SELRIREN.Enums;
 using MvvmCross.ViewModels;
 using SELRIREN.Interfaces;
 using System.Threading.Tasks;
 
 using MvvmCross.Navigation;
-using Android.Widget;
 using SELRIREN.Resx;
 using SELRIREN.Views;
 using SELRIREN.Models;
-using MessageProviders;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,20 +1,13 @@
 using MvvmCross.Commands;
-using MvvmCross.Logging;
-using RALVINEX.ViewModels.MediaContent;
-using SELRIREN.Enums;
 using MvvmCross.ViewModels;
 using SELRIREN.Interfaces;
 
 using MvvmCross.Navigation;
-using Android.Widget;
 using SELRIREN.Resx;
 using SELRIREN.Views;
 using SELRIREN.Models;
-using MessageProviders;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 

@@ -41,24 +41,24 @@ namespace SELRIREN.ViewModels
         }
 
         PhotoItem _photoItem;
-        public PhotoItem PhotoItem { get { return _photoItem; } set { RaiseAndSetIfChanged(ref _photoItem, value); } }
+        public PhotoItem PhotoItem { get { return _photoItem; } set { this.RaiseAndSetIfChanged(ref _photoItem, value); } }
 
         List<string> _listPhotos;
-        public List<string> ListPhotos { get { return _listPhotos; } set { RaiseAndSetIfChanged(ref _listPhotos, value); } }
+        public List<string> ListPhotos { get { return _listPhotos; } set { this.RaiseAndSetIfChanged(ref _listPhotos, value); } }
 
         string _title;
-        public string Title { get { return _title; } set { RaiseAndSetIfChanged(ref _title, value); } }
+        public string Title { get { return _title; } set { this.RaiseAndSetIfChanged(ref _title, value); } }
 
         int _photosTotalCount;
-        public int PhotosTotalCount { get { return _photosTotalCount; } set { RaiseAndSetIfChanged(ref _photosTotalCount, value); } }
+        public int PhotosTotalCount { get { return _photosTotalCount; } set { this.RaiseAndSetIfChanged(ref _photosTotalCount, value); } }
 
         string _image1;
-        public string Image1 { get { return _image1; } set { RaiseAndSetIfChanged(ref _image1, value); } }
+        public string Image1 { get { return _image1; } set { this.RaiseAndSetIfChanged(ref _image1, value); } }
 
         string _image2;
-        public string Image2 { get { return _image2; } set { RaiseAndSetIfChanged(ref _image2, value); } }
+        public string Image2 { get { return _image2; } set { this.RaiseAndSetIfChanged(ref _image2, value); } }
 
         string _image3;
-        public string Image3 { get { return _image3; } set { RaiseAndSetIfChanged(ref _image3, value); } }
+        public string Image3 { get { return _image3; } set { this.RaiseAndSetIfChanged(ref _image3, value); } }
     }
 }

@@ -62,7 +62,7 @@ namespace SELRIREN.ViewModels
         public bool IsOpen
         {
             get => _isOpen;
-            set => RaiseAndSetIfChanged(ref _isOpen, value);
+            set => this.RaiseAndSetIfChanged(ref _isOpen, value);
         }
     }
 }

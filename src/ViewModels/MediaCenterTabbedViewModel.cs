@@ -8,7 +8,6 @@ using SELRIREN.Interfaces;
 using SELRIREN.Messenger;
 using SELRIREN.Models;
 using MvvmCross.Plugin.Messenger;
-using SELRIREN.Clients.ModelClients;
 using System.Net.Http;
 using SELRIREN.Services;
 using Microsoft.Rest;

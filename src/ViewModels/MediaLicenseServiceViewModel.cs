@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using MvvmCross.Commands;
@@ -64,7 +65,7 @@ namespace SELRIREN.ViewModels
         private void GetServiceDetails()
         {
             IsLoading = true;
-            ListMediaLicenseService = ServiceItem.getAllMediaLicense();
+            ListMediaLicenseService = ServiceItem.getAllMediaLicense().ToList();
             IsLoading = false;
         }
 

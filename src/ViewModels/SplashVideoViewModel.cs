@@ -1,21 +1,14 @@
 using System;
 using MvvmCross.Commands;
-using MvvmCross.Logging;
-using RALVINEX.ViewModels.MediaContent;
-using SELRIREN.Enums;
 using MvvmCross.ViewModels;
 using SELRIREN.Interfaces;
 using System.Threading.Tasks;
 
 using MvvmCross.Navigation;
-using Android.Widget;
 using SELRIREN.Resx;
 using SELRIREN.Views;
-using FFImageLoading.Work;
-using Xamarin.Forms.Maps;
 using SELRIREN.Models;
 using Xamarin.Forms;
-using FFImageLoading;
 
 namespace SELRIREN.ViewModels
 {

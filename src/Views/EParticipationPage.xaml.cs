@@ -16,7 +16,6 @@ using SELRIREN.Interface;
 using Plugin.Permissions;
 using SELRIREN.Helpers;
 using Plugin.Permissions.Abstractions;
-using SELRIREN.Managers;
 using MoveAnimationOptions = SELRIREN.Constants.Enums.MoveAnimationOptions;
 
 namespace SELRIREN.Views

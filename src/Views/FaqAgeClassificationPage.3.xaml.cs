@@ -1,11 +1,4 @@
-using Android.App;
 using Newtonsoft.Json;
-using Android.Content;
-using Android.Graphics;
-using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using MvvmCross.Forms.Views;
 using Plugin.CurrentActivity;
 using SELRIREN.Resx;

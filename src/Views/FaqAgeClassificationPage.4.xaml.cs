@@ -1,4 +1,3 @@
-using MvvmCross.Forms.Presenter.Core;
 using MvvmCross.Forms.Views;
 using SELRIREN.Models;
 using SELRIREN.Resx;

@@ -4,7 +4,6 @@ using SELRIREN.Controls;
 using SELRIREN.Helpers;
 using SELRIREN.Resx;
 using SELRIREN.ViewModels;
-using SELRIREN.Views.Base;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using Android.Runtime;
 using MvvmCross.Forms.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

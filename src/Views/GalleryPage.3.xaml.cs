@@ -1,7 +1,5 @@
 using MvvmCross.Forms.Views;
 using SELRIREN.Models;
-using SELRIREN.Handlers;
-using SELRIREN.IServices;
 using SELRIREN.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

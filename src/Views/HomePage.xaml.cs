@@ -1,19 +1,12 @@
 using MvvmCross.Forms.Presenters.Attributes;
 using System;
-using Android.Content.Res;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Xamarin.Forms;
-using Android.OS;
 using SELRIREN.ViewModels;
 using Xamarin.Forms.PlatformConfiguration;
 using MvvmCross.Forms.Views;
 using SELRIREN.Helpers;
-using SELRIREN.Messengers;
 using SELRIREN.Interface;
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Base;
 using System.Linq;
 using Xamarin.Forms.Xaml;
 

@@ -7,23 +7,17 @@ using Xamarin.Forms.Xaml;
 using SELRIREN;
 using SELRIREN.ViewModels;
 using SELRIREN.Models;
-using SELRIREN.Utils;
-using SELRIREN.Utils.Dialog;
 using SELRIREN.Animations;
 using SELRIREN.Constants.Enums;
 using MvvmCross;
-using MvvmCross.Base;
 using MvvmCross.ViewModels;
 using MvvmCross.Navigation;
-using MvvmCross.Binding;
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Forms;
 using MvvmCross.Forms.Views;
 using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross;
 using SELRIREN.Services.Common;
 using SELRIREN.Controls;
-using SELRIREN.Utils.Extensions;
 
 namespace SELRIREN.Views
 {

@@ -9,8 +9,6 @@ using Xamarin.Forms.Xaml;
 using SELRIREN.Resx;
 using SELRIREN.ViewModels;
 using SELRIREN.Controls;
-using SELRIREN.CustomValidation;
-using SELRIREN.Entities.Responses;
 using SELRIREN.Helpers;
 using Plugin.Settings.Abstractions;
 

@@ -12,7 +12,6 @@ using SELRIREN.Resx;
 using CarouselView.FormsPlugin.Abstractions;
 using SELRIREN.Constants;
 using SELRIREN.Models;
-using SELRIREN.Renderers;
 using SELRIREN.Services.Common;
 using Xamarin.Essentials;
 using static SELRIREN.Constants.Enums;
@@ -20,9 +19,7 @@ using SELRIREN.Animations;
 using System.Net.Http;
 using SELRIREN.Helpers;
 using System;
-using SELRIREN.Platform_Services;
 using FFImageLoading.Forms;
-using MvvmCross.Base;
 
 namespace SELRIREN.Views
 {

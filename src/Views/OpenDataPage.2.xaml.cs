@@ -4,7 +4,6 @@ using MvvmCross.Forms.Views;
 using SELRIREN.Resx;
 using SELRIREN.ViewModels;
 using SELRIREN.Models;
-using SELRIREN.Globalization;
 using SELRIREN.Controls;
 using SELRIREN.Helpers;
 

@@ -12,7 +12,6 @@ using MvvmCross;
 using MvvmCross.Forms.Views;
 using SELRIREN.ViewModels;
 using SELRIREN.Resx;
-using SELRIREN.Model.Service;
 using System.Net;
 using System.Text.RegularExpressions;
 

@@ -1,10 +1,3 @@
-using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Runtime;
-using Android.Util;
-using Android.Views;
-using Android.Widget;
 using MvvmCross.Forms.Presenters.Attributes;
 using SELRIREN.Resx;
 using Xamarin.Forms;
