@@ -1,0 +1,41 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using MvvmCross.Converters;
+
+namespace SELRIREN.Converters
+{
+    /// <summary>
+    /// The "Translate" conversion of the pages' fluent bindings: turns a bound value into what the
+    /// view shows; the parameter names the rule.
+    /// </summary>
+    public class TranslateValueConverter : MvxValueConverter
+    {
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (parameter as string)
+            {
+                case "VisibiltyBasedOnArrayCount":
+                    return Count(value) > 0;
+                case "InvisibiltyBasedOnArrayCount":
+                    return Count(value) == 0;
+                case "VisibiltyBasedOnString":
+                    return !string.IsNullOrWhiteSpace(value as string);
+                case "InvisibiltyBasedOnString":
+                    return string.IsNullOrWhiteSpace(value?.ToString());
+                case "VisibiltyBasedOnNull":
+                    // Shown while nothing was found.
+                    return value == null;
+                default:
+                    return value;
+            }
+        }
+
+        private static int Count(object value)
+        {
+            if (value is int count) return count;
+            if (value is ICollection collection) return collection.Count;
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Replacement of Xam.Plugins.Forms.ImageCircle (not served here): an image that its platform
+// renderer clips to a circle with a border; off a phone it is a plain Forms image.
+using Xamarin.Forms;
+
+namespace ImageCircle.Forms.Plugin.Abstractions
+{
+    public class CircleImage : Image
+    {
+        public static readonly BindableProperty BorderColorProperty = BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(CircleImage), Color.White);
+        public static readonly BindableProperty BorderThicknessProperty = BindableProperty.Create(nameof(BorderThickness), typeof(float), typeof(CircleImage), 0f);
+        public static readonly BindableProperty FillColorProperty = BindableProperty.Create(nameof(FillColor), typeof(Color), typeof(CircleImage), Color.Transparent);
+
+        public Color BorderColor { get => (Color)GetValue(BorderColorProperty); set => SetValue(BorderColorProperty, value); }
+        public float BorderThickness { get => (float)GetValue(BorderThicknessProperty); set => SetValue(BorderThicknessProperty, value); }
+        public Color FillColor { get => (Color)GetValue(FillColorProperty); set => SetValue(FillColorProperty, value); }
+    }
+}
