@@ -1,3 +1,4 @@
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Forms.Views;
 using SELRIREN.Behavior;
 using SELRIREN.Controls;
