@@ -1,7 +1,11 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using MvvmCross.Converters;
+using SELRIREN.Helpers;
+using SELRIREN.Models;
 
 namespace SELRIREN.Converters
 {
@@ -26,6 +30,16 @@ namespace SELRIREN.Converters
                 case "VisibiltyBasedOnNull":
                     // Shown while nothing was found.
                     return value == null;
+                case "ServiceFee":
+                    // The fee rows and their items show the English fields; in Arabic these carry
+                    // the Arabic texts.
+                    if (!(value is IEnumerable<ServiceFee> fees) || !CultureSettings.IsArabic) return value;
+                    return fees.Select(f => new ServiceFee
+                    {
+                        NameEn = f.NameAr,
+                        NameAr = f.NameAr,
+                        Items = f.Items?.Select(i => new FeeItem { Fee = i.Fee, NameEn = i.NameAr, NameAr = i.NameAr, DescEn = i.DescAr, DescAr = i.DescAr }).ToList()
+                    }).ToList();
                 default:
                     return value;
             }

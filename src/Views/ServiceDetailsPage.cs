@@ -22,6 +22,7 @@ namespace SELRIREN.Views
         {
             InitializeComponent();
             NavigationPage.SetTitleView(this, new TitleView(AppResources.ServiceDetailsText));
+            Lv_ServiceFees.ItemTemplate = CreateFeeItemTemplate();
 
             // Holds the URL the inline manual last started navigating to, so the popup opens that
             // page, including links followed inside the small view.
@@ -112,6 +113,8 @@ namespace SELRIREN.Views
             set.Bind(Frame_UserManual).For(v => v.IsVisible).To(vm => vm.IsShowUserManual);
 
             set.Apply();
+
+            LoadTemplatesAndUserManualAsync();
         }
 
         private async Task FeeForward()

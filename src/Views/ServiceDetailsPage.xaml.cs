@@ -17,13 +17,14 @@ using System.Text.RegularExpressions;
 
 namespace SELRIREN.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ServiceDetailsPage : MvxContentPage<ServiceDetailsViewModel>
     {
-        public ServiceDetailsPage()
+        /// <summary>
+        /// The fee list's row template: a row with an icon, a label bound to NameEn and a tap
+        /// arrow, above a 1-unit separator.
+        /// </summary>
+        private DataTemplate CreateFeeItemTemplate()
         {
-            // Builds a row with an icon, a label bound to NameEn and a tap arrow, above a 1-unit
-            // separator.
             Xamarin.Forms.DataTemplate LeftSideTemplate = new DataTemplate(() => {
 
                 var TargetAudience_Img = new Image
@@ -94,25 +95,21 @@ namespace SELRIREN.Views
                 return viewCell;
             });
 
-            // InitializeComponent creates the XAML-named controls used in OnAppearing, such as the
-            // lists, the loaders and the manual WebView.
-            this.InitializeComponent();
+            return LeftSideTemplate;
         }
 
         /// <summary>
-        /// OnAppearing builds the language-specific list templates and sets list heights from the
-        /// view model. It then loads the user manual HTML. Any exception inside the try ends here
-        /// without reaching the caller, and the finally block still reveals the page.
+        /// Run by OnAppearing: builds the language-specific list templates and sets list heights
+        /// from the view model. It then loads the user manual HTML. Any exception inside the try
+        /// ends here without reaching the caller, and the finally block still reveals the page.
         /// </summary>
-        protected override async void OnAppearing()
+        async void LoadTemplatesAndUserManualAsync()
         {
-            base.OnAppearing();
-
             try
             {
                 // The same "ar" test picks the templates. Every other language gets the
                 // left-to-right English layout.
-                if (Settings.CurrentLanguage == "ar")
+                if (CultureSettings.DeviceCulture == "ar")
                 {
                     ArTemplate();
                 }
@@ -123,9 +120,8 @@ namespace SELRIREN.Views
                 // shows over it while the download is pending.
                 Frame_UserManual.Content = WVUserManual;
                 this.WVUserManual_Loader.IsRunning = true;
-                // The Arabic manual is used only when the language is exactly "ar". Any other
-                // value, including null, falls back to the English one.
-                var userManualPDFURL = (Settings.CurrentLanguage == "ar") ? this.ViewModel.Pdf_UserManualAr : this.ViewModel.Pdf_UserManual;
+                // The view model has already picked the manual of the app's language.
+                var userManualPDFURL = this.ViewModel.UserManualUrl;
                 // When there is no URL, no request is made and the loader is stopped at once.
                 if (!string.IsNullOrEmpty(userManualPDFURL))
                 {
@@ -177,6 +173,9 @@ namespace SELRIREN.Views
         {
             Xamarin.Forms.DataTemplate LeftSideTemplate;
 
+            // Each row is built by the template's factory, since a view can have only one parent.
+            LeftSideTemplate = new DataTemplate(() =>
+            {
             // The arrow image is rotated 180 degrees so it points the other way for right-to-left
             // reading. It is placed after the label, which puts the text first in the row.
             var TargetAudience_Rightlayout = new StackLayout()
@@ -241,11 +240,8 @@ namespace SELRIREN.Views
             TargetAudience_Label.SetBinding(Label.TextProperty, new Binding("NameAr"));
             NameScope.SetNameScope(MainDataTemplate, new NameScope());
 
-            // The factory returns a cell around the MainDataTemplate instance built above,
-            // followed by a 1-unit separator line whose colour comes from the LineSeprator
-            // resource.
-            LeftSideTemplate = new DataTemplate(() =>
-            {
+            // The factory returns a cell around the row's MainDataTemplate, followed by a 1-unit
+            // separator line whose colour comes from the LineSeprator resource.
                 return new ViewCell
                 {
                     View = new StackLayout
@@ -274,68 +270,68 @@ namespace SELRIREN.Views
                 // More than 4 entries caps the list at 122 units so it scrolls. Otherwise the
                 // height is 31 per entry: 3 entries give 93, and 0 entries give 0. A null
                 // collection leaves the height and template unchanged.
-                if (this.ViewModel.Service.ServiceTargetAudiences != null && this.ViewModel.Service.ServiceTargetAudiences.Count > 4)
+                if (this.ViewModel.ListTargetAudience != null && this.ViewModel.ListTargetAudience.Count > 4)
                 {
                     this.Lv_TargetAudience.HeightRequest = 122;
                     this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
                     this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
 
                 }
-                else if (this.ViewModel.Service.ServiceTargetAudiences != null)
+                else if (this.ViewModel.ListTargetAudience != null)
                 {
-                    this.Lv_TargetAudience.HeightRequest = this.ViewModel.Service.ServiceTargetAudiences.Count * 31;
+                    this.Lv_TargetAudience.HeightRequest = this.ViewModel.ListTargetAudience.Count * 31;
                     this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
                     this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
                 }
 
                 // In this branch the procedures list gets only a template. Its height is left as
                 // the XAML sets it.
-                if (this.ViewModel.ServiceProcedures != null && this.ViewModel.ServiceProcedures.Count > 4)
+                if (this.ViewModel.ListProcedure != null && this.ViewModel.ListProcedure.Count > 4)
                 {
                     this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
                     this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.ServiceProcedures != null)
+                else if (this.ViewModel.ListProcedure != null)
                 {
                     this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
                     this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
                 }
 
-                if (this.ViewModel.Service.ServiceGeneralConditions != null && this.ViewModel.Service.ServiceGeneralConditions.Count > 4)
+                if (this.ViewModel.ListGeneralConditions != null && this.ViewModel.ListGeneralConditions.Count > 4)
                 {
                     this.Lv_GeneralConditions.HeightRequest = 122;
                     this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
                     this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.Service.ServiceGeneralConditions != null)
+                else if (this.ViewModel.ListGeneralConditions != null)
                 {
-                    this.Lv_GeneralConditions.HeightRequest = this.ViewModel.Service.ServiceGeneralConditions.Count * 31;
+                    this.Lv_GeneralConditions.HeightRequest = this.ViewModel.ListGeneralConditions.Count * 31;
                     this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
                     this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
                 }
 
-                if (this.ViewModel.Service.ServiceChiefEditorConditions != null && this.ViewModel.Service.ServiceChiefEditorConditions.Count > 4)
+                if (this.ViewModel.ListChiefEditorConditions != null && this.ViewModel.ListChiefEditorConditions.Count > 4)
                 {
                     this.Lv_ChiefEditorConditions.HeightRequest = 122;
                     this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
                     this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.Service.ServiceChiefEditorConditions != null)
+                else if (this.ViewModel.ListChiefEditorConditions != null)
                 {
-                    this.Lv_ChiefEditorConditions.HeightRequest = this.ViewModel.Service.ServiceChiefEditorConditions.Count * 31;
+                    this.Lv_ChiefEditorConditions.HeightRequest = this.ViewModel.ListChiefEditorConditions.Count * 31;
                     this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
                     this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
                 }
 
-                if (this.ViewModel.Service.ServiceSupportDocRequired != null && this.ViewModel.Service.ServiceSupportDocRequired.Count > 4)
+                if (this.ViewModel.ListSupportDocumentsRequired != null && this.ViewModel.ListSupportDocumentsRequired.Count > 4)
                 {
                     this.Lv_SupportDocumentsRequired.HeightRequest = 122;
                     this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
                     this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.Service.ServiceSupportDocRequired != null)
+                else if (this.ViewModel.ListSupportDocumentsRequired != null)
                 {
-                    this.Lv_SupportDocumentsRequired.HeightRequest = this.ViewModel.Service.ServiceSupportDocRequired.Count * 31;
+                    this.Lv_SupportDocumentsRequired.HeightRequest = this.ViewModel.ListSupportDocumentsRequired.Count * 31;
                     this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
                     this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
                 }
@@ -343,15 +339,15 @@ namespace SELRIREN.Views
                 // Fees use a lower threshold and taller rows. More than 3 fees cap the list at
                 // 122, otherwise the height is 39 per fee, so 3 fees give 117. Separators are made
                 // transparent for fees only.
-                if (this.ViewModel.ServiceFees != null && this.ViewModel.ServiceFees.Count > 3)
+                if (this.ViewModel.ListServiceFees != null && this.ViewModel.ListServiceFees.Count > 3)
                 {
                     this.Lv_ServiceFees.HeightRequest = 122;
                     this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
                     this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
                 }
-                else if (this.ViewModel.ServiceFees != null)
+                else if (this.ViewModel.ListServiceFees != null)
                 {
-                    this.Lv_ServiceFees.HeightRequest = this.ViewModel.ServiceFees.Count * 39;
+                    this.Lv_ServiceFees.HeightRequest = this.ViewModel.ListServiceFees.Count * 39;
                     this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
                     this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
                 }
@@ -366,6 +362,9 @@ namespace SELRIREN.Views
         {
             Xamarin.Forms.DataTemplate LeftSideTemplate;
 
+            // Each row is built by the template's factory, since a view can have only one parent.
+            LeftSideTemplate = new DataTemplate(() =>
+            {
             var TargetAudience_Img = new Image
             {
                 Source = "enarow.png",
@@ -432,10 +431,7 @@ namespace SELRIREN.Views
             TargetAudience_Label.SetBinding(Label.TextProperty, new Binding("NameEn"));
             NameScope.SetNameScope(MainDataTemplate, new NameScope());
 
-            // Every cell created by this factory wraps the same MainDataTemplate instance built
-            // above.
-            LeftSideTemplate = new DataTemplate(() =>
-            {
+            // Every cell created by this factory wraps the MainDataTemplate built for it above.
                 return new ViewCell
                 {
                     View = MainDataTemplate,
@@ -444,75 +440,75 @@ namespace SELRIREN.Views
 
             if (Device.RuntimePlatform != Device.iOS)
             {
-                if (this.ViewModel.Service.ServiceTargetAudiences != null && this.ViewModel.Service.ServiceTargetAudiences.Count > 4)
+                if (this.ViewModel.ListTargetAudience != null && this.ViewModel.ListTargetAudience.Count > 4)
                 {
                     this.Lv_TargetAudience.HeightRequest = 122;
                     this.Lv_TargetAudience.LeftTemplate = LeftSideTemplate;
 
                 }
-                else if (this.ViewModel.Service.ServiceTargetAudiences != null)
+                else if (this.ViewModel.ListTargetAudience != null)
                 {
-                    this.Lv_TargetAudience.HeightRequest = this.ViewModel.Service.ServiceTargetAudiences.Count * 31;
+                    this.Lv_TargetAudience.HeightRequest = this.ViewModel.ListTargetAudience.Count * 31;
                     this.Lv_TargetAudience.LeftTemplate = LeftSideTemplate;
                 }
 
                 // Procedures use 35 per entry, so 4 procedures give 140. That is taller than the
                 // 122 used once there are more than 4.
-                if (this.ViewModel.ServiceProcedures != null && this.ViewModel.ServiceProcedures.Count > 4)
+                if (this.ViewModel.ListProcedure != null && this.ViewModel.ListProcedure.Count > 4)
                 {
                     this.Lv_Procedure.HeightRequest = 122;
                     this.Lv_Procedure.LeftTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.ServiceProcedures != null)
+                else if (this.ViewModel.ListProcedure != null)
                 {
-                    this.Lv_Procedure.HeightRequest = this.ViewModel.ServiceProcedures.Count * 35;
+                    this.Lv_Procedure.HeightRequest = this.ViewModel.ListProcedure.Count * 35;
                     this.Lv_Procedure.LeftTemplate = LeftSideTemplate;
                 }
 
-                if (this.ViewModel.Service.ServiceGeneralConditions != null && this.ViewModel.Service.ServiceGeneralConditions.Count > 4)
+                if (this.ViewModel.ListGeneralConditions != null && this.ViewModel.ListGeneralConditions.Count > 4)
                 {
                     this.Lv_GeneralConditions.HeightRequest = 122;
                     this.Lv_GeneralConditions.LeftTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.Service.ServiceGeneralConditions != null)
+                else if (this.ViewModel.ListGeneralConditions != null)
                 {
-                    this.Lv_GeneralConditions.HeightRequest = this.ViewModel.Service.ServiceGeneralConditions.Count * 31;
+                    this.Lv_GeneralConditions.HeightRequest = this.ViewModel.ListGeneralConditions.Count * 31;
                     this.Lv_GeneralConditions.LeftTemplate = LeftSideTemplate;
                 }
 
-                if (this.ViewModel.Service.ServiceChiefEditorConditions != null && this.ViewModel.Service.ServiceChiefEditorConditions.Count > 4)
+                if (this.ViewModel.ListChiefEditorConditions != null && this.ViewModel.ListChiefEditorConditions.Count > 4)
                 {
                     this.Lv_ChiefEditorConditions.HeightRequest = 122;
                     this.Lv_ChiefEditorConditions.LeftTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.Service.ServiceChiefEditorConditions != null)
+                else if (this.ViewModel.ListChiefEditorConditions != null)
                 {
-                    this.Lv_ChiefEditorConditions.HeightRequest = this.ViewModel.Service.ServiceChiefEditorConditions.Count * 31;
+                    this.Lv_ChiefEditorConditions.HeightRequest = this.ViewModel.ListChiefEditorConditions.Count * 31;
                     this.Lv_ChiefEditorConditions.LeftTemplate = LeftSideTemplate;
                 }
 
-                if (this.ViewModel.Service.ServiceSupportDocRequired != null && this.ViewModel.Service.ServiceSupportDocRequired.Count > 4)
+                if (this.ViewModel.ListSupportDocumentsRequired != null && this.ViewModel.ListSupportDocumentsRequired.Count > 4)
                 {
                     this.Lv_SupportDocumentsRequired.HeightRequest = 122;
                     this.Lv_SupportDocumentsRequired.LeftTemplate = LeftSideTemplate;
                 }
-                else if (this.ViewModel.Service.ServiceSupportDocRequired != null)
+                else if (this.ViewModel.ListSupportDocumentsRequired != null)
                 {
-                    this.Lv_SupportDocumentsRequired.HeightRequest = this.ViewModel.Service.ServiceSupportDocRequired.Count * 31;
+                    this.Lv_SupportDocumentsRequired.HeightRequest = this.ViewModel.ListSupportDocumentsRequired.Count * 31;
                     this.Lv_SupportDocumentsRequired.LeftTemplate = LeftSideTemplate;
                 }
 
                 // These are the same fee thresholds as in the Arabic branch. Fees always use
                 // ItemTemplate, while the other lists here take LeftTemplate.
-                if (this.ViewModel.ServiceFees != null && this.ViewModel.ServiceFees.Count > 3)
+                if (this.ViewModel.ListServiceFees != null && this.ViewModel.ListServiceFees.Count > 3)
                 {
                     this.Lv_ServiceFees.HeightRequest = 122;
                     this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
                     this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
                 }
-                else if (this.ViewModel.ServiceFees != null)
+                else if (this.ViewModel.ListServiceFees != null)
                 {
-                    this.Lv_ServiceFees.HeightRequest = this.ViewModel.ServiceFees.Count * 39;
+                    this.Lv_ServiceFees.HeightRequest = this.ViewModel.ListServiceFees.Count * 39;
                     this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
                     this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
                 }
