@@ -80,8 +80,10 @@ namespace SELRIREN.Droid
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
         {
-            // Forwarded to the permissions plugin so its pending permission requests complete.
+            // Forwarded to the permissions plugin and to Xamarin.Essentials so the pending
+            // permission requests of both complete.
             Plugin.Permissions.PermissionsImplementation.Current.OnRequestPermissionsResult(requestCode, permissions, grantResults);
+            Xamarin.Essentials.Platform.OnRequestPermissionsResult(requestCode, permissions, grantResults);
 
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
         }

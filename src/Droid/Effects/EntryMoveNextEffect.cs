@@ -4,6 +4,8 @@ using SELRIREN.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ResolutionGroupName("NMCMOBAPP.Effects")]
+[assembly: ExportEffect(typeof(SELRIREN.Droid.Effects.EntryMoveNextEffect), "EntryMoveNextEffect")]
 namespace SELRIREN.Droid.Effects
 {
     public class EntryMoveNextEffect : PlatformEffect

@@ -11,6 +11,7 @@ using SELRIREN.Interface;
 using Xamarin.Forms;
 using File = Java.IO.File;
 
+[assembly: Xamarin.Forms.Dependency(typeof(SELRIREN.Droid.Helpers.Downloader_Android))]
 namespace SELRIREN.Droid.Helpers
 {
     public class Downloader_Android : IDownloader

@@ -9,6 +9,7 @@ using Android.Graphics.Drawables;
 using Xamarin.Forms;
 using Drawable = Android.Graphics.Drawables.Drawable;
 
+[assembly: Xamarin.Forms.Dependency(typeof(SELRIREN.Droid.Helpers.ImageResizer_Android))]
 namespace SELRIREN.Droid.Helpers
 {
     public class ImageResizer_Android : IImageResizer

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using MoveAnimation = SELRIREN.Animations.MoveAnimation;
 
+[assembly: Xamarin.Forms.Dependency(typeof(SELRIREN.Droid.Helpers.PopUpPageService_Android))]
 namespace SELRIREN.Droid.Helpers
 {
     /// <summary>
@@ -101,9 +102,9 @@ namespace SELRIREN.Droid.Helpers
                 _dialog.SetContentView(view);
 
                 //Default Animation
-                if (_moveAnimation.PositionIn == PositionType.FromBottom)
+                if (_moveAnimation.PositionIn == SELRIREN.Constants.Enums.MoveAnimationOptions.Bottom)
                 {
-                    // WindowAnimations takes a style resource id. FromBottom picks one style, and
+                    // WindowAnimations takes a style resource id. Bottom picks one style, and
                     // every other position picks the other.
                     _dialog.Window.Attributes.WindowAnimations = 2131689673;
 

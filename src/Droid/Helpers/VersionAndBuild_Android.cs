@@ -5,6 +5,7 @@ using Android.Content;
 using Android.Provider;
 using SELRIREN.Interface;
 
+[assembly: Xamarin.Forms.Dependency(typeof(SELRIREN.Droid.Helpers.VersionAndBuild_Android))]
 namespace SELRIREN.Droid.Helpers
 {
     public class VersionAndBuild_Android : IAppVersionAndBuild
