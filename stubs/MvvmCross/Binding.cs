@@ -126,10 +126,13 @@ namespace MvvmCross.Binding.BindingContext
             var converter = Converter == null ? null : new ConverterAdapter(Converter);
             if (Target is BindableObject bindable && property != null)
             {
-                var binding = new Xamarin.Forms.Binding(SourcePath, ToFormsMode(BindingMode), converter, ConverterParameter, source: source);
+                var mode = ToFormsMode(BindingMode);
+                if (mode == Xamarin.Forms.BindingMode.Default) mode = property.DefaultBindingMode;
+                var binding = new Xamarin.Forms.Binding(SourcePath, mode, converter, ConverterParameter, source: source);
                 if (FallbackValue != null) binding.FallbackValue = FallbackValue;
-                bindable.SetBinding(property, binding);
-                return () => bindable.RemoveBinding(property);
+                // Through a proxy: a value the view sets itself must not end the binding, as a Forms
+                // binding on the target would be ended.
+                return new BindingProxy(bindable, property, binding, mode).Remove;
             }
             // A plain property: follow the source's changes one way.
             var targetProperty = Target.GetType().GetProperty(TargetProperty) ?? throw new MissingMemberException(Target.GetType().Name, TargetProperty);
@@ -174,6 +177,50 @@ namespace MvvmCross.Binding.BindingContext
                 body = member.Expression;
             }
             return string.Join(".", names);
+        }
+
+        /// <summary>Holds the Forms binding and copies its value to the target (and back, two way).</summary>
+        sealed class BindingProxy : BindableObject
+        {
+            readonly BindableObject _target;
+            readonly BindableProperty _targetProperty;
+            readonly BindableProperty _value;
+            readonly Xamarin.Forms.BindingMode _mode;
+            bool _copying;
+
+            public BindingProxy(BindableObject target, BindableProperty targetProperty, Xamarin.Forms.Binding binding, Xamarin.Forms.BindingMode mode)
+            {
+                _target = target;
+                _targetProperty = targetProperty;
+                _mode = mode;
+                _value = BindableProperty.Create("Value", targetProperty.ReturnType, typeof(BindingProxy), targetProperty.DefaultValue, mode,
+                    propertyChanged: (b, o, n) => ((BindingProxy)b).Copy(() => _target.SetValue(_targetProperty, n)));
+                if (mode == Xamarin.Forms.BindingMode.OneWayToSource) SetValue(_value, target.GetValue(targetProperty));
+                SetBinding(_value, binding);
+                if (mode != Xamarin.Forms.BindingMode.OneWayToSource) Copy(() => _target.SetValue(_targetProperty, GetValue(_value)));
+                target.PropertyChanged += TargetChanged;
+            }
+
+            void TargetChanged(object sender, PropertyChangedEventArgs e)
+            {
+                if (e.PropertyName == _targetProperty.PropertyName
+                    && (_mode == Xamarin.Forms.BindingMode.TwoWay || _mode == Xamarin.Forms.BindingMode.OneWayToSource))
+                    Copy(() => SetValue(_value, _target.GetValue(_targetProperty)));
+            }
+
+            void Copy(Action copy)
+            {
+                if (_copying) return;
+                _copying = true;
+                try { copy(); }
+                finally { _copying = false; }
+            }
+
+            public void Remove()
+            {
+                _target.PropertyChanged -= TargetChanged;
+                RemoveBinding(_value);
+            }
         }
 
         sealed class ConverterAdapter : IValueConverter
