@@ -82,6 +82,13 @@ namespace MvvmCross.Forms.Presenters
             switch ((attribute as MvxMasterDetailPagePresentationAttribute)?.Position)
             {
                 case MasterDetailPosition.Root:
+                    // Forms takes a master-detail page as the main page only with both parts set:
+                    // placeholders stand until the Master and Detail view models are shown.
+                    if (page is MasterDetailPage masterDetail)
+                    {
+                        masterDetail.Master = masterDetail.Master ?? new ContentPage { Title = page.Title ?? "Menu" };
+                        masterDetail.Detail = masterDetail.Detail ?? new ContentPage();
+                    }
                     application.MainPage = page;
                     break;
                 case MasterDetailPosition.Master:
