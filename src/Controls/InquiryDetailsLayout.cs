@@ -1136,14 +1136,13 @@ namespace SELRIREN.Controls
                             // Culture.Name check used above. The two can disagree if they are set
                             // apart.
                             if (CultureSettings.IsArabic) { 
-                                // Aggregate without a seed needs at least one element. A non-null
-                                // but empty BookLanguages list throws InvalidOperationException
-                                // here, and each entry needs a non-null Language.
-                                langName = item.BookLanguages.Select(x => x.Language.NameAr).Distinct().Aggregate((i, j) => i + ", " + j);
+                                // An empty BookLanguages list gives an empty name; each entry needs
+                                // a non-null Language.
+                                langName = string.Join(", ", item.BookLanguages.Select(x => x.Language.NameAr).Distinct());
                             }
                             else
                             {
-                                langName = item.BookLanguages.Select(x => x.Language.NameEn).Distinct().Aggregate((i, j) => i + ", " + j);
+                                langName = string.Join(", ", item.BookLanguages.Select(x => x.Language.NameEn).Distinct());
                             }
 
                             frmBookLanguages.Children.Add(getItemLabel(langName));

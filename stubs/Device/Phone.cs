@@ -111,6 +111,10 @@ namespace SELRIREN.Stubs.Device
         {
             // Forms.Init(activity) on Android.
             FormsDevice.PlatformServices = new PlatformServices(this);
+            // A phone started after another in this process starts as a new process would: its own
+            // animation ticker (Forms keeps the one it made) and the device's culture.
+            Ticker.SetDefault(null);
+            Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = Plugin.Multilingual.CrossMultilingual.Current.DeviceCultureInfo;
             FormsDevice.Info = new PhoneInfo();
             FormsDevice.SetIdiom(TargetIdiom.Phone);
             FormsDevice.SetFlowDirection(FlowDirection.LeftToRight);

@@ -108,7 +108,11 @@ namespace SELRIREN.Stubs.Device
                 var now = VisiblePages();
                 var gone = _shown.Where(p => !now.Contains(p)).Reverse().ToList();
                 var come = now.Where(p => !_shown.Contains(p)).ToList();
-                if (gone.Count == 0 && come.Count == 0) return;
+                if (gone.Count == 0 && come.Count == 0)
+                {
+                    LoadWebViews(now);
+                    return;
+                }
                 _shown = now;
                 foreach (var page in gone) _phone.Guard(page.SendDisappearing);
                 foreach (var page in come)
@@ -116,6 +120,34 @@ namespace SELRIREN.Stubs.Device
                     page.IsPlatformEnabled = true;
                     _phone.Guard(page.SendAppearing);
                 }
+            }
+        }
+
+        readonly ConditionalWeakTable<WebView, WebViewSource> _loaded = new ConditionalWeakTable<WebView, WebViewSource>();
+
+        /// <summary>
+        /// The renderer's part in a web view's loading: a web view on screen with a new source goes to
+        /// it, Navigating then Navigated with its address (an HTML source's base URL), as Android's does.
+        /// </summary>
+        void LoadWebViews(List<Page> pages)
+        {
+            var views = new List<WebView>();
+            void Find(Element element)
+            {
+                if (element is WebView found) views.Add(found);
+                foreach (var child in ((IElementController)element).LogicalChildren) Find(child);
+            }
+            pages.ForEach(Find);
+            foreach (var web in views)
+            {
+                var source = web.Source;
+                if (source == null || (_loaded.TryGetValue(web, out var last) && last == source)) continue;
+                _loaded.AddOrUpdate(web, source);
+                var url = source is UrlWebViewSource address ? address.Url : (source as HtmlWebViewSource)?.BaseUrl;
+                var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url);
+                _phone.Guard(() => ((IWebViewController)web).SendNavigating(navigating));
+                if (!navigating.Cancel)
+                    _phone.Guard(() => ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, WebNavigationResult.Success)));
             }
         }
 

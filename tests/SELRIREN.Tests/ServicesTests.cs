@@ -1,0 +1,105 @@
+using MvvmCross;
+using MvvmCross.Navigation;
+using MvvmCross.ViewModels;
+using SELRIREN.Stubs.Device;
+using SELRIREN.ViewModels;
+using Xunit;
+
+namespace SELRIREN.Tests
+{
+    /// <summary>The licence and content service menus, the service cards from the API, a card's details.</summary>
+    public class ServicesTests
+    {
+        static Phone Open<TViewModel>(bool keepSettings = false) where TViewModel : IMvxViewModel
+        {
+            var phone = Harness.StartAtHome(keepSettings);
+            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>());
+            phone.WaitIdle();
+            return phone;
+        }
+
+        [Fact]
+        public void LicenceServicesLeadToTheServicesCardsAndACardsDetails()
+        {
+            var phone = Open<MediaLicenseServiceViewModel>();
+            Assert.Contains("- ([image icon_media_license_services.png] | Media Activity Licence) | ([image icon_newspaper_magazine_license.png] | Newspaper and Magazine Licence)", phone.Screen());
+
+            var cards = phone.Run("tap Media Activity Licence");
+            Assert.Contains("(ServiceListPage, depth 2)", cards);
+            Assert.Contains("| New Media Licence |", cards);
+            Assert.Contains("| Renew a Media Licence |", cards);
+            Assert.DoesNotContain("No data available", cards);
+
+            var details = phone.Run("tap New Media Licence");
+            Assert.Contains("=== New Media Licence (ServiceDetailsPage, depth 3) ===", details);
+            foreach (var text in new[] { "ML-NEW", "| Companies |", "| Individuals |", "| Submit the application online. |", "| Receive the licence by e-mail. |",
+                "| The applicant must be 21 years of age or older. |", "| At least five years of media experience. |", "| Copy of the trade licence |",
+                "3 working days", "Website, smart application", "| Service fees |", "1843 Transactions since 30/7/2017" })
+                Assert.Contains(text, details);
+            Assert.DoesNotContain("Knowledge and innovation fees", details);
+
+            var fee = phone.Run("tap Service fees");
+            Assert.Contains("- Application fee | 500 | Paid when the application is submitted.", fee);
+            Assert.Contains("- Issue fee | 1000 | Paid when the application is approved.", fee);
+            phone.Run("tap icon_arrow_right");
+            var back = phone.Screen();
+            Assert.True(back.Contains("| Service fees |"), back);
+            Assert.DoesNotContain("Application fee", back);
+
+            var manual = phone.Run("tap User manual");
+            Assert.Contains("== popup ==\n<web " + Harness.SiteUrl + "en-us/Documents/UserManuals/ML-NEW-en.pdf>", manual);
+        }
+
+        [Fact]
+        public void ContentServicesLeadToTheServicesCards()
+        {
+            var phone = Open<MediaContentServiceViewModel>();
+            var cards = phone.Run("tap Printing Permit for Publications");
+            Assert.Contains("| Printing Permit for Books |", cards);
+            Assert.Contains("| Printing Permit for Maps and Other Publications |", cards);
+
+            var details = phone.Run("tap Printing Permit for Maps");
+            Assert.Contains("=== Printing Permit for Maps and Other Publications (ServiceDetailsPage, depth 3) ===\nPT-MAP", details);
+        }
+
+        [Fact]
+        public void AServiceWithNoCardsShowsNoData()
+        {
+            var phone = Open<MediaLicenseServiceViewModel>();
+            var cards = phone.Run("tap Press Card");
+            Assert.Contains("(ServiceListPage, depth 2)", cards);
+            Assert.Contains("No data available", cards);
+        }
+
+        [Fact]
+        public void InArabicTheCardsTheirDetailsAndTheFeesAreArabic()
+        {
+            var phone = Harness.StartPhone();
+            phone.OnMain(() => SELRIREN.Helpers.CultureSettings.DeviceCulture = "ar");
+            phone = Open<MediaLicenseServiceViewModel>(keepSettings: true);
+
+            var cards = phone.Run("tap ترخيص نشاط إعلامي");
+            Assert.Contains("| ترخيص إعلامي جديد |", cards);
+
+            var details = phone.Run("tap ترخيص إعلامي جديد");
+            Assert.Contains("=== ترخيص إعلامي جديد (ServiceDetailsPage, depth 3) ===", details);
+            Assert.Contains("- الشركات |", details);
+            Assert.Contains("- الأفراد |", details);
+            Assert.Contains("- رسوم الخدمة |", details);
+            Assert.Contains("3 أيام عمل", details);
+
+            var fee = phone.Run("tap رسوم الخدمة");
+            Assert.Contains("- رسم الطلب | 500 | يدفع عند تقديم الطلب.", fee);
+        }
+
+        [Fact]
+        public void OfflineTheServiceListSaysSoInsteadOfLoading()
+        {
+            var phone = Open<MediaLicenseServiceViewModel>();
+            phone.Run("offline");
+            var screen = phone.Run("tap Media Activity Licence");
+            Assert.Contains("Network error", screen);
+            Assert.DoesNotContain("New Media Licence", screen);
+        }
+    }
+}
