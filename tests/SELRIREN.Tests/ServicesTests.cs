@@ -24,7 +24,9 @@ namespace SELRIREN.Tests
             var phone = Open<MediaLicenseServiceViewModel>();
             Assert.Contains("- ([image icon_media_license_services.png] | Media Activity Licence) | ([image icon_newspaper_magazine_license.png] | Newspaper and Magazine Licence)", phone.Screen());
 
-            var cards = phone.Run("tap Media Activity Licence");
+            // The cards come from the server: a moment more for the answer on a busy machine.
+            phone.Run(new[] { "tap Media Activity Licence", "wait 1" });
+            var cards = phone.Screen();
             Assert.Contains("(ServiceListPage, depth 2)", cards);
             Assert.Contains("| New Media Licence |", cards);
             Assert.Contains("| Renew a Media Licence |", cards);
@@ -43,7 +45,7 @@ namespace SELRIREN.Tests
             Assert.Contains("- Issue fee | 1000 | Paid when the application is approved.", fee);
             phone.Run("tap icon_arrow_right");
             var back = phone.Screen();
-            Assert.True(back.Contains("| Service fees |"), back);
+            Assert.Contains("| Service fees |", back);
             Assert.DoesNotContain("Application fee", back);
 
             var manual = phone.Run("tap User manual");
@@ -54,7 +56,8 @@ namespace SELRIREN.Tests
         public void ContentServicesLeadToTheServicesCards()
         {
             var phone = Open<MediaContentServiceViewModel>();
-            var cards = phone.Run("tap Printing Permit for Publications");
+            phone.Run(new[] { "tap Printing Permit for Publications", "wait 1" });
+            var cards = phone.Screen();
             Assert.Contains("| Printing Permit for Books |", cards);
             Assert.Contains("| Printing Permit for Maps and Other Publications |", cards);
 
@@ -66,7 +69,8 @@ namespace SELRIREN.Tests
         public void AServiceWithNoCardsShowsNoData()
         {
             var phone = Open<MediaLicenseServiceViewModel>();
-            var cards = phone.Run("tap Press Card");
+            phone.Run(new[] { "tap Press Card", "wait 1" });
+            var cards = phone.Screen();
             Assert.Contains("(ServiceListPage, depth 2)", cards);
             Assert.Contains("No data available", cards);
         }
@@ -78,7 +82,8 @@ namespace SELRIREN.Tests
             phone.OnMain(() => SELRIREN.Helpers.CultureSettings.DeviceCulture = "ar");
             phone = Open<MediaLicenseServiceViewModel>(keepSettings: true);
 
-            var cards = phone.Run("tap ترخيص نشاط إعلامي");
+            phone.Run(new[] { "tap ترخيص نشاط إعلامي", "wait 1" });
+            var cards = phone.Screen();
             Assert.Contains("| ترخيص إعلامي جديد |", cards);
 
             var details = phone.Run("tap ترخيص إعلامي جديد");
