@@ -1,6 +1,7 @@
 using SELRIREN.Helpers;
 using SELRIREN.Resx;
 using Plugin.InputKit.Shared.Controls;
+using RadioButton = Plugin.InputKit.Shared.Controls.RadioButton;
 using Xamarin.Forms;
 
 namespace SELRIREN.Controls

@@ -36,7 +36,7 @@ namespace SELRIREN.ViewModels
 
         public override void ViewAppeared()
         {
-            base.ViewDisappearing();
+            base.ViewAppeared();
             // Reloads on every appearance; the list is cleared first, so returning to the page
             // does not duplicate entries.
             getAllLawsAsync();

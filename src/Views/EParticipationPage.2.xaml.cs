@@ -7,7 +7,6 @@ using FFImageLoading;
 using MvvmCross.Forms.Views;
 using SELRIREN.ViewModels;
 using System.Net.Http;
-using Plugin.CurrentActivity;
 using System.Net.Http.Headers;
 using SELRIREN.Controls;
 using SELRIREN.Converters;
@@ -63,7 +62,7 @@ namespace SELRIREN.Views
             TabbedControl.SetValue(ScrollView.OrientationProperty, ScrollOrientation.Horizontal);
             TabbedControl.SetValue(ScrollView.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Never);
             TabbedControl.BackgroundColor = FindResource<Color>("LogoPrimary");
-            TabbedControl.SetValue(Layout.PaddingProperty, new Thickness(0, 0, 0, 50));
+            TabbedControl.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 0, 0, 50));
             rootLayout.Children.Add(TabbedControl);
 
             // Poll results

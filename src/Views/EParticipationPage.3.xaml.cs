@@ -7,8 +7,11 @@ namespace SELRIREN.Views
 {
     public partial class EParticipationPage : MvxContentPage<EParticipationViewModel>
     {
-        private sealed partial class RatingItemTemplate
+        private sealed partial class PollItemTemplate
         {
+            internal object[] parentValues;
+            internal EParticipationPage root;
+
             /// <summary>
             /// Builds one result row: title, star, a slider used as a percentage bar, and the
             /// respondent count. It is wrapped in a ViewCell so a list can use it as its row

@@ -8,13 +8,13 @@ using SELRIREN.Interface;
 using System.ComponentModel;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
+using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 using SELRIREN.Resx;
-using CarouselView.FormsPlugin.Abstractions;
 using SELRIREN.Constants;
 using SELRIREN.Models;
 using SELRIREN.Services.Common;
 using Xamarin.Essentials;
-using static SELRIREN.Constants.Enums;
+using SELRIREN.Constants.Enums;
 using SELRIREN.Animations;
 using System.Net.Http;
 using SELRIREN.Helpers;
@@ -30,6 +30,7 @@ namespace SELRIREN.Views
         public LawsAndLegislationsPage()
         {
             InitializeComponent();
+            LV_Laws.ItemTemplate = new DataTemplate(CreateLawItemCell);
 
             NavigationPage.SetTitleView(this, new TitleView(SELRIREN.Resx.AppResources.LawsAndLegislationsText));
 
