@@ -24,7 +24,7 @@ namespace SELRIREN.Views
     public partial class EParticipationPage : MvxContentPage<EParticipationViewModel>
     {
         IDownloader downloader;
-        string url = "http://council.example/en-us/Documents/E-PARTICIPATION%20POLICY.pdf";
+        string url = Constant._baseUrl2 + "en-us/Documents/E-PARTICIPATION%20POLICY.pdf";
         public EParticipationPage()
         {
             InitializeComponent();
@@ -57,7 +57,7 @@ namespace SELRIREN.Views
             // Arabic policy document, since every handler reads this field.
             if (SELRIREN.Helpers.CultureSettings.DeviceCulture.Contains("ar"))
             {
-                url = "http://council.example/ar-ae/Documents/%D8%B3%D9%8A%D8%A7%D8%B3%D8%A9%20%D8%A7%D9%84%D9%85%D8%B4%D8%A7%D8%B1%D9%83%D8%A9%20%D8%A7%D9%84%D8%A5%D9%84%D9%83%D8%AA%D8%B1%D9%88%D9%86%D9%8A%D8%A9.pdf";
+                url = Constant._baseUrl2 + "ar-ae/Documents/%D8%B3%D9%8A%D8%A7%D8%B3%D8%A9%20%D8%A7%D9%84%D9%85%D8%B4%D8%A7%D8%B1%D9%83%D8%A9%20%D8%A7%D9%84%D8%A5%D9%84%D9%83%D8%AA%D8%B1%D9%88%D9%86%D9%8A%D8%A9.pdf";
             }
 
         }

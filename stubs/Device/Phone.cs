@@ -271,20 +271,32 @@ namespace SELRIREN.Stubs.Device
         /// drawer, then the page; within each, buttons (and tabs, switches), tappable views, toolbar
         /// items, then list rows (where something tappable inside the row that matches comes first).
         /// An exact text beats a containing one, and one with the same case beats one without.
+        /// `tap TEXT #N` takes the Nth of the matches instead of the first (e.g. the same choice
+        /// under the second of several questions, or a button in the second list row).
         /// </summary>
         void Tap(string wanted)
         {
             var rendering = _screen.Render();
             var regions = _dialogs.Count > 0 ? new[] { Region.Dialog } : new[] { Region.Popup, Region.Menu, Region.Page };
             var disabled = false;
+            var nth = 1;
+            var hash = wanted.LastIndexOf(" #", StringComparison.Ordinal);
+            if (hash > 0 && int.TryParse(wanted.Substring(hash + 2), NumberStyles.None, CultureInfo.InvariantCulture, out var n) && n > 0)
+            {
+                nth = n;
+                wanted = wanted.Substring(0, hash).TrimEnd();
+            }
             if (wanted.Length > 0)
                 foreach (var region in regions)
                     for (var pass = 0; pass < 3; pass++)
+                    {
+                        var seen = 0;
                         foreach (Kind kind in Enum.GetValues(typeof(Kind)))
                             foreach (var target in rendering.Targets.Where(t => t.Region == region && t.Kind == kind))
                             {
                                 var inner = target.Inner?.FirstOrDefault(t => Matches(t, wanted, pass));
                                 if (inner == null && !Matches(target, wanted, pass)) continue;
+                                if (++seen < nth) continue;
                                 var chosen = inner ?? target;
                                 if (!chosen.Enabled || !target.Enabled || chosen.Act == null)
                                 {
@@ -294,6 +306,7 @@ namespace SELRIREN.Stubs.Device
                                 chosen.Act();
                                 return;
                             }
+                    }
             Print(disabled ? wanted + " is disabled" : "no " + wanted + " on screen");
         }
 
