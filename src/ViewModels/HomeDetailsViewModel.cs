@@ -72,7 +72,7 @@ namespace SELRIREN.ViewModels
             // The carousel timer is stopped whenever the view is hidden so it does not keep
             // changing CVPosition in the background; ViewAppeared then sees a null timer and
             // reloads.
-            _messenger.Unsubscribe<YearMessage>(_token_Network);
+            _messenger.Unsubscribe<NetworkMessage>(_token_Network);
             _token_Network.Dispose();
 
 

@@ -7,8 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace SELRIREN.Views
 {
-    [MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, Position = MasterDetailPosition.Detail, NoHistory = true, Title = "Home Page")]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePageDetail : MvxContentPage<HomeDetailsViewModel>
     {
         /// <summary>

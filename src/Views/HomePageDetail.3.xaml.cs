@@ -7,8 +7,6 @@ using SELRIREN.ViewModels;
 
 namespace SELRIREN.Views
 {
-    [MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, NoHistory = true, Title = "Home Page", Position = MasterDetailPosition.Detail)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePageDetail : MvxContentPage<HomeDetailsViewModel>
     {
         /// <summary>

@@ -15,7 +15,6 @@ using MvvmCross.Navigation;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Forms.Views;
 using MvvmCross.Forms.Presenters.Attributes;
-using MvvmCross;
 using SELRIREN.Services.Common;
 using SELRIREN.Controls;
 
@@ -32,6 +31,8 @@ namespace SELRIREN.Views
 		public HomePageDetail()
 		{
 			InitializeComponent();
+			LV_News.ItemTemplate = new DataTemplate(LoadDataTemplate);
+			cvSlider.ItemTemplate = CreateSliderItemTemplate();
 
 			E_Service.GestureRecognizers.Add(new TapGestureRecognizer
 			{
