@@ -645,6 +645,9 @@ namespace SELRIREN.Stubs.Device
             var command = properties.Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType))
                 .FirstOrDefault(p => p.Name.Contains("Tap") || p.Name.Contains("Select") || p.Name.Contains("Item"));
             var selected = properties.FirstOrDefault(p => p.Name == "SelectedItem" && p.CanWrite);
+            // A carousel's current item (its Position) is marked "* ".
+            var position = properties.FirstOrDefault(p => p.Name == "Position" && p.PropertyType == typeof(int))?.GetValue(element) as int?;
+            var index = 0;
             foreach (var item in source)
             {
                 var it = item;
@@ -654,7 +657,7 @@ namespace SELRIREN.Stubs.Device
                 else if (selected != null)
                     act = () => selected.SetValue(element, it);
                 var content = _screen.RowContent(element, template, it);
-                Row(on => Walk(content, on), enabled, act);
+                Row(on => Walk(content, on), enabled, act, index++ == position ? "* " : "- ");
             }
             return true;
         }
