@@ -111,6 +111,8 @@ namespace SELRIREN.Stubs.Device
         {
             // Forms.Init(activity) on Android.
             FormsDevice.PlatformServices = new PlatformServices(this);
+            // Forms keeps its animation ticker for the process: a new phone's animations run on its own loop.
+            Ticker.SetDefault(null);
             FormsDevice.Info = new PhoneInfo();
             FormsDevice.SetIdiom(TargetIdiom.Phone);
             FormsDevice.SetFlowDirection(FlowDirection.LeftToRight);
