@@ -10,6 +10,7 @@ using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 using SELRIREN.Resx;
+using CarouselView.FormsPlugin.Abstractions;
 using SELRIREN.Constants;
 using SELRIREN.Models;
 using SELRIREN.Services.Common;
