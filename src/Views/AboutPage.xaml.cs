@@ -7,7 +7,6 @@ using SELRIREN.Resx;
 using SELRIREN.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Forms.Maps;
 
 namespace SELRIREN.Views
 {

@@ -5,7 +5,7 @@ using MvvmCross.Binding.BindingContext;
 using SELRIREN.Models;
 using SELRIREN.Services.Common;
 using SELRIREN.Animations;
-using SELRIREN.Constants;
+using Enums = SELRIREN.Constants.Enums;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using SELRIREN.ViewModels;

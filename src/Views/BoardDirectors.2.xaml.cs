@@ -6,11 +6,5 @@ namespace SELRIREN.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BoardDirectors : ContentPage
     {
-        public BoardDirectors()
-        {
-            // Builds the layout from markup; named elements exist only afterwards.
-            InitializeComponent();
-        }
-
     }
 }

@@ -101,6 +101,17 @@ namespace SELRIREN.Views
             return section;
         }
 
+        private object LoadQuestian3Template() => CreateAgeAnswer3Template().CreateContent();
+        private object LoadQuestian4Template() => CreateAgeAnswer4Template().CreateContent();
+        private object LoadQuestian5Template() => CreateFaqAgeAnswer5Template().CreateContent();
+        private object LoadQuestian6Template() => CreateFaqAgeAnswer6Template().CreateContent();
+        private object LoadQuestian7Template() => new AnswerSevenTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestian8Template() => new AnswerEightTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestian9Template() => new AnswerNineTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestian10Template() => new AnswerTenTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestian17Template() => new AgeAnswer17Template { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestian18Template() => new AgeAnswer18Template { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+
         private static BoxView CreateSeparator(Color color)
         {
             return new BoxView

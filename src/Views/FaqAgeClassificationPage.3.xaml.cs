@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using MvvmCross.Forms.Views;
-using Plugin.CurrentActivity;
 using SELRIREN.Resx;
 using SELRIREN.ViewModels;
 using Xamarin.Forms;
@@ -19,7 +18,7 @@ namespace SELRIREN.Views
 			this.LoadFromXaml(typeof(FaqAgeClassificationPage));
 		}
 
-		ViewCell LoadAgeAnswer1Template()
+		ViewCell LoadQuestian1Template()
 		{
 			var answerLayout = new StackLayout
 			{
@@ -44,7 +43,7 @@ namespace SELRIREN.Views
 			return new ViewCell { View = answerLayout };
 		}
 
-		ViewCell LoadAgeAnswer2Template()
+		ViewCell LoadQuestian2Template()
 		{
 			// This matches the first answer template except for the translation key, so layout
 			// changes belong in both.
@@ -65,15 +64,6 @@ namespace SELRIREN.Views
 			answerLayout.Children.Add(answerLabel);
 
 			return new ViewCell { View = answerLayout };
-		}
-
-		object FindStaticResource(string key)
-		{
-			// Page resources win over application resources with the same key. A key found in
-			// neither makes the application dictionary's indexer throw KeyNotFoundException.
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-				return value;
-			return Xamarin.Forms.Application.Current.Resources[key];
 		}
     }
 }

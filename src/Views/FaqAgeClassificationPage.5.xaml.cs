@@ -11,11 +11,6 @@ namespace SELRIREN.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FaqAgeClassificationPage : MvxContentPage<FaqAgeClassificationViewModel>
     {
-        public FaqAgeClassificationPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateFaqAgeAnswer5Template()
         {
             return CreateAnswerTemplate("FaqAgeAnswer5Text");
@@ -51,18 +46,6 @@ namespace SELRIREN.Views
 
                 return new ViewCell { View = answerLayout };
             });
-        }
-
-        /// <summary>
-        /// Looks in the page's own resources first, then falls back to the application resources.
-        /// The fallback indexer throws if the key is missing there as well, so every key used here
-        /// must exist in one of the two dictionaries.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
         }
     }
 }

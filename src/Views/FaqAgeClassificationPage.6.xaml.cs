@@ -89,11 +89,11 @@ namespace SELRIREN.Views
                 return cell;
             }
         }
-        private sealed partial class AnswerElevenTemplate
+        private sealed partial class AnswerNineTemplate
         {
             internal object[] parentValues;
             internal global::SELRIREN.Views.FaqAgeClassificationPage root;
-            public AnswerElevenTemplate()
+            public AnswerNineTemplate()
             {
             }
         }

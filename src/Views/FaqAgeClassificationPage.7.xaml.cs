@@ -4,17 +4,17 @@ using SELRIREN.Resx;
 namespace SELRIREN.Views {
 	public partial class FaqAgeClassificationPage : global::MvvmCross.Forms.Views.MvxContentPage<SELRIREN.ViewModels.FaqAgeClassificationViewModel> {
 
-		ViewCell CreateAnswer11Cell ()
+		ViewCell LoadQuestian11Template ()
 		{
-			return CreateAnswerCell ("FaqAgeAnswer11Text");
+			return CreateVerticalAnswerCell ("FaqAgeAnswer11Text");
 		}
 
-		ViewCell CreateAnswer14Cell ()
+		ViewCell LoadQuestian14Template ()
 		{
-			return CreateAnswerCell ("FaqAgeAnswer14Text");
+			return CreateVerticalAnswerCell ("FaqAgeAnswer14Text");
 		}
 
-		ViewCell CreateAnswerCell (string textKey)
+		ViewCell CreateVerticalAnswerCell (string textKey)
 		{
 			var layout = new StackLayout {
 				HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -35,17 +35,6 @@ namespace SELRIREN.Views {
 			layout.Children.Add (label);
 
 			return new ViewCell { View = layout };
-		}
-
-		/// <summary>
-		/// Page resources take precedence over application resources with the same key. If neither
-		/// holds the key, the application dictionary indexer throws KeyNotFoundException.
-		/// </summary>
-		object FindStaticResource (string key)
-		{
-			if (Resources != null && Resources.TryGetValue (key, out var value))
-				return value;
-			return Application.Current.Resources [key];
 		}
 	}
 }

@@ -11,6 +11,9 @@ namespace SELRIREN.Views
     {
         private sealed partial class AgeAnswer17Template
         {
+            internal object[] parentValues;
+            internal FaqAgeClassificationPage root;
+
             internal object LoadDataTemplate()
             {
                 return CreateAnswerCell(parentValues, "FaqAgeAnswer17Text");

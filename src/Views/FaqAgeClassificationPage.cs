@@ -6,12 +6,12 @@ namespace SELRIREN.Views
 {
     public partial class FaqAgeClassificationPage : global::MvvmCross.Forms.Views.MvxContentPage<global::SELRIREN.ViewModels.FaqAgeClassificationViewModel>
     {
-        private object LoadFaqAgeAnswer15Template()
+        private object LoadQuestian15Template()
         {
             return CreateFaqAnswerCell("FaqAgeAnswer15Text");
         }
 
-        private object LoadFaqAgeAnswer16Template()
+        private object LoadQuestian16Template()
         {
             return CreateFaqAnswerCell("FaqAgeAnswer16Text");
         }

@@ -66,12 +66,12 @@ namespace SELRIREN.Views
 			}
 		}
 
-		private sealed partial class NextAnswerTemplate {
+		private sealed partial class AnswerSevenTemplate {
 			internal object[] parentValues;
 
 			internal FaqAgeClassificationPage root;
 
-			public NextAnswerTemplate () {}
+			public AnswerSevenTemplate () {}
 		}
 	}
 }

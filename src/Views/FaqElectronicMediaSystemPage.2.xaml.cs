@@ -8,9 +8,11 @@ using Xamarin.Forms.Xaml;
 
 namespace SELRIREN.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FaqElectronicMediaSystemPage : MvxContentPage<FaqElectronicMediaSystemViewModel>
     {
+        private Image Image1;
+        private Image Image2;
+
         /// <summary>
         /// Builds the page in code: a 50-unit header strip, then a scroll view pulled up 50 units
         /// by a negative top margin so the cards overlap the header. Separators go only between
@@ -80,6 +82,54 @@ namespace SELRIREN.Views
             rootLayout.Children.Add(scrollView);
 
             Content = rootLayout;
+        }
+
+        private sealed class Question1TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.FaqAnswer1Template.CreateContent();
+        }
+
+        private sealed class Question2TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.FaqAnswer2Template.CreateContent();
+        }
+
+        private sealed class Question3TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.LoadAnswer3DataTemplate();
+        }
+
+        private sealed class Question4TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.LoadAnswer4DataTemplate();
+        }
+
+        private sealed class Question5TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.LoadDataTemplate();
+        }
+
+        private sealed class Question6TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.LoadDataTemplate2();
+        }
+
+        private sealed class Question7TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.Answer7Template.CreateContent();
+        }
+
+        private sealed class Question8TemplateLoader
+        {
+            internal FaqElectronicMediaSystemPage root;
+            internal object LoadDataTemplate() => root.Answer8Template.CreateContent();
         }
 
         private static Color GetResourceColor(string key)

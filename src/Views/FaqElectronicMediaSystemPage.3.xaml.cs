@@ -7,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace SELRIREN.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class FaqElectronicMediaSystemPage : MvxContentPage<FaqElectronicMediaSystemViewModel>
 	{
-		public FaqElectronicMediaSystemPage()
-		{
-			InitializeComponent();
-		}
-
 		/// <summary>
 		/// Each access builds a new DataTemplate, so two reads never return the same instance.
 		/// </summary>

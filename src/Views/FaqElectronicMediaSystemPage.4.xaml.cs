@@ -6,14 +6,8 @@ using SELRIREN.ViewModels;
 
 namespace SELRIREN.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FaqElectronicMediaSystemPage : MvxContentPage<FaqElectronicMediaSystemViewModel>
     {
-        public FaqElectronicMediaSystemPage()
-        {
-            InitializeComponent();
-        }
-
         // Answer rows for the seventh and eighth questions
         internal DataTemplate Answer7Template => CreateAnswerTemplate("FaqEMSAnswer7Text");
 
@@ -46,16 +40,6 @@ namespace SELRIREN.Views
 
                 return new ViewCell { View = answerLayout };
             });
-        }
-
-        private object FindStaticResource(string key)
-        {
-            // Page-level resources take precedence over application-wide ones for the same key.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            // If neither dictionary holds the key, the application dictionary's indexer throws
-            // rather than returning null.
-            return Application.Current.Resources[key];
         }
     }
 }

@@ -106,7 +106,7 @@ namespace SELRIREN.Views
             }
         }
 
-        private sealed partial class Answer7Template
+        private sealed partial class Answer5Template
         {
             internal object[] parentValues;
             internal FaqsPage root;

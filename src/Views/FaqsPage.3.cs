@@ -25,18 +25,5 @@ namespace SELRIREN.Views {
             viewcell.View = stackLayout;
             return viewcell;
         }
-
-        /// <summary>
-        /// Looks up the key in the page's own resources first, then the application's, so a
-        /// page-level entry overrides an app-wide one; returns null when neither holds it.
-        /// </summary>
-        private object FindResource(string key) {
-            object value;
-            if (Resources != null && Resources.TryGetValue (key, out value))
-                return value;
-            if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue (key, out value))
-                return value;
-            return null;
-        }
     }
 }

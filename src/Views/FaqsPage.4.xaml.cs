@@ -7,14 +7,8 @@ using SELRIREN.Converters;
 
 namespace SELRIREN.Views
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class FaqsPage : MvxContentPage<SELRIREN.ViewModels.FaqsViewModel>
     {
-        
-        private void InitializeComponent() {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::SELRIREN.Views.FaqsPage));
-        }
-
         /// <summary>
         /// Each read builds a new template.
         /// </summary>
@@ -48,19 +42,6 @@ namespace SELRIREN.Views
 
                 return new ViewCell { View = answerLayout };
             });
-        }
-
-        /// <summary>
-        /// Page resources win over application resources with the same key. Null is returned when
-        /// neither has the key, and the (Color) cast above then throws.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-            return null;
         }
     }
 }

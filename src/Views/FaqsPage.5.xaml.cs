@@ -32,7 +32,7 @@ namespace SELRIREN.Views
             }
         }
 
-        private sealed partial class NextAnswerTemplateLoader
+        private sealed partial class Answer9TemplateLoader
         {
             internal object[] parentValues;
             internal FaqsPage root;

@@ -9,20 +9,19 @@ using Xamarin.Forms.Xaml;
 
 namespace SELRIREN.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FaqsPage : MvxContentPage<FaqsViewModel>
     {
         private DataTemplate CreateAnswer11Template()
         {
-            return CreateAnswerTemplate("Answer11Text");
+            return CreateVerticalAnswerTemplate("Answer11Text");
         }
 
         private DataTemplate CreateAnswer12Template()
         {
-            return CreateAnswerTemplate("Answer12Text");
+            return CreateVerticalAnswerTemplate("Answer12Text");
         }
 
-        private DataTemplate CreateAnswerTemplate(string answerKey)
+        private DataTemplate CreateVerticalAnswerTemplate(string answerKey)
         {
             // The factory runs once for each cell, so every cell gets its own layout and label.
             return new DataTemplate(() =>

@@ -55,15 +55,5 @@ namespace SELRIREN.Views {
             cell.View = stackLayout;
             return cell;
         }
-
-        /// <summary>
-        /// Page-level entries shadow application-level ones with the same key.
-        /// </summary>
-        object FindStaticResource (string key)
-        {
-            if (Resources != null && Resources.TryGetValue (key, out var value))
-                return value;
-            return global::Xamarin.Forms.Application.Current.Resources [key];
-        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using SELRIREN.ViewModels;
-using Plugin.CurrentActivity;
 using System.Threading.Tasks;
 using System.Net.Http;
 using System.IO;
@@ -15,15 +14,6 @@ namespace SELRIREN.Views
 {
     public partial class IGCCPage : MvvmCross.Forms.Views.MvxContentPage<IGCCViewModel>
     {
-        public IGCCPage()
-        {
-            InitializeComponent();
-            // The navigation bar is hidden only on iOS; other platforms keep it.
-            if (Device.RuntimePlatform == Device.iOS) { 
-                NavigationPage.SetHasNavigationBar(this, false);
-            }
-        }
-
         /// <summary>
         /// Builds the whole page in code. Fonts resolve to null on platforms other than iOS and
         /// Android, which leaves the default font, and the card border stays default except on iOS.
@@ -254,160 +244,6 @@ namespace SELRIREN.Views
                     }
                 }
             };
-        }
-        
-        private async void OpenFileClickedAsync(object sender, EventArgs e)
-        {
-            // Storage permission is asked before anything is checked or written. If it is refused,
-            // the user gets the error message and nothing is downloaded or opened.
-            var request = await Permissions.RequestAsync<Permissions.StorageWrite>();
-
-            if (request != PermissionStatus.Granted)
-            {
-                // Permission is not granted.
-                showErrorMessage();
-                return;
-            }
-            // A PDF already saved at this path is opened straight away, with no prompt and no
-            // network call.
-            if (!File.Exists(FilePath.iGCCPath))
-            {
-                // If the sheet is dismissed without choosing either button, neither branch runs
-                // and the method ends silently.
-                var result = await DisplayActionSheet(TranslateExtension.getSplitString(0), TranslateExtension.getSplitString(leftButton), TranslateExtension.getSplitString(rightButton));
-                if (result == TranslateExtension.getSplitString(leftButton))
-                {
-                    // With no download URL configured, nothing is fetched or written.
-                    if (String.IsNullOrEmpty(APIEndPoints.URLiGCCFile))
-                    {
-                        showErrorMessage();
-                        return;
-                    }
-
-                    showLoading();
-                    var path = FilePath.iGCCPath;
-                    try
-                    {
-                        using (var client = new HttpClient())
-                        {
-                            // Escapes the characters that would otherwise break the request URI,
-                            // e.g. "a b{1}" becomes "a%20b%7B1%7D". Other characters pass through
-                            // unchanged.
-                            var response = await client.GetAsync((APIEndPoints.URLiGCCFile)
-                                .Replace(" ", "%20")
-                                .Replace("{", "%7B")
-                                .Replace("'", "%27")
-                                .Replace("}", "%7D")).ConfigureAwait(true);
-
-                            // Any status other than 200 returns before the file is created, so the
-                            // next tap offers the download again.
-                            if (response.StatusCode != System.Net.HttpStatusCode.OK)
-                            {
-                                // There was an error on the server
-                                showErrorMessage();
-                                return;
-                            }
-
-                            // The file is created only after a 200 response and is overwritten if
-                            // it exists. The streams are closed before the viewer is launched.
-                            using (var content = await response.Content.ReadAsStreamAsync().ConfigureAwait(true))
-                            using (var fs = File.Create(path))
-                            {
-                                await content.CopyToAsync(fs).ConfigureAwait(true);
-                            }
-
-                        };
-                        hideLoading();
-                        // Android's way for displaying a pdf file
-                        // Put the shared storage path to where the pdf got saved
-                        Java.IO.File pdfFile = new Java.IO.File(path);
-                        // I assume that the existing Android apps know how to determine the file type by its extension
-                        // so the app will be opened inside one of those apps
-                        Android.Net.Uri pdfUri = Android.Net.Uri.FromFile(pdfFile);
-
-                        // Asks Android for any app that views "application/pdf" and points it at
-                        // the saved file.
-                        Android.Content.Intent pdfIntent = new Android.Content.Intent(Android.Content.Intent.ActionView);
-                        pdfIntent.SetDataAndType(pdfUri, "application/pdf");
-                        pdfIntent.SetFlags(Android.Content.ActivityFlags.ClearWhenTaskReset);
-                        pdfIntent.SetFlags(Android.Content.ActivityFlags.NewTask);
-                        pdfIntent.AddFlags(Android.Content.ActivityFlags.GrantReadUriPermission);
-                        pdfIntent.AddFlags(Android.Content.ActivityFlags.GrantWriteUriPermission);
-
-                        switch (Xamarin.Forms.Device.RuntimePlatform)
-                        {
-                            // On iOS and UWP the file stays saved, but nothing is opened.
-                            case Device.iOS:
-                                break;
-                            case Device.Android:
-
-                                try
-                                {
-                                    // Shows a chooser titled "Open With" over the current activity
-                                    // so the user picks the viewer.
-                                    Task.Run(() => CrossCurrentActivity.Current.Activity.StartActivity(Android.Content.Intent.CreateChooser(pdfIntent, "Open With")));
-                                }
-                                catch (Exception ex)
-                                {
-
-                                    _ = DisplayAlert("", TranslateExtension.getSplitString(pleaseInstallPDF), TranslateExtension.getSplitString(ok));
-                                }
-                                break;
-                            case Device.UWP:
-                                break;
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        // Any failure in downloading, writing or building the intent ends here
-                        // with the generic error message.
-                        Debug.WriteLine(ex.Message);
-                        showErrorMessage();
-                    }
-                    return;
-                }
-                else if (result == TranslateExtension.getSplitString(rightButton))
-                {
-                    return;
-                }
-            }
-            else
-            {
-                // Android's way for displaying a pdf file
-                // Put the shared storage path to where the pdf got saved
-
-                Java.IO.File pdfFile = new Java.IO.File(FilePath.iGCCPath);
-                // I assume that the existing Android apps know how to determine the file type by its extension
-                // so the app will be opened inside one of those apps
-                Android.Net.Uri pdfUri = Android.Net.Uri.FromFile(pdfFile);
-
-                Android.Content.Intent pdfIntent = new Android.Content.Intent(Android.Content.Intent.ActionView);
-                pdfIntent.SetDataAndType(pdfUri, "application/pdf");
-                pdfIntent.SetFlags(Android.Content.ActivityFlags.ClearWhenTaskReset);
-                pdfIntent.SetFlags(Android.Content.ActivityFlags.NewTask);
-                pdfIntent.AddFlags(Android.Content.ActivityFlags.GrantReadUriPermission);
-                pdfIntent.AddFlags(Android.Content.ActivityFlags.GrantWriteUriPermission);
-
-                switch (Xamarin.Forms.Device.RuntimePlatform)
-                {
-                    case Device.iOS:
-                        break;
-                    case Device.Android:
-
-                        try
-                        {
-                            Task.Run(() => CrossCurrentActivity.Current.Activity.StartActivity(Android.Content.Intent.CreateChooser(pdfIntent, "Open With")));
-                        }
-                        catch (Exception ex)
-                        {
-
-                            _ = DisplayAlert("", TranslateExtension.getSplitString(pleaseInstallPDF), TranslateExtension.getSplitString(ok));
-                        }
-                        break;
-                    case Device.UWP:
-                        break;
-                }
-            }
         }
     }
 }

@@ -7,10 +7,5 @@ namespace SELRIREN.Views
 {
     public partial class IGCCPage
     {
-        public IGCCPage()
-        {
-            // Loads the page's XAML; members declared there are null until this runs.
-            InitializeComponent();
-        }
     }
 }

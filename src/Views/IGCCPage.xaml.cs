@@ -29,6 +29,10 @@ namespace SELRIREN.Views
             // TitleView lays out around it is not shown.
             NavigationPage.SetTitleView(this, x);
 			downloader = DependencyService.Get<IDownloader>();
+            // The navigation bar is hidden only on iOS; other platforms keep it.
+            if (Device.RuntimePlatform == Device.iOS) { 
+                NavigationPage.SetHasNavigationBar(this, false);
+            }
         }
 
         async void OpenFileClickedAsync(object sender, EventArgs e)
