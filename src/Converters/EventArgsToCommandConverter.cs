@@ -5,8 +5,7 @@ using Xamarin.Forms;
 namespace SELRIREN.Converters
 {
     /// <summary>
-    /// Turns an event's arguments into the value a command wants: the tapped item of a list, the
-    /// new text of a text field; other values pass through.
+    /// Turns an event's arguments into the command parameter: the tapped item or the new text.
     /// </summary>
     public class EventArgsToCommandConverter : IValueConverter
     {
@@ -23,9 +22,6 @@ namespace SELRIREN.Converters
             }
         }
 
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotImplementedException();
-        }
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => value;
     }
 }
