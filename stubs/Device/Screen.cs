@@ -174,6 +174,21 @@ namespace SELRIREN.Stubs.Device
             if (_viewErrors.Add(error.GetType().FullName + error.Message)) _phone.ReportError(error);
         }
 
+        readonly ConditionalWeakTable<Element, object> _rendered = new ConditionalWeakTable<Element, object>();
+
+        /// <summary>
+        /// What the app's own Android renderers do when a view first gets its renderer: the accordion
+        /// section's renderer (src/Droid/Controls/AccordionSectionViewRenderer.cs) calls its Render().
+        /// </summary>
+        internal void FirstShown(Element element)
+        {
+            if (element is SELRIREN.Controls.AccordionSectionView section && !_rendered.TryGetValue(element, out _))
+            {
+                _rendered.Add(element, null);
+                section.Render();
+            }
+        }
+
         /// <summary>The content made from an items control's template for the item, kept as a renderer keeps its rows.</summary>
         internal View RowContent(Element control, DataTemplate template, object item)
         {
@@ -338,6 +353,7 @@ namespace SELRIREN.Stubs.Device
             var tap = TapOf(element);
             try
             {
+                _screen.FirstShown(element);
                 if (PrintCheckable(element, enabled, tap)) return;
                 WalkOne(element, enabled);
             }
