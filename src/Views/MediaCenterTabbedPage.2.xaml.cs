@@ -10,6 +10,15 @@ namespace SELRIREN.Views
 {
     public partial class MediaCenterTabbedPage : MvvmCross.Forms.Views.MvxContentPage<MediaCenterTabbedViewModel>
     {
+        private TabbedControliOS TabbedControl;
+        private StackLayout EventsContainer, LV_Events_Loader, NewsContainer, Lv_News_Loader, PublicationsContainer, LV_Publications_Loader, BottomDownloaderContainer;
+        private ListView LV_Events, LV_News, LV_Publications;
+        private Label LV_Events_Result, LV_News_Result, LV_Publications_Result, DownloadFileName, LblDownloaderResult;
+        private ImageButton FilterEvents, FilterNews, ImgBtnFileDownload;
+        private Frame BottomDownloaderSheet;
+        private Slider PBProgress;
+        private EButton Btn_OpenFile;
+
         /// <summary>
         /// Resolves a localized string through the same markup extension XAML uses, so lookups from
         /// code match lookups from markup.
@@ -85,6 +94,7 @@ namespace SELRIREN.Views
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Style = (Style)Resources["CommonListItemContainer"],
                 };
+                layout2.Children.Add(((ViewCell)new eg().LoadDataTemplate()).View);
                 return new ViewCell { View = layout2 };
             });
             eventsLayout.Children.Add(LV_Events);
@@ -157,6 +167,7 @@ namespace SELRIREN.Views
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Style = (Style)Resources["CommonListItemContainer"],
                 };
+                layout2.Children.Add(((ViewCell)new eg().LoadDataTemplate()).View);
                 return new ViewCell { View = layout2 };
             });
             newsLayout.Children.Add(LV_News);
@@ -228,6 +239,7 @@ namespace SELRIREN.Views
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Style = (Style)Resources["CommonListItemContainer"],
                 };
+                layout2.Children.Add(((ViewCell)new ei { root = this }.LoadDataTemplate()).View);
                 return new ViewCell { View = layout2 };
             });
             publicationsLayout.Children.Add(LV_Publications);

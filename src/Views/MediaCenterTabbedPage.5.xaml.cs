@@ -6,12 +6,5 @@ namespace SELRIREN.Views
 {
     public partial class MediaCenterTabbedPage
     {
-        #region Constructors
-        public MediaCenterTabbedPage()
-        {
-            // Builds the XAML card list; partial class pairs with MediaCenterTabbedPage.xaml.
-            InitializeComponent();
-        }
-        #endregion
     }
 }

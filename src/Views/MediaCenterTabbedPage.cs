@@ -6,6 +6,7 @@ using global::Xamarin.Forms.Xaml;
 namespace SELRIREN.Views {
 	public partial class MediaCenterTabbedPage : global::MvvmCross.Forms.Views.MvxContentPage<SELRIREN.ViewModels.MediaCenterTabbedViewModel> {
 		private sealed partial class ei {
+			internal MediaCenterTabbedPage root;
 			/// <summary>
 			/// Builds one card per publication as a ViewCell, and must return a Cell rather than
 			/// the Frame, since that is what a list view's item template expects. Every binding
@@ -139,7 +140,7 @@ namespace SELRIREN.Views {
 				};
 				__readImageTrigger.Setters.Add (new global::Xamarin.Forms.Setter () {
 					Property = global::Xamarin.Forms.VisualElement.IsEnabledProperty,
-					Value = (global::System.Boolean)new global::Xamarin.Forms.BooleanTypeConverter ().ConvertFromInvariantString ("false")
+					Value = false
 				});
 				__readImageTrigger.Setters.Add (new global::Xamarin.Forms.Setter () {
 					Property = global::Xamarin.Forms.VisualElement.OpacityProperty,
@@ -170,7 +171,7 @@ namespace SELRIREN.Views {
 				};
 				__readButtonTrigger.Setters.Add (new global::Xamarin.Forms.Setter () {
 					Property = global::Xamarin.Forms.VisualElement.IsEnabledProperty,
-					Value = (global::System.Boolean)new global::Xamarin.Forms.BooleanTypeConverter ().ConvertFromInvariantString ("false")
+					Value = false
 				});
 				__btnRead.Triggers.Add (__readButtonTrigger);
 				__readStack.Children.Add (__btnRead);
@@ -211,7 +212,7 @@ namespace SELRIREN.Views {
 				};
 				__downloadImageTrigger.Setters.Add (new global::Xamarin.Forms.Setter () {
 					Property = global::Xamarin.Forms.VisualElement.IsEnabledProperty,
-					Value = (global::System.Boolean)new global::Xamarin.Forms.BooleanTypeConverter ().ConvertFromInvariantString ("false")
+					Value = false
 				});
 				__downloadImageTrigger.Setters.Add (new global::Xamarin.Forms.Setter () {
 					Property = global::Xamarin.Forms.VisualElement.OpacityProperty,
@@ -239,7 +240,7 @@ namespace SELRIREN.Views {
 				};
 				__downloadButtonTrigger.Setters.Add (new global::Xamarin.Forms.Setter () {
 					Property = global::Xamarin.Forms.VisualElement.IsEnabledProperty,
-					Value = (global::System.Boolean)new global::Xamarin.Forms.BooleanTypeConverter ().ConvertFromInvariantString ("false")
+					Value = false
 				});
 				__btnDownload.Triggers.Add (__downloadButtonTrigger);
 				__downloadStack.Children.Add (__btnDownload);

@@ -9,7 +9,6 @@ using MvvmCross.ViewModels;
 using SELRIREN.Animations;
 using SELRIREN.Constants.Enums;
 using SELRIREN.Controls;
-using SELRIREN.Custom_FontIcon;
 using SELRIREN.Helpers;
 using SELRIREN.Interface;
 using SELRIREN.Models;
@@ -23,6 +22,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Color = Xamarin.Forms.Color;
 using Point = Xamarin.Forms.Point;
+using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 
 namespace SELRIREN.Views
 {
@@ -47,6 +47,7 @@ namespace SELRIREN.Views
             };
 
             TabbedControl.ItemSource = items;
+            LV_OpenData.ItemTemplate = new DataTemplate(CreateOpenDataCell);
 
             // The year filter opens as a modal pop-up keyed "OpenData", so the filter page knows
             // which list it filters.
