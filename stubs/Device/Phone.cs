@@ -111,6 +111,8 @@ namespace SELRIREN.Stubs.Device
         {
             // Forms.Init(activity) on Android.
             FormsDevice.PlatformServices = new PlatformServices(this);
+            // Forms keeps its animation ticker for the process: each phone's ticks go to its own main thread.
+            typeof(Ticker).GetProperty(nameof(Ticker.Default)).SetValue(null, new LoopTicker(MainLoop));
             FormsDevice.Info = new PhoneInfo();
             FormsDevice.SetIdiom(TargetIdiom.Phone);
             FormsDevice.SetFlowDirection(FlowDirection.LeftToRight);
