@@ -27,7 +27,7 @@ namespace SELRIREN.ViewModels
         private readonly IMvxNavigationService _navigationService;
         private readonly IMvxMessenger _messenger;
         private MvxCommand<Object> _tabItemTappedCommand;
-        private readonly MvxSubscriptionToken _token;
+        private MvxSubscriptionToken _token;
         /// <summary>
         /// This default of 1 (events) applies when the view model is opened without a parameter.
         /// </summary>
@@ -53,10 +53,6 @@ namespace SELRIREN.ViewModels
             _navigationService = navigationService;
             _api = apiService;
             _messenger = messenger;
-            // The subscription is taken in the constructor but released in ViewDisappearing, so
-            // year filtering stops once the view has disappeared and is not renewed while this
-            // instance lives.
-            _token = messenger.Subscribe<YearMessage>(OnYearChanged);
         }
         public override Task Initialize()
         {
@@ -77,6 +73,14 @@ namespace SELRIREN.ViewModels
             }
 
             return base.Initialize();
+        }
+
+        // The subscription is taken each time the view appears and released in ViewDisappearing,
+        // so the year filter works again when the page comes back into view.
+        public override void ViewAppearing()
+        {
+            base.ViewAppearing();
+            _token = _messenger.Subscribe<YearMessage>(OnYearChanged);
         }
 
         public override void ViewDisappearing()
