@@ -13,18 +13,18 @@ namespace SELRIREN.Tests
     {
         static readonly string Year = DateTime.Now.Year.ToString();
 
-        /// <summary>The media centre as home opens it: 1 Events, 2 News.</summary>
-        static Phone OpenMediaCenter(int tab)
+        /// <summary>The media centre opened from home: its tile opens Events, the news' View All opens News.</summary>
+        static Phone OpenMediaCenter(string from)
         {
             var phone = Harness.StartAtHome();
-            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<MediaCenterTabbedViewModel, int>(tab));
+            Assert.Contains("(MediaCenterTabbedPage, depth 2)", phone.Run("tap " + from));
             return phone;
         }
 
         [Fact]
         public void NewsOfTheYearOpenFirstAndOneIsRead()
         {
-            var phone = OpenMediaCenter(2);
+            var phone = OpenMediaCenter("View All");
 
             var news = phone.Screen();
             Assert.Contains("| 07 Oct " + Year + " | [image news-3.png] | Media Statistics Report Released |", news);
@@ -39,7 +39,7 @@ namespace SELRIREN.Tests
         [Fact]
         public void EventsOpenFirstAndAChosenYearReloadsThem()
         {
-            var phone = OpenMediaCenter(1);
+            var phone = OpenMediaCenter("Media Center");
             Assert.Contains("[image events-4.png] | National Day Media Coverage Briefing", phone.Screen());
 
             phone.Run("tap icon_filter");
@@ -55,7 +55,7 @@ namespace SELRIREN.Tests
         [Fact]
         public void AYearWithoutNewsSaysSoWithTheYear()
         {
-            var phone = OpenMediaCenter(2);
+            var phone = OpenMediaCenter("View All");
 
             phone.Run("tap icon_filter");
             var screen = phone.Run("tap 2019");
@@ -67,7 +67,7 @@ namespace SELRIREN.Tests
         [Fact]
         public void TheYearFilterStillWorksWhenThePageComesBack()
         {
-            var phone = OpenMediaCenter(2);
+            var phone = OpenMediaCenter("View All");
             phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<OpenDataViewModel>());
             Assert.Contains("OpenDataPage", phone.Screen());
             Assert.Contains("MediaCenterTabbedPage", phone.Run("back"));
@@ -82,7 +82,7 @@ namespace SELRIREN.Tests
         [Fact]
         public void PublicationsAreReadOnlineAndDownloaded()
         {
-            var phone = OpenMediaCenter(2);
+            var phone = OpenMediaCenter("View All");
 
             var list = phone.Run("tap Publications");
             Assert.Contains("| 01 Sep " + Year + " | Media Licensing Guide | [image icon_read.png] | (Read) |", list);

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
-using MvvmCross;
-using MvvmCross.Navigation;
 using SELRIREN.Stubs.Device;
-using SELRIREN.ViewModels;
 using Xunit;
 
 namespace SELRIREN.Tests
@@ -14,7 +11,7 @@ namespace SELRIREN.Tests
         static Phone OpenOpenData()
         {
             var phone = Harness.StartAtHome();
-            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<OpenDataViewModel>());
+            Assert.Contains("(OpenDataPage, depth 2)", phone.Run("tap Open Data"));
             return phone;
         }
 
