@@ -2267,6 +2267,15 @@ namespace SELRIREN.Resx {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The Media Council publishes the data it holds as open data....
+        /// </summary>
+        public static string OpenDataPolicyDetailText {
+            get {
+                return ResourceManager.GetString("OpenDataPolicyDetailText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Open Data Policy.
         /// </summary>
         public static string OpenDataPolicyText {
