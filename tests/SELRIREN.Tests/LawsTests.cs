@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using MvvmCross;
-using MvvmCross.Navigation;
 using SELRIREN.Helpers;
 using SELRIREN.Stubs.Device;
 using SELRIREN.ViewModels;
@@ -14,12 +13,8 @@ namespace SELRIREN.Tests
     /// <summary>Laws and legislations (LawsAndLegislationsPage and its view model) against the servers' stand-in.</summary>
     public class LawsTests
     {
-        /// <summary>Opens the laws page as About's item 5 does, through the navigation service.</summary>
-        static string OpenLaws(Phone phone)
-        {
-            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<LawsAndLegislationsViewModel>());
-            return phone.Run("screen");
-        }
+        /// <summary>Home, About us, Laws and legislations.</summary>
+        static string OpenLaws(Phone phone) => phone.Run(new[] { "tap About Us", "tap Laws and Legislations" });
 
         static void LoadAndWait(Phone phone, LawsAndLegislationsViewModel viewModel)
         {
