@@ -160,7 +160,8 @@ namespace MvvmCross.Binding.BindingContext
                 case MvvmCross.Binding.MvxBindingMode.OneWay: return Xamarin.Forms.BindingMode.OneWay;
                 case MvvmCross.Binding.MvxBindingMode.OneTime: return Xamarin.Forms.BindingMode.OneTime;
                 case MvvmCross.Binding.MvxBindingMode.OneWayToSource: return Xamarin.Forms.BindingMode.OneWayToSource;
-                default: return Xamarin.Forms.BindingMode.Default;
+                // MvvmCross binds a bindable property both ways unless told otherwise.
+                default: return Xamarin.Forms.BindingMode.TwoWay;
             }
         }
 
