@@ -24,7 +24,8 @@ namespace MvvmCross.Converters
     public abstract class MvxValueConverter : IMvxValueConverter
     {
         public virtual object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value;
-        public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => value;
+        /// <summary>A converter that does not say how to convert back sends nothing back to the view model.</summary>
+        public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Xamarin.Forms.Binding.DoNothing;
     }
 
     public static class MvxValueConverterRegistry
