@@ -15,7 +15,7 @@ namespace SELRIREN.Behavior
                    typeof(bool),
                    typeof(ValidationGroupBehavior),
                    false,
-                   BindingMode.OneWay);
+                   BindingMode.OneWayToSource);
 
         private IList<ValidationBehavior> _validationBehaviors;
 

@@ -31,8 +31,10 @@ namespace SELRIREN.Services
         {
             try
             {
+                // The mail server is the setting SELRIREN_SMTP ("host:port"), else the council's.
+                var server = (Environment.GetEnvironmentVariable("SELRIREN_SMTP") ?? "smtp.mail.example:587").Split(':');
                 MailMessage email = new MailMessage();
-                SmtpClient smtp = new SmtpClient("smtp.mail.example");
+                SmtpClient smtp = new SmtpClient(server[0]);
                 email.From = new MailAddress(from);
                 email.To.Add("info@contact.example");
                 email.Subject = subject;
@@ -40,7 +42,7 @@ namespace SELRIREN.Services
                 // The body is sent as HTML, so caller text is shown as markup.
                 email.IsBodyHtml = true;
 
-                smtp.Port = 587;
+                smtp.Port = int.Parse(server[1]);
                 smtp.Credentials = new NetworkCredential("sender@mail.example", "<SMTP_PASSWORD>");
                 smtp.EnableSsl = true;
 

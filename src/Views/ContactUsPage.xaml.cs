@@ -22,6 +22,8 @@ namespace SELRIREN.Views
         public ContactUsPage()
         {
             InitializeComponent();
+            // Each branch row is built by the nested template loader.
+            BranchListView.ItemTemplate = new DataTemplate(new fj().LoadDataTemplate);
 
             NavigationPage.SetTitleView(this, new TitleView(AppResources.ContactUsText));
 

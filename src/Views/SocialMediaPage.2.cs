@@ -117,6 +117,21 @@ namespace SELRIREN.Views
 		}
 
 		/// <summary>
+		/// Builds the page from the XAML that the provider serves, then fills each field from the
+		/// element of the same x:Name.
+		/// </summary>
+		void __InitComponentRuntime ()
+		{
+			this.LoadFromXaml (typeof (SocialMediaPage));
+			NetworkContainer = this.FindByName<StackLayout> ("NetworkContainer");
+			OpenFacebook = this.FindByName<Frame> ("OpenFacebook");
+			OpenTwitter = this.FindByName<Frame> ("OpenTwitter");
+			OpenInstagram = this.FindByName<Frame> ("OpenInstagram");
+			OpenLinkedIn = this.FindByName<Frame> ("OpenLinkedIn");
+			OpenYoutube = this.FindByName<Frame> ("OpenYoutube");
+		}
+
+		/// <summary>
 		/// Builds one channel card with a header of icon, title and handle, then a picture of
 		/// pictureHeight units with a dark overlay holding the View button. The button is returned
 		/// through viewButton, and the card is the return value.
