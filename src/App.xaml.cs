@@ -68,11 +68,10 @@ namespace SELRIREN
                     Resx.AppResources.Culture = CrossMultilingual.Current.CurrentCultureInfo;
                     break;
                 default:
-                    // Any other value is replaced with "en", but this start still uses the device
-                    // culture for resources.
+                    // Any other value (the first start) is replaced with "en", and this start is
+                    // English too.
                     CultureSettings.DeviceCulture = "en";
-                    Resx.AppResources.Culture = CrossMultilingual.Current.DeviceCultureInfo;
-                    break;
+                    goto case "en";
             }
         }
 
