@@ -452,6 +452,16 @@ namespace SELRIREN.Stubs.Device
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning) Line("<busy>");
                     return;
+                case Xamarin.Forms.Maps.Map map:
+                    {
+                        // The region last moved to, then each pin.
+                        string At(Xamarin.Forms.Maps.Position p) => p.Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + p.Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        var region = map.VisibleRegion;
+                        Line("<map" + (region == null ? "" : " " + At(region.Center) + " within " + Math.Round(region.Radius.Meters) + " m") + ">");
+                        foreach (var pin in map.Pins.ToList())
+                            Line("<pin " + pin.Label + " (" + pin.Address + ") at " + At(pin.Position) + ">");
+                        return;
+                    }
                 case ProgressBar progress:
                     Line("<progress " + Math.Round(progress.Progress * 100) + "%>");
                     return;
