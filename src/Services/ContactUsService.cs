@@ -31,8 +31,9 @@ namespace SELRIREN.Services
         {
             try
             {
-                // The mail server is the setting SELRIREN_SMTP ("host:port"), else the council's.
-                var server = (Environment.GetEnvironmentVariable("SELRIREN_SMTP") ?? "smtp.mail.example:587").Split(':');
+                // The mail server is the setting SELRIREN_SMTP ("host:port"), as the base URLs in
+                // Constants are; by default the mailbox on this machine.
+                var server = (Environment.GetEnvironmentVariable("SELRIREN_SMTP") ?? "127.0.0.1:2525").Split(':');
                 MailMessage email = new MailMessage();
                 SmtpClient smtp = new SmtpClient(server[0]);
                 email.From = new MailAddress(from);
