@@ -15,7 +15,7 @@ namespace SELRIREN.Behavior
                    typeof(bool),
                    typeof(ValidationGroupBehavior),
                    false,
-                   BindingMode.OneWayToSource);
+                   BindingMode.OneWay);
 
         private IList<ValidationBehavior> _validationBehaviors;
 
