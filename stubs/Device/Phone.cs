@@ -276,6 +276,14 @@ namespace SELRIREN.Stubs.Device
         /// </summary>
         void Tap(string wanted)
         {
+            // "tap TEXT #N" takes the Nth of the matches, in the order above.
+            var skip = 0;
+            var hash = wanted.LastIndexOf(" #", StringComparison.Ordinal);
+            if (hash > 0 && int.TryParse(wanted.Substring(hash + 2), out var nth) && nth > 0)
+            {
+                skip = nth - 1;
+                wanted = wanted.Substring(0, hash);
+            }
             var rendering = _screen.Render();
             var regions = _dialogs.Count > 0 ? new[] { Region.Dialog } : new[] { Region.Popup, Region.Menu, Region.Page };
             var disabled = false;
@@ -293,6 +301,7 @@ namespace SELRIREN.Stubs.Device
                                     disabled |= !chosen.Enabled || !target.Enabled;
                                     continue;
                                 }
+                                if (skip-- > 0) continue;
                                 chosen.Act();
                                 return;
                             }
