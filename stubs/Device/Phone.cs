@@ -111,9 +111,10 @@ namespace SELRIREN.Stubs.Device
         {
             // Forms.Init(activity) on Android.
             FormsDevice.PlatformServices = new PlatformServices(this);
-            // A phone started after another in this process starts as a new process would: its own
-            // animation ticker (Forms keeps the one it made) and the device's culture.
-            Ticker.SetDefault(null);
+            // Forms keeps its animation ticker for the process: each phone's ticks go to its own main thread.
+            typeof(Ticker).GetProperty(nameof(Ticker.Default)).SetValue(null, new LoopTicker(MainLoop));
+            // A phone started after another in this process starts with the device's culture, as a new
+            // process would.
             Plugin.Multilingual.CrossMultilingual.Current.CurrentCultureInfo = Plugin.Multilingual.CrossMultilingual.Current.DeviceCultureInfo;
             FormsDevice.Info = new PhoneInfo();
             FormsDevice.SetIdiom(TargetIdiom.Phone);
@@ -278,6 +279,14 @@ namespace SELRIREN.Stubs.Device
         /// </summary>
         void Tap(string wanted)
         {
+            // "tap TEXT #N" takes the Nth of the matches, in the order above.
+            var skip = 0;
+            var hash = wanted.LastIndexOf(" #", StringComparison.Ordinal);
+            if (hash > 0 && int.TryParse(wanted.Substring(hash + 2), out var nth) && nth > 0)
+            {
+                skip = nth - 1;
+                wanted = wanted.Substring(0, hash);
+            }
             var rendering = _screen.Render();
             var regions = _dialogs.Count > 0 ? new[] { Region.Dialog } : new[] { Region.Popup, Region.Menu, Region.Page };
             var disabled = false;
@@ -295,6 +304,7 @@ namespace SELRIREN.Stubs.Device
                                     disabled |= !chosen.Enabled || !target.Enabled;
                                     continue;
                                 }
+                                if (skip-- > 0) continue;
                                 chosen.Act();
                                 return;
                             }

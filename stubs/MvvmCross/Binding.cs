@@ -24,7 +24,8 @@ namespace MvvmCross.Converters
     public abstract class MvxValueConverter : IMvxValueConverter
     {
         public virtual object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value;
-        public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => value;
+        /// <summary>A converter that does not say how to convert back sends nothing back to the view model.</summary>
+        public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Xamarin.Forms.Binding.DoNothing;
     }
 
     public static class MvxValueConverterRegistry
@@ -126,13 +127,10 @@ namespace MvvmCross.Binding.BindingContext
             var converter = Converter == null ? null : new ConverterAdapter(Converter);
             if (Target is BindableObject bindable && property != null)
             {
-                var mode = ToFormsMode(BindingMode);
-                if (mode == Xamarin.Forms.BindingMode.Default) mode = property.DefaultBindingMode;
-                var binding = new Xamarin.Forms.Binding(SourcePath, mode, converter, ConverterParameter, source: source);
+                var binding = new Xamarin.Forms.Binding(SourcePath, ToFormsMode(BindingMode), converter, ConverterParameter, source: source);
                 if (FallbackValue != null) binding.FallbackValue = FallbackValue;
-                // Through a proxy: a value the view sets itself must not end the binding, as a Forms
-                // binding on the target would be ended.
-                return new BindingProxy(bindable, property, binding, mode).Remove;
+                bindable.SetBinding(property, binding);
+                return () => bindable.RemoveBinding(property);
             }
             // A plain property: follow the source's changes one way.
             var targetProperty = Target.GetType().GetProperty(TargetProperty) ?? throw new MissingMemberException(Target.GetType().Name, TargetProperty);
@@ -163,7 +161,8 @@ namespace MvvmCross.Binding.BindingContext
                 case MvvmCross.Binding.MvxBindingMode.OneWay: return Xamarin.Forms.BindingMode.OneWay;
                 case MvvmCross.Binding.MvxBindingMode.OneTime: return Xamarin.Forms.BindingMode.OneTime;
                 case MvvmCross.Binding.MvxBindingMode.OneWayToSource: return Xamarin.Forms.BindingMode.OneWayToSource;
-                default: return Xamarin.Forms.BindingMode.Default;
+                // MvvmCross binds a bindable property both ways unless told otherwise.
+                default: return Xamarin.Forms.BindingMode.TwoWay;
             }
         }
 
@@ -177,50 +176,6 @@ namespace MvvmCross.Binding.BindingContext
                 body = member.Expression;
             }
             return string.Join(".", names);
-        }
-
-        /// <summary>Holds the Forms binding and copies its value to the target (and back, two way).</summary>
-        sealed class BindingProxy : BindableObject
-        {
-            readonly BindableObject _target;
-            readonly BindableProperty _targetProperty;
-            readonly BindableProperty _value;
-            readonly Xamarin.Forms.BindingMode _mode;
-            bool _copying;
-
-            public BindingProxy(BindableObject target, BindableProperty targetProperty, Xamarin.Forms.Binding binding, Xamarin.Forms.BindingMode mode)
-            {
-                _target = target;
-                _targetProperty = targetProperty;
-                _mode = mode;
-                _value = BindableProperty.Create("Value", targetProperty.ReturnType, typeof(BindingProxy), targetProperty.DefaultValue, mode,
-                    propertyChanged: (b, o, n) => ((BindingProxy)b).Copy(() => _target.SetValue(_targetProperty, n)));
-                if (mode == Xamarin.Forms.BindingMode.OneWayToSource) SetValue(_value, target.GetValue(targetProperty));
-                SetBinding(_value, binding);
-                if (mode != Xamarin.Forms.BindingMode.OneWayToSource) Copy(() => _target.SetValue(_targetProperty, GetValue(_value)));
-                target.PropertyChanged += TargetChanged;
-            }
-
-            void TargetChanged(object sender, PropertyChangedEventArgs e)
-            {
-                if (e.PropertyName == _targetProperty.PropertyName
-                    && (_mode == Xamarin.Forms.BindingMode.TwoWay || _mode == Xamarin.Forms.BindingMode.OneWayToSource))
-                    Copy(() => SetValue(_value, _target.GetValue(_targetProperty)));
-            }
-
-            void Copy(Action copy)
-            {
-                if (_copying) return;
-                _copying = true;
-                try { copy(); }
-                finally { _copying = false; }
-            }
-
-            public void Remove()
-            {
-                _target.PropertyChanged -= TargetChanged;
-                RemoveBinding(_value);
-            }
         }
 
         sealed class ConverterAdapter : IValueConverter

@@ -1,7 +1,4 @@
-using MvvmCross;
-using MvvmCross.Navigation;
 using SELRIREN.Stubs.Device;
-using SELRIREN.ViewModels;
 using Xunit;
 
 namespace SELRIREN.Tests
@@ -9,11 +6,11 @@ namespace SELRIREN.Tests
     /// <summary>Inquiry check: a media licence by number, a media-content application, approved books by ISBN.</summary>
     public class InquiryCheckTests
     {
+        /// <summary>The app past its splash, with home's Inquiries button tapped.</summary>
         static Phone Open()
         {
             var phone = Harness.StartAtHome();
-            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<InquiryCheckViewModel>());
-            phone.WaitIdle();
+            phone.Run("tap Inquiries");
             return phone;
         }
 

@@ -1,8 +1,4 @@
-using MvvmCross;
-using MvvmCross.Navigation;
-using MvvmCross.ViewModels;
 using SELRIREN.Stubs.Device;
-using SELRIREN.ViewModels;
 using Xunit;
 
 namespace SELRIREN.Tests
@@ -10,30 +6,30 @@ namespace SELRIREN.Tests
     /// <summary>The licence and content service menus, the service cards from the API, a card's details.</summary>
     public class ServicesTests
     {
-        static Phone Open<TViewModel>(bool keepSettings = false) where TViewModel : IMvxViewModel
+        /// <summary>The app past its splash, with the home tile tapped.</summary>
+        static Phone Open(string tile, bool keepSettings = false)
         {
             var phone = Harness.StartAtHome(keepSettings);
-            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>());
-            phone.WaitIdle();
+            phone.Run("tap " + tile);
             return phone;
         }
 
         [Fact]
         public void LicenceServicesLeadToTheServicesCardsAndACardsDetails()
         {
-            var phone = Open<MediaLicenseServiceViewModel>();
+            var phone = Open("Media Licence Services");
             Assert.Contains("- ([image icon_media_license_services.png] | Media Activity Licence) | ([image icon_newspaper_magazine_license.png] | Newspaper and Magazine Licence)", phone.Screen());
 
             // The cards come from the server: a moment more for the answer on a busy machine.
             phone.Run(new[] { "tap Media Activity Licence", "wait 1" });
             var cards = phone.Screen();
-            Assert.Contains("(ServiceListPage, depth 2)", cards);
+            Assert.Contains("(ServiceListPage, depth 3)", cards);
             Assert.Contains("| New Media Licence |", cards);
             Assert.Contains("| Renew a Media Licence |", cards);
             Assert.DoesNotContain("No data available", cards);
 
             var details = phone.Run("tap New Media Licence");
-            Assert.Contains("=== New Media Licence (ServiceDetailsPage, depth 3) ===", details);
+            Assert.Contains("=== New Media Licence (ServiceDetailsPage, depth 4) ===", details);
             foreach (var text in new[] { "ML-NEW", "| Companies |", "| Individuals |", "| Submit the application online. |", "| Receive the licence by e-mail. |",
                 "| The applicant must be 21 years of age or older. |", "| At least five years of media experience. |", "| Copy of the trade licence |",
                 "3 working days", "Website, smart application", "| Service fees |", "1843 Transactions since 30/7/2017" })
@@ -55,23 +51,23 @@ namespace SELRIREN.Tests
         [Fact]
         public void ContentServicesLeadToTheServicesCards()
         {
-            var phone = Open<MediaContentServiceViewModel>();
+            var phone = Open("Media Content Services");
             phone.Run(new[] { "tap Printing Permit for Publications", "wait 1" });
             var cards = phone.Screen();
             Assert.Contains("| Printing Permit for Books |", cards);
             Assert.Contains("| Printing Permit for Maps and Other Publications |", cards);
 
             var details = phone.Run("tap Printing Permit for Maps");
-            Assert.Contains("=== Printing Permit for Maps and Other Publications (ServiceDetailsPage, depth 3) ===\nPT-MAP", details);
+            Assert.Contains("=== Printing Permit for Maps and Other Publications (ServiceDetailsPage, depth 4) ===\nPT-MAP", details);
         }
 
         [Fact]
         public void AServiceWithNoCardsShowsNoData()
         {
-            var phone = Open<MediaLicenseServiceViewModel>();
+            var phone = Open("Media Licence Services");
             phone.Run(new[] { "tap Press Card", "wait 1" });
             var cards = phone.Screen();
-            Assert.Contains("(ServiceListPage, depth 2)", cards);
+            Assert.Contains("(ServiceListPage, depth 3)", cards);
             Assert.Contains("No data available", cards);
         }
 
@@ -80,14 +76,14 @@ namespace SELRIREN.Tests
         {
             var phone = Harness.StartPhone();
             phone.OnMain(() => SELRIREN.Helpers.CultureSettings.DeviceCulture = "ar");
-            phone = Open<MediaLicenseServiceViewModel>(keepSettings: true);
+            phone = Open("خدمات الترخيص الإعلامي", keepSettings: true);
 
             phone.Run(new[] { "tap ترخيص نشاط إعلامي", "wait 1" });
             var cards = phone.Screen();
             Assert.Contains("| ترخيص إعلامي جديد |", cards);
 
             var details = phone.Run("tap ترخيص إعلامي جديد");
-            Assert.Contains("=== ترخيص إعلامي جديد (ServiceDetailsPage, depth 3) ===", details);
+            Assert.Contains("=== ترخيص إعلامي جديد (ServiceDetailsPage, depth 4) ===", details);
             Assert.Contains("- الشركات |", details);
             Assert.Contains("- الأفراد |", details);
             Assert.Contains("- رسوم الخدمة |", details);
@@ -100,7 +96,7 @@ namespace SELRIREN.Tests
         [Fact]
         public void OfflineTheServiceListSaysSoInsteadOfLoading()
         {
-            var phone = Open<MediaLicenseServiceViewModel>();
+            var phone = Open("Media Licence Services");
             phone.Run("offline");
             var screen = phone.Run("tap Media Activity Licence");
             Assert.Contains("Network error", screen);
