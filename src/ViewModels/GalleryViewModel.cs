@@ -30,6 +30,15 @@ namespace SELRIREN.ViewModels
         /// Which tab is showing; year changes reload this tab's list only.
         /// </summary>
         private string GallerySelectedTab = "Photos";
+
+        /// <summary>
+        /// The tab the page shows, set by its tab buttons.
+        /// </summary>
+        public string SelectedTemplate
+        {
+            get => GallerySelectedTab;
+            set => GallerySelectedTab = value;
+        }
         private MvxCommand<object> _galleryTappedCommand;
         private MvxCommand<object> _refreshCommand;
         private MvxCommand<object> _itemSelectedCommand;
@@ -63,7 +72,7 @@ namespace SELRIREN.ViewModels
 
         public override void ViewAppearing()
         {
-            base.ViewDisappearing();
+            base.ViewAppearing();
             // Subscribes on each appearing; ViewDisappearing releases the token, so each subscribe
             // pairs with one unsubscribe.
             _token = _messenger.Subscribe<YearMessage>(OnYearChanged);

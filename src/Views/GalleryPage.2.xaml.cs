@@ -13,6 +13,7 @@ using Plugin.Permissions.Abstractions;
 using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using i18n = SELRIREN.Resx.AppResources;
 
 namespace SELRIREN.Views
 {
@@ -20,38 +21,6 @@ namespace SELRIREN.Views
     [MvxContentPagePresentation(WrapInNavigationPage = false, NoHistory = true)]
 	public partial class GalleryPage : MvxContentPage<GalleryViewModel>
     {
-		public GalleryPage()
-		{
-			InitializeComponent();
-
-            if(BaseViewModel.SelectedLanguage.Equals(Constants.English)){
-                FlowListInbox.RowHeight = 320;
-            }
-            else 
-            {
-                FlowListInbox.RowHeight = 290;
-            }
-
-			if (FlowListInbox.Footer == null)
-				FlowListInbox.Footer = new SELRIREN.Views.LoadingFooter(Color.FromHex("#1C55A5"), "Loading Inbox");
-
-#if __IOS__
-            ImageViewer.EmptyIndicator.WidthRequest = ImageViewer.EmptyIndicator.Width;
-            ImageViewer.EmptyIndicator.HeightRequest = ImageViewer.EmptyIndicator.Height;
-            ImageViewer.LoadingPlaceholder = "PlaceHolder14";
-
-			btnStart.BackgroundColor = Color.FromHex("#01b13b"); 
-			btnStop.BackgroundColor = Color.Red;
-			btnStart.TextColor = Color.White;
-			btnStop.TextColor = Color.White;
-			btnStart.HeightRequest = 40; 
-			btnStop.HeightRequest = 40;
-			btnStop.Margin = new Thickness(25, 0, 0, 0);
-#endif
-
-        }
-
-		
 		async Task<bool> ShouldMakeCall()
 		{
 			bool answer = await DisplayAlert(null, i18n.MakeCallMsg , i18n.YesText, i18n.CancelText);

@@ -1,10 +1,14 @@
 using System;
 using System.Threading.Tasks;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Forms.Views;
+using SELRIREN.Animations;
 using SELRIREN.Behavior;
+using SELRIREN.Constants.Enums;
 using SELRIREN.Controls;
 using SELRIREN.Converters;
 using SELRIREN.Resx;
+using SELRIREN.Services.Common;
 using SELRIREN.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -42,6 +46,53 @@ namespace SELRIREN.Views
         public GalleryPage()
         {
             InitializeComponent();
+
+            FilterGallery.Clicked += (sender, e) =>
+            {
+                var animation = new MoveAnimation();
+                animation.PositionIn = MoveAnimationOptions.Center;
+                animation.PositionOut = MoveAnimationOptions.Center;
+                animation.DurationIn = 100;
+                animation.DurationOut = 300;
+                animation.ScaleIn = 1;
+                animation.ScaleOut = 1;
+                // The view model takes only the year messages tagged "Gallery".
+                PopUpPageService.Instance.PushModalAsync(new YearFilterPage("Gallery"), animation);
+            };
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            this.ClearAllBindings();
+            var set = this.CreateBindingSet<GalleryPage, GalleryViewModel>();
+            set.Bind(LV_Gallery_Photos).For(v => v.ItemsSource).To(vm => vm.ListPhotos);
+            set.Bind(LV_Gallery_Photos_Behavior).For(v => v.Command).To(vm => vm.ItemSelectedCommand);
+            set.Bind(LV_Gallery_Videos).For(v => v.ItemsSource).To(vm => vm.ListVideos);
+            set.Bind(Lbl_Photos_Selected_Year).For(v => v.Text).To(vm => vm.GallerySelectedYear);
+            set.Bind(Lbl_Videos_Selected_Year).For(v => v.Text).To(vm => vm.GallerySelectedYear);
+            set.Bind(LV_Photos_Loader).For(v => v.IsRunning).To(vm => vm.IsLoading);
+            set.Bind(LV_Videos_Loader).For(v => v.IsRunning).To(vm => vm.IsLoading);
+            set.Bind(Btn_Photos_LoadMore).For(v => v.Command).To(vm => vm.RefreshCommand);
+            set.Bind(Btn_Videos_LoadMore).For(v => v.Command).To(vm => vm.RefreshCommand);
+            set.Bind(TabPhotosCommand).For(v => v.Command).To(vm => vm.GalleryTappedCommand);
+            set.Bind(ImgBtn_Photos).For(v => v.Command).To(vm => vm.GalleryTappedCommand);
+            set.Bind(Btn_Photos).For(v => v.Command).To(vm => vm.GalleryTappedCommand);
+            set.Bind(TabVideosCommand).For(v => v.Command).To(vm => vm.GalleryTappedCommand);
+            set.Bind(ImgBtn_Videos).For(v => v.Command).To(vm => vm.GalleryTappedCommand);
+            set.Bind(Btn_Videos).For(v => v.Command).To(vm => vm.GalleryTappedCommand);
+            set.Apply();
+            BindGalleryResult(ViewModel.SelectedTemplate);
+        }
+
+        /// <summary>
+        /// The one "no data" label follows the list of the tab shown.
+        /// </summary>
+        private void BindGalleryResult(string tab)
+        {
+            var set = this.CreateBindingSet<GalleryPage, GalleryViewModel>();
+            set.Bind(LV_Gallery_Result).For(v => v.IsVisible).To("List" + tab + ".Count").WithConversion("Translate", "InvisibiltyBasedOnArrayCount");
+            set.Apply();
         }
 
         private void InitializeComponent()
@@ -230,6 +281,16 @@ namespace SELRIREN.Views
             };
         }
 
+        private object LoadPhotoItemTemplate()
+        {
+            return new GalleryItemTemplate().LoadDataTemplate();
+        }
+
+        private object LoadVideoItemTemplate()
+        {
+            return new gy { parentValues = new object[] { this } }.LoadDataTemplate();
+        }
+
         private ListView CreateGalleryList(Label selectedYearLabel, ActivityIndicator loader, EButton loadMoreButton, IValueConverter flowDirectionConverter)
         {
             var yearLabel = CreateHeaderLabel(LayoutOptions.Start);
@@ -324,7 +385,7 @@ namespace SELRIREN.Views
 
         /// <summary>
         /// Shows the videos loader for 150 ms and then always hides it, whatever the load state.
-        /// Both handlers await this, so a tab switch takes at least 150 ms before the paging reset.
+        /// Both handlers await this, so a tab switch takes at least 150 ms before the lists swap.
         /// </summary>
         private async Task Videos_FilterLoader()
         {
@@ -338,12 +399,6 @@ namespace SELRIREN.Views
             LV_Photos_Loader.IsVisible = true;
             await Task.Delay(150);
             LV_Photos_Loader.IsVisible = false;
-        }
-
-
-        private void Caption_Clicked(object sender, EventArgs e)
-        {
-            Description_Popup(SelectedParagraph);
         }
 
         /// <summary>
@@ -371,20 +426,8 @@ namespace SELRIREN.Views
                 LV_Gallery_Photos.IsVisible = true;
                 Lbl_Photos_Selected_Year.IsVisible = true;
                 Btn_Photos_LoadMore.IsVisible = true;
+                BindGalleryResult("Photos");
                 await Photos_FilterLoader();
-                // Checked again after the 150 ms pause, because a videos tap during the pause
-                // hides this list, and then paging is not reset.
-                if (LV_Gallery_Photos.IsVisible)
-                {
-                    // Paging resets to the first 12 items on the main thread. This tab's shown
-                    // total drops back to its first page, and the other tab's count is set to 12.
-                    await MainThread.InvokeOnMainThreadAsync(() =>
-                    {
-                        (this.BindingContext as GalleryViewModel).Photos_FirstTake = 12;
-                        (this.BindingContext as GalleryViewModel).Photos_TotalTake = (this.BindingContext as GalleryViewModel).Photos_FirstTake;
-                        (this.BindingContext as GalleryViewModel).Videos_CountTake = 12;
-                    });
-                }
             }
         }
 
@@ -414,17 +457,8 @@ namespace SELRIREN.Views
                 LV_Gallery_Videos.IsVisible = true;
                 Lbl_Videos_Selected_Year.IsVisible = true;
                 Btn_Videos_LoadMore.IsVisible = true;
+                BindGalleryResult("Videos");
                 await Videos_FilterLoader();
-                // Rechecked after the pause for the same reason as in PhotosClickedAsync.
-                if (LV_Gallery_Videos.IsVisible)
-                {
-                    await MainThread.InvokeOnMainThreadAsync(() =>
-                    {
-                        (this.BindingContext as GalleryViewModel).Videos_FirstTake = 12;
-                        (this.BindingContext as GalleryViewModel).Videos_TotalTake = (this.BindingContext as GalleryViewModel).Videos_FirstTake;
-                        (this.BindingContext as GalleryViewModel).Photos_CountTake = 12;
-                    });
-                }
             }
         }
     }
