@@ -111,6 +111,9 @@ namespace SELRIREN.Stubs.Device
         {
             // Forms.Init(activity) on Android.
             FormsDevice.PlatformServices = new PlatformServices(this);
+            // Forms keeps its animation ticker in a static: a phone started after another in the same
+            // process makes its own, on its own main thread.
+            typeof(Ticker).GetProperty(nameof(Ticker.Default)).SetValue(null, null);
             FormsDevice.Info = new PhoneInfo();
             FormsDevice.SetIdiom(TargetIdiom.Phone);
             FormsDevice.SetFlowDirection(FlowDirection.LeftToRight);
