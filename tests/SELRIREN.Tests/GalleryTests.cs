@@ -20,11 +20,11 @@ namespace SELRIREN.Tests
     {
         static readonly string ThisYear = DateTime.Now.Year.ToString();
 
-        /// <summary>The app on its home page, then the gallery as the home page's Gallery tile opens it.</summary>
+        /// <summary>The app on its home page, then the gallery from the home page's bottom bar.</summary>
         static Phone OpenGallery()
         {
             var phone = Harness.StartAtHome();
-            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<GalleryViewModel>());
+            phone.Run("tap icon_photos.png");
             return phone;
         }
 
@@ -94,8 +94,8 @@ namespace SELRIREN.Tests
         [Fact]
         public void AlbumsAreGroupedByTitleNewestFirstAndPagedByFiveAfterGrouping()
         {
-            var phone = Harness.StartAtHome();
-            var gallery = phone.OnMain(() => Mvx.IoCProvider.Resolve<IApiService>().Gallery);
+            Harness.StartPhone();
+            var gallery = Mvx.IoCProvider.Resolve<IApiService>().Gallery;
             var year = DateTime.Now.Year;
 
             var first = gallery.GetAllPhotosAsync(year, 0).Result.Body;
