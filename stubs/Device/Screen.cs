@@ -55,6 +55,8 @@ namespace SELRIREN.Stubs.Device
         List<Page> _shown = new List<Page>();
         readonly ConditionalWeakTable<Element, Dictionary<object, (DataTemplate, View)>> _rows =
             new ConditionalWeakTable<Element, Dictionary<object, (DataTemplate, View)>>();
+        readonly ConditionalWeakTable<ListView, Dictionary<object, Cell>> _cells =
+            new ConditionalWeakTable<ListView, Dictionary<object, Cell>>();
 
         public Screen(Phone phone)
         {
@@ -187,6 +189,19 @@ namespace SELRIREN.Stubs.Device
                 _rendered.Add(element, null);
                 section.Render();
             }
+        }
+
+        /// <summary>
+        /// A list's cell for the item, kept as a renderer keeps its rows: a list that recycles its cells
+        /// makes a new one each time it is asked.
+        /// </summary>
+        internal Cell RowCell(ListView list, object item, Func<Cell> make)
+        {
+            if (list.CachingStrategy == ListViewCachingStrategy.RetainElement) return make();
+            var cells = _cells.GetOrCreateValue(list);
+            var key = item ?? "";
+            if (!cells.TryGetValue(key, out var cell)) cells[key] = cell = make();
+            return cell;
         }
 
         /// <summary>The content made from an items control's template for the item, kept as a renderer keeps its rows.</summary>
@@ -575,8 +590,8 @@ namespace SELRIREN.Stubs.Device
             {
                 for (var i = 0; i < items.Count; i++)
                 {
-                    var cell = items[i];
                     var index = i;
+                    var cell = _screen.RowCell(list, items.ListProxy[i], () => items[index]);
                     Row(on => WalkCell(cell, on), enabled, () => list.NotifyRowTapped(index, cell));
                 }
             }
