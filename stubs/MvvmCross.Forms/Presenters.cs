@@ -27,7 +27,6 @@ namespace MvvmCross.Forms.Presenters.Attributes
     {
         public bool WrapInNavigationPage { get; set; } = true;
         public bool NoHistory { get; set; }
-        public bool Animated { get; set; } = true;
         public string Title { get; set; }
     }
 
@@ -100,7 +99,7 @@ namespace MvvmCross.Forms.Presenters
                 default:
                     var navigation = (root?.Detail ?? application.MainPage) as NavigationPage;
                     if (navigation != null)
-                        navigation.PushAsync(page, attribute?.Animated ?? true);
+                        navigation.PushAsync(page);
                     else if (root != null)
                         root.Detail = new NavigationPage(page);
                     else
