@@ -126,21 +126,31 @@ namespace SELRIREN.Stubs.Device
         }
 
         readonly ConditionalWeakTable<WebView, WebViewSource> _loaded = new ConditionalWeakTable<WebView, WebViewSource>();
+        readonly ConditionalWeakTable<SELRIREN.Controls.HBWebView, string> _loadedDocuments = new ConditionalWeakTable<SELRIREN.Controls.HBWebView, string>();
 
         /// <summary>
         /// The renderer's part in a web view's loading: a web view on screen with a new source goes to
         /// it, Navigating then Navigated with its address (an HTML source's base URL), as Android's does.
+        /// The app's HBWebView (src/Droid/Controls/HBWebViewRenderer.cs) loads the document it holds
+        /// the same way; no script runs here.
         /// </summary>
         void LoadWebViews(List<Page> pages)
         {
-            var views = new List<WebView>();
+            var views = new List<Element>();
             void Find(Element element)
             {
-                if (element is WebView found) views.Add(found);
+                if (element is WebView || element is SELRIREN.Controls.HBWebView) views.Add(element);
                 foreach (var child in ((IElementController)element).LogicalChildren) Find(child);
             }
             pages.ForEach(Find);
-            foreach (var web in views)
+            foreach (var hybrid in views.OfType<SELRIREN.Controls.HBWebView>())
+            {
+                if (hybrid.Uri == null || (_loadedDocuments.TryGetValue(hybrid, out var document) && document == hybrid.Uri)) continue;
+                _loadedDocuments.AddOrUpdate(hybrid, hybrid.Uri);
+                _phone.Guard(() => hybrid.InvokeNavigating());
+                _phone.Guard(() => hybrid.InvokeNavigated());
+            }
+            foreach (var web in views.OfType<WebView>())
             {
                 var source = web.Source;
                 if (source == null || (_loaded.TryGetValue(web, out var last) && last == source)) continue;

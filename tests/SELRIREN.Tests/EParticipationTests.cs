@@ -98,6 +98,7 @@ namespace SELRIREN.Tests
             Assert.Contains("== popup ==", meter);
             Assert.Contains("id='happiness-meter-widget-web-script'", meter);
             Assert.Contains("data-language='en'", meter);
+            Assert.DoesNotContain("<busy>", meter);
             Assert.DoesNotContain("== popup ==", phone.Run("back"));
         }
     }
