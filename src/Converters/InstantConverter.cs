@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Plugin.Multilingual;
 using SELRIREN.Helpers;
 using Xamarin.Forms;
 
@@ -16,9 +17,9 @@ namespace SELRIREN.Converters
             switch (parameter as string)
             {
                 case "DateTimeFormat":
-                    // SharePoint dates come as text; rows show the day, month and year.
+                    // SharePoint dates come as text; rows show the day, month and year in the app's language.
                     return DateTime.TryParse(value?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)
-                        ? date.ToString("dd MMM yyyy", CultureInfo.CurrentUICulture) : value;
+                        ? date.ToString("dd MMM yyyy", CrossMultilingual.Current.CurrentCultureInfo) : value;
                 case "ListItemFrame":
                     return new Thickness(25, 5, 10, 5);
                 case "ListItemCImgTranslationX":

@@ -272,10 +272,11 @@ namespace SELRIREN.Stubs.Device
 
 
         /// <summary>
-        /// `tap TEXT`: a dialog's choice when a dialog is open; else the first match in the popup, the
-        /// drawer, then the page; within each, buttons (and tabs, switches), tappable views, toolbar
-        /// items, then list rows (where something tappable inside the row that matches comes first).
-        /// An exact text beats a containing one, and one with the same case beats one without.
+        /// `tap TEXT`: a dialog's choice when a dialog is open; else the first match in the popup when
+        /// one is open (it covers the page), else in the drawer, then the page; within each, buttons
+        /// (and tabs, switches), tappable views, toolbar items, then list rows (where something
+        /// tappable inside the row that matches comes first). An exact text beats a containing one,
+        /// and one with the same case beats one without.
         /// </summary>
         void Tap(string wanted)
         {
@@ -288,7 +289,8 @@ namespace SELRIREN.Stubs.Device
                 wanted = wanted.Substring(0, hash);
             }
             var rendering = _screen.Render();
-            var regions = _dialogs.Count > 0 ? new[] { Region.Dialog } : new[] { Region.Popup, Region.Menu, Region.Page };
+            var regions = _dialogs.Count > 0 ? new[] { Region.Dialog }
+                : PopUps.Pages.Count > 0 ? new[] { Region.Popup } : new[] { Region.Menu, Region.Page };
             var disabled = false;
             if (wanted.Length > 0)
                 foreach (var region in regions)

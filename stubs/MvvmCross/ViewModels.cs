@@ -7,16 +7,24 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using MvvmCross.IoC;
 using MvvmCross.Navigation;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace MvvmCross.ViewModels
 {
     public abstract class MvxNotifyPropertyChanged : INotifyPropertyChanged
     {
+        /// <summary>The UI thread's dispatcher of the app the object was made in, as the platform's setup gives it.</summary>
+        readonly IPlatformServices _mainThread = Device.PlatformServices;
+
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>Raised on the UI thread, as MvvmCross does by default: at once there, else dispatched to it.</summary>
         public virtual void RaisePropertyChanged([CallerMemberName] string whichProperty = "")
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(whichProperty));
+            var args = new PropertyChangedEventArgs(whichProperty);
+            if (_mainThread.IsInvokeRequired) _mainThread.BeginInvokeOnMainThread(() => PropertyChanged?.Invoke(this, args));
+            else PropertyChanged?.Invoke(this, args);
         }
 
         protected virtual bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)

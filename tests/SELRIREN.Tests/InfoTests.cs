@@ -81,11 +81,9 @@ namespace SELRIREN.Tests
             var phone = Harness.StartAtHome();
             Assert.Contains("Government Communication Award", phone.Run("tap IGCC"));
 
-            var opened = Regex.Match(phone.Run("tap Download the nomination form"), "opened (\\S+)").Groups[1].Value;
-            Assert.Equal("Docs/igcc_sharja.docx", opened);
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "SELRIREN.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            Assert.True(File.Exists(Path.Combine(root, "src", "Droid", "Assets", opened)));
+            var opened = Regex.Match(phone.Run("tap Download the nomination form"), "opened (.+)").Groups[1].Value;
+            Assert.EndsWith(Path.Combine("Assets", "Docs", "igcc_sharja.docx"), opened);
+            Assert.True(File.Exists(opened));
         }
 
         [Fact]

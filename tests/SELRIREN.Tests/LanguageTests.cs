@@ -31,6 +31,7 @@ namespace SELRIREN.Tests
             var arabic = phone.Run("wait 6");
             Assert.Contains("آخر الأخبار", arabic);
             Assert.Contains("صدور تقرير الإحصاءات الإعلامية", arabic);
+            Assert.Contains("07 أكتوبر", arabic);
             Assert.DoesNotContain("Latest News", arabic);
             Assert.Equal("ar", CultureSettings.DeviceCulture);
             Assert.Equal(FlowDirection.RightToLeft, phone.OnMain(() => phone.App.MainPage.FlowDirection));
