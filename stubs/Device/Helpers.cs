@@ -1,8 +1,9 @@
 // Stands in for src/Droid/Helpers: the device side of the app's platform interfaces, registered
 // with DependencyService as the Android head does. IPopUpPageService shows a page over the current
 // one as an Android dialog would (the page beneath stays); IDownloader downloads into a folder and
-// "opens" a file or a bundled asset by printing its path; IAppVersionAndBuild gives the app's version; IImageResizer
-// hands the image's bytes back unchanged (nothing is drawn here). IPathManager is iOS only.
+// "opens" a file or a bundled asset by printing its path; IAppVersionAndBuild gives the app's
+// version; IImageResizer hands the image's bytes back unchanged (nothing is drawn here).
+// IPathManager is iOS only.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -136,12 +137,7 @@ namespace SELRIREN.Stubs.Device
         /// Opens a file bundled with the app, from the Android head's assets (copied next to the phone):
         /// prints "opened PATH". A missing asset opens nothing.
         /// </summary>
-        public void OpenAssetsFileAsync(string filePath)
-        {
-            var asset = Path.Combine(AppContext.BaseDirectory, "Assets", filePath);
-            if (!File.Exists(asset)) return;
-            _phone.Print("opened " + asset);
-        }
+        public void OpenAssetsFileAsync(string filePath) => OpenFileAsync(Path.Combine(AppContext.BaseDirectory, "Assets", filePath));
     }
 
     /// <summary>The app's version as the Android package gives it, and a device id kept next to the settings.</summary>
