@@ -37,24 +37,27 @@ namespace SELRIREN.Droid.Helpers
 
             try
             {
-                // The client is static, so it is shared by all instances and calls. Completed is
-                // hooked only when a new client is built, so it fires once per download.
+                // The client is static, so it is shared by all instances and calls. Completed and
+                // the progress handler are hooked only when a new client is built, so a download's
+                // progress and its end are each reported once.
                 if (webClient == null)
                 {
                     webClient = new WebClient();
                     webClient.DownloadFileCompleted += Completed;
-                }
-                webClient.DownloadProgressChanged += (s, e) =>
-                {
+                    webClient.DownloadProgressChanged += (s, e) =>
+                    {
 
-                    OnProgressChanged(this, new DownloadEventArgs(e.ProgressPercentage));
-                };
+                        OnProgressChanged(this, new DownloadEventArgs(e.ProgressPercentage));
+                    };
+                }
 
 
                 // Whitespace is stripped from the file name, so "my file.pdf" is saved as
-                // "myfile.pdf".
-                localPath = System.IO.Path.Combine(path, Regex.Replace(System.IO.Path.GetFileName(url), @"\s+", ""));
-                webClient.DownloadFileAsync(new System.Uri(url), localPath);
+                // "myfile.pdf". The shared path is set only once the client has taken the
+                // download, so a busy client that throws leaves the running download's path.
+                var filePath = System.IO.Path.Combine(path, Regex.Replace(System.IO.Path.GetFileName(url), @"\s+", ""));
+                webClient.DownloadFileAsync(new System.Uri(url), filePath);
+                localPath = filePath;
             }
             catch (Exception ex)
             {
