@@ -26,7 +26,7 @@ namespace SELRIREN.Droid.Helpers
                 InJustDecodeBounds = false,
                 InPurgeable = true
             };
-            Stream imageStream = new URL(url).OpenStream();
+            using (Stream imageStream = new URL(url).OpenStream())
             using (Android.Graphics.Bitmap originalImage = Android.Graphics.BitmapFactory.DecodeStream(imageStream, null, options))
             {
                 if (originalImage != null)
@@ -38,11 +38,14 @@ namespace SELRIREN.Droid.Helpers
                     int width = (int)(ratio * originalSize.Width);
                     int height = (int)(ratio * originalSize.Height);
                     var newImage = Android.Graphics.Bitmap.CreateScaledBitmap(originalImage, width, height, false);
-                    originalImage.Recycle();
                     using (MemoryStream ms = new MemoryStream())
                     {
                         // JPEG at quality 80 drops any transparency.
                         newImage.Compress(Android.Graphics.Bitmap.CompressFormat.Jpeg, 80, ms);
+                        // At an unchanged size the scaled bitmap is the original itself, so both
+                        // are recycled only once compressed.
+                        originalImage.Recycle();
+                        newImage.Recycle();
                         return ms.ToArray();
                     }
                 }
@@ -61,6 +64,8 @@ namespace SELRIREN.Droid.Helpers
             using (MemoryStream ms = new MemoryStream())
             {
                 resizedImage.Compress(Bitmap.CompressFormat.Jpeg, 100, ms);
+                originalImage.Recycle();
+                resizedImage.Recycle();
                 return ms.ToArray();
             }
         }
