@@ -104,14 +104,15 @@ namespace SELRIREN.Droid.Helpers
                 //Default Animation
                 if (_moveAnimation.PositionIn == SELRIREN.Constants.Enums.MoveAnimationOptions.Bottom)
                 {
-                    // WindowAnimations takes a style resource id. Bottom picks one style, and
-                    // every other position picks the other.
-                    _dialog.Window.Attributes.WindowAnimations = 2131689673;
+                    // WindowAnimations takes a style resource id. Bottom slides the window in
+                    // from the bottom edge, and every other position takes the dialog's zoom from
+                    // the centre. Both are the platform's own styles, whose ids are fixed.
+                    _dialog.Window.Attributes.WindowAnimations = Android.Resource.Style.AnimationInputMethod;
 
                 }
                 else
                 {
-                    _dialog.Window.Attributes.WindowAnimations = 2131689671;
+                    _dialog.Window.Attributes.WindowAnimations = Android.Resource.Style.AnimationDialog;
                 }
 
 
@@ -169,7 +170,7 @@ namespace SELRIREN.Droid.Helpers
                 _dialog.RequestWindowFeature(1);
                 _dialog.SetCancelable(true);
                 _dialog.SetContentView(view);
-                _dialog.Window.Attributes.WindowAnimations = 2131689673;
+                _dialog.Window.Attributes.WindowAnimations = Android.Resource.Style.AnimationInputMethod;
 
                 var window = _dialog.Window;
                 window.SetLayout(Android.Views.ViewGroup.LayoutParams.MatchParent, Android.Views.ViewGroup.LayoutParams.WrapContent);
