@@ -46,8 +46,10 @@ namespace SELRIREN.Droid.Helpers
                     webClient.DownloadFileCompleted += Completed;
                     webClient.DownloadProgressChanged += (s, e) =>
                     {
-
-                        OnProgressChanged(this, new DownloadEventArgs(e.ProgressPercentage));
+                        // A page that is left during a download drops its handler, and the
+                        // download goes on.
+                        if (OnProgressChanged != null)
+                            OnProgressChanged(this, new DownloadEventArgs(e.ProgressPercentage));
                     };
                 }
 
