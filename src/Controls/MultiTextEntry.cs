@@ -17,11 +17,18 @@ namespace SELRIREN.Controls
             set { SetValue(NextEntryProperty, value); }
         }
 
+        bool completedHandled;
+
         protected override void OnPropertyChanged([CallerMemberName]string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
 
-            Completed += (sender, e) => OnNext();
+            // This runs on every property change, so the handler is added on the first one only.
+            if (!completedHandled)
+            {
+                completedHandled = true;
+                Completed += (sender, e) => OnNext();
+            }
         }
 
         public void OnNext()

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using SELRIREN.Controls;
 using SELRIREN.Stubs.Device;
 using Xamarin.Forms;
 using Xunit;
@@ -33,7 +34,18 @@ namespace SELRIREN.Tests
             var before = Directory.Exists(Harness.MailDir) ? Directory.GetFiles(Harness.MailDir).Length : 0;
 
             Assert.Contains("~(Send)", phone.Screen());
+            var focused = new List<string>();
+            phone.OnMain(() =>
+            {
+                var page = ((NavigationPage)((FlyoutPage)phone.App.MainPage).Detail).CurrentPage;
+                var body = page.FindByName<MultiTextEntry>("TxtEntryBody");
+                body.NextEntry = page.FindByName<TextEntry>("TxtEntryName");
+                body.NextEntry.FocusChangeRequested += (s, e) => focused.Add("Name");
+                page.FindByName<TextEntry>("TxtEntryEMailId").FocusChangeRequested += (s, e) => focused.Add("Email");
+                return true;
+            });
             var filled = phone.Run(Fill("sam@example.com"));
+            Assert.Equal(new[] { "Email", "Name" }, focused);
             Assert.Contains("\n(Send)", filled.Substring(filled.LastIndexOf("===", StringComparison.Ordinal)));
             var sent = phone.Run("tap Send");
 
