@@ -77,6 +77,7 @@ namespace SELRIREN.Tests
             var good = phone.Run("type Email sam@example.com");
             Assert.DoesNotContain("Invalid format", good);
             Assert.Contains("\n(Send)", good);
+            Assert.DoesNotContain("Invalid format", phone.Run("type Email Sam.Writer@Example.com"));
 
             var emptied = phone.Run("type Subject  ");
             Assert.Contains("[entry Subject: ]\nThis field is required", emptied);

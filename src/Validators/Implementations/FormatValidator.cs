@@ -19,10 +19,11 @@ namespace SELRIREN.Validators.Implementations
             if (!string.IsNullOrEmpty(value))
             {
                 // Any Type containing "Email" replaces Format, so a Format set by the caller is
-                // ignored.
-                if (Type.Contains("Email"))
+                // ignored; the e-mail pattern takes letters in either case. Without a Type, Format
+                // is used as set.
+                if (Type != null && Type.Contains("Email"))
                 {
-                    Format = @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z";
+                    Format = @"(?i)\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z";
                 }
                 // Without anchors in Format, IsMatch succeeds on a match anywhere in the value.
                 Regex regex = new Regex(Format);
