@@ -34,8 +34,8 @@ namespace SELRIREN.Controls
             // This compares references; two equal strings held in different objects still reload.
             if (oldValue == newValue) return;
             var ctrl = (LoaderImage)bindable;
-            // Not awaited, so a later Url change can start before an earlier one finishes, and the
-            // last load to complete sets the image.
+            // Not awaited, so a later Url change can start before an earlier one finishes; only
+            // the load of the current Url sets the image and hides the spinner.
             ctrl.UrlChangedAsync();
         }
 
@@ -44,7 +44,20 @@ namespace SELRIREN.Controls
             // Visibility is set here and after the await, so the change must begin on the UI
             // thread.
             LoadingIndicator.IsVisible = true;
-            CImage.Source = await ResizeImage(Url);
+            var url = Url;
+            ImageSource source;
+            try
+            {
+                source = await ResizeImage(url);
+            }
+            catch (Exception)
+            {
+                // An image that cannot be loaded shows the default image.
+                source = "default_gallery_image.jpg";
+            }
+            if (url != Url)
+                return;
+            CImage.Source = source;
             LoadingIndicator.IsVisible = false;
 
         }
@@ -54,8 +67,8 @@ namespace SELRIREN.Controls
             // Resizing runs on a thread-pool thread to keep the UI thread free.
             var imageSource = await Task.Run(async () =>
             {
-                // Throws if no IImageResizer implementation is registered; the exception is then
-                // lost because UrlChangedAsync is not awaited.
+                // Throws if no IImageResizer implementation is registered; UrlChangedAsync then
+                // shows the default image.
                 var data = await DependencyService.Get<IImageResizer>().MaxResizeImage(url, 400, 400);
                 var resizedImage = data;
                 // The factory opens a new stream over the same bytes each time, so the source can
