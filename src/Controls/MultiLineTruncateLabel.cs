@@ -14,7 +14,7 @@ namespace SELRIREN.Controls
 
         /// <summary>
         /// CharLength and IsTruncate are strings that are parsed later. They must hold an integer
-        /// and "true" or "false".
+        /// and "true" or "false"; an unset IsTruncate counts as "false".
         /// </summary>
         public static BindableProperty CharLengthProperty =
                 BindableProperty.Create("CharLength", typeof(string), typeof(MultiLineTruncateLabel), null, BindingMode.TwoWay);
@@ -57,7 +57,7 @@ namespace SELRIREN.Controls
                 // IsTruncate is "true". Shorter text is kept whole and still gets the suffix.
                 Text = TextString.Substring(0, Math.Min(TextString.Length, Int32.Parse(CharLength)));
 
-                if (Boolean.Parse(IsTruncate))
+                if (Convert.ToBoolean(IsTruncate))
                 {
                     Text += "...";
                 }
