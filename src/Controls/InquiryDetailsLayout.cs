@@ -994,9 +994,8 @@ namespace SELRIREN.Controls
                     #endregion
 
 
-                    // The Arabic and English area are both gated on the English value. A blank
-                    // DistributionAreaEn hides the card even when DistributionAreaAr has text.
-                    if (MediaLicenseItem.CirculationNewspaperMagazinePermit.DistributionAreaEn != "")
+                    // The card is gated on the area of the current language, the one it shows.
+                    if ((Resx.AppResources.Culture.Name.Contains("ar") ? MediaLicenseItem.CirculationNewspaperMagazinePermit.DistributionAreaAr : MediaLicenseItem.CirculationNewspaperMagazinePermit.DistributionAreaEn) != "")
                     {
                         #region DistributionAreaEn
                         var frmDistributionAreaEn = getContentLayout();
