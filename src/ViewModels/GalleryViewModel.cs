@@ -46,6 +46,10 @@ namespace SELRIREN.ViewModels
         private bool _isLoading;
         private bool _isVisibleLV;
         private int _gallerySelectedYear;
+        /// <summary>
+        /// Counts the clears: a load begun before the latest clear is stale and appends nothing.
+        /// </summary>
+        private int _clears;
 
         private readonly ObservableCollection<PhotoItem> _listPhotos =
             new ObservableCollection<PhotoItem>();
@@ -162,18 +166,22 @@ namespace SELRIREN.ViewModels
 
         /// <summary>
         /// Fire-and-forget load: appends the page for the given year after skipping skipCount
-        /// items. Exceptions from the call are not caught by any caller.
+        /// items. Exceptions from the call are not caught by any caller. It runs on the UI thread,
+        /// which the bound lists must change on.
         /// </summary>
         private async void getAllPhotosAsync(int year, int skipCount)
         {
             if (App.isNetworkConnected())
             {
-                await Task.Run(async () =>
+                var clears = _clears;
+                await Xamarin.Forms.Device.InvokeOnMainThreadAsync(async () =>
                 {
                     // The list is hidden and the spinner shown for the duration of the request.
                     IsVisibleLV = false;
                     IsLoading = true;
                     var result = await _api.Gallery.GetAllPhotosAsync(year, skipCount);
+                    // Another year or tab cleared the lists meanwhile; its own load ends loading.
+                    if (clears != _clears) return;
                     // A null body adds nothing but still ends loading below.
                     result.Body?.ForEach(lp => ListPhotos.Add(lp));
                     IsVisibleLV = true;
@@ -191,6 +199,7 @@ namespace SELRIREN.ViewModels
 
         private void ClearAll()
         {
+            _clears++;
             ListPhotos.Clear();
             ListVideos.Clear();
         }
@@ -202,11 +211,13 @@ namespace SELRIREN.ViewModels
         {
             if (App.isNetworkConnected())
             {
-                await Task.Run(async () =>
+                var clears = _clears;
+                await Xamarin.Forms.Device.InvokeOnMainThreadAsync(async () =>
                 {
                     IsVisibleLV = false;
                     IsLoading = true;
                     var result = await _api.Gallery.GetAllVideosAsync(year, skipCount);
+                    if (clears != _clears) return;
                     result.Body?.ForEach(lv => ListVideos.Add(lv));
                     IsVisibleLV = true;
                     IsLoading = false;

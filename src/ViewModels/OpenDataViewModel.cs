@@ -29,6 +29,10 @@ namespace SELRIREN.ViewModels
         private readonly IMvxNavigationService _navigationService;
         private readonly IMvxMessenger _messenger;
         private int selectedYear = DateTime.Now.Year;
+        /// <summary>
+        /// Counts the loads begun: only the latest fills the list.
+        /// </summary>
+        private int _loads;
 
         public OpenDataViewModel(IMvxNavigationService navigationService, IMvxMessenger messenger, IApiService apiService)
         {
@@ -140,22 +144,23 @@ namespace SELRIREN.ViewModels
         }
 
         /// <summary>
-        /// async void: callers cannot await it, so quick year changes can run overlapping loads
-        /// that each clear and refill the same collection.
+        /// async void: callers cannot await it, so quick year changes can run overlapping loads;
+        /// an earlier one that answers after a later one has begun leaves the list to it.
         /// </summary>
         async void getAllOpenDataAsync(int year)
         {
             if (App.isNetworkConnected())
             {
-                // This body runs on a thread-pool thread, so the collection and property changes
-                // are raised off the UI thread.
-                await Task.Run(async () =>
+                var load = ++_loads;
+                // This body runs on the UI thread, which the bound collection must change on.
+                await Device.InvokeOnMainThreadAsync(async () =>
                 {
                     IsVisibleLV = false;
                     IsLoading = true;
                     _listPublications.Clear();
 
                     HttpOperationResponse<IList<OpenDataItem>> result = await _api.OpenData.GetAllOpenDataAsync(year);
+                    if (load != _loads) return;
                     var pList = result.Body;
                     if (pList != null)
                     {

@@ -28,7 +28,7 @@ namespace SELRIREN.Tests
             return phone;
         }
 
-        /// <summary>The screen once it shows the text: the lists load off the main thread, so a slow server answers after the phone is idle.</summary>
+        /// <summary>The screen once it shows the text: the lists fill when the server answers, which a slow server does after the phone is idle.</summary>
         static string ScreenWith(Phone phone, string text)
         {
             for (var tries = 0; tries < 40 && !phone.Screen().Contains(text); tries++) Thread.Sleep(250);
@@ -142,6 +142,20 @@ namespace SELRIREN.Tests
             phone.OnMain(() => { Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new YearMessage(this, 2018, "News")); return 0; });
             Assert.Equal(DateTime.Now.Year, Gallery(phone).GallerySelectedYear);
             Assert.Contains("International Book Fair", phone.Run("wait 1"));
+
+            // Two gallery years in a row: the first year's late answer is dropped, and the bound list changes on the main thread only.
+            var offMain = 0;
+            Gallery(phone).ListPhotos.CollectionChanged += (s, e) => { if (!phone.MainLoop.IsMainThread) offMain++; };
+            phone.OnMain(() =>
+            {
+                var messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
+                messenger.Publish(new YearMessage(this, 2018, "Gallery"));
+                messenger.Publish(new YearMessage(this, DateTime.Now.Year, "Gallery"));
+                return 0;
+            });
+            phone.Run("wait 1");
+            Assert.Equal(new[] { "National Day Coverage", "Youth Media Forum", "International Book Fair" }, Gallery(phone).ListPhotos.Select(a => a.Title));
+            Assert.Equal(0, offMain);
 
             phone.Run("offline");
             var offline = phone.Run("tap Videos");

@@ -1,6 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using MvvmCross;
+using MvvmCross.Plugin.Messenger;
+using SELRIREN.Messenger;
 using SELRIREN.Stubs.Device;
+using SELRIREN.ViewModels;
+using Xamarin.Forms;
 using Xunit;
 
 namespace SELRIREN.Tests
@@ -52,6 +58,22 @@ namespace SELRIREN.Tests
 
             Assert.Contains("No records found for the year '2019'", screen);
             Assert.DoesNotContain("(Download)", screen);
+
+            // Two years in a row: only the latter year's files are listed, and the bound list changes on the main thread only.
+            var year = DateTime.Now.Year;
+            var openData = phone.OnMain(() => (OpenDataViewModel)((NavigationPage)((FlyoutPage)Application.Current.MainPage).Detail).CurrentPage.BindingContext);
+            var offMain = 0;
+            openData.ListPublications.CollectionChanged += (s, e) => { if (!phone.MainLoop.IsMainThread) offMain++; };
+            phone.OnMain(() =>
+            {
+                var messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
+                messenger.Publish(new YearMessage(this, 2018, "OpenData"));
+                messenger.Publish(new YearMessage(this, year, "OpenData"));
+                return 0;
+            });
+            phone.Run("wait 1");
+            Assert.Equal(new[] { "Media Licences Issued " + year, "Book Permits Statistics " + year, "Customer Happiness Index" }, openData.ListPublications.Select(d => d.DocNameEN));
+            Assert.Equal(0, offMain);
         }
     }
 }
