@@ -70,13 +70,13 @@ namespace SELRIREN.ViewModels
         }
 
         /// <summary>
-        /// IsEnabled is set back to true right after Navigate is called without awaiting it, so the
-        /// disable only lasts for the synchronous part of the call.
+        /// The list stays disabled until the navigation is done, so a second quick tap opens no
+        /// second details page.
         /// </summary>
-        private void OnItemSelected(ServiceCard scard)
+        private async void OnItemSelected(ServiceCard scard)
         {
             IsEnabled = false;
-            _navigationService.Navigate<ServiceDetailsViewModel, ServiceCard>(scard);
+            await _navigationService.Navigate<ServiceDetailsViewModel, ServiceCard>(scard);
             IsEnabled = true;
         }
 
