@@ -34,8 +34,8 @@ namespace SELRIREN.Services
                 // The mail server is the setting SELRIREN_SMTP ("host:port"), as the base URLs in
                 // Constants are; by default the mailbox on this machine.
                 var server = (Environment.GetEnvironmentVariable("SELRIREN_SMTP") ?? "127.0.0.1:2525").Split(':');
-                MailMessage email = new MailMessage();
-                SmtpClient smtp = new SmtpClient(server[0]);
+                using MailMessage email = new MailMessage();
+                using SmtpClient smtp = new SmtpClient(server[0]);
                 email.From = new MailAddress(from);
                 email.To.Add("info@contact.example");
                 email.Subject = subject;
