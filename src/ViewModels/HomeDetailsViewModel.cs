@@ -28,6 +28,10 @@ namespace SELRIREN.ViewModels
         private bool _isLoading;
         private bool _isShowWaiting;
         private int _cvPosition;
+        /// <summary>
+        /// Counts the news loads begun: only the latest fills the list.
+        /// </summary>
+        private int _newsLoads;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="T:SELRIREN.ViewModels.HomeDetailsViewModel"/> class.
@@ -236,7 +240,9 @@ namespace SELRIREN.ViewModels
                 IsLoading = true;
                 ListNews.Clear();
 
+                var load = ++_newsLoads;
                 var response = await _api.Home.GetTopNewsAsync(year);
+                if (load != _newsLoads) return;
                 response.Body?.ForEach(lp =>
                 {
                     ListNews.Add(lp);
@@ -297,8 +303,9 @@ namespace SELRIREN.ViewModels
                 }
 
 
-                // The callback runs on a thread-pool thread and sets CVPosition from there.
-                CVTimer = new System.Threading.Timer((object stateInfo) =>
+                // The callback runs on a thread-pool thread and moves CVPosition on the UI thread,
+                // where ListEvents changes.
+                CVTimer = new System.Threading.Timer((object stateInfo) => Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                 {
 
                     if (ListEvents != null)
@@ -316,7 +323,7 @@ namespace SELRIREN.ViewModels
                         }
                     }
 
-                }, null, 5000, 2500);
+                }), null, 5000, 2500);
             }
             catch (Exception)
             {

@@ -40,6 +40,10 @@ namespace SELRIREN.ViewModels
         private bool _isVisibleLV;
         private string _selectedTab;
         private string _listResult;
+        /// <summary>
+        /// Count the news and the events loads begun: only the latest of each fills its list.
+        /// </summary>
+        private int _newsLoads, _eventsLoads;
 
         private ObservableCollection<Models.NewsItem> _listNews = new ObservableCollection<Models.NewsItem>();
         private ObservableCollection<Models.EventsItem> _listEvents = new ObservableCollection<Models.EventsItem>();
@@ -164,7 +168,9 @@ namespace SELRIREN.ViewModels
                 // empty and the ListResult text shows.
                 ListNews.Clear();
 
+                var load = ++_newsLoads;
                 var response = await _api.MediaCenter.GetAllNewsAsync(year);
+                if (load != _newsLoads) return;
                 response.Body?.ForEach(lv =>
                 {
                     ListNews.Add(lv);
@@ -192,7 +198,9 @@ namespace SELRIREN.ViewModels
                 IsLoading = true;
 
                 ListEvents.Clear();
+                var load = ++_eventsLoads;
                 var response = await _api.MediaCenter.GetAllEventsAsync(year);
+                if (load != _eventsLoads) return;
                 response.Body?.ForEach(lv =>
                 {
                     ListEvents.Add(lv);
