@@ -32,6 +32,7 @@ namespace SELRIREN.ViewModels
         /// Counts the news loads begun: only the latest fills the list.
         /// </summary>
         private int _newsLoads;
+        private bool _isViewShown;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="T:SELRIREN.ViewModels.HomeDetailsViewModel"/> class.
@@ -58,6 +59,7 @@ namespace SELRIREN.ViewModels
         public override void ViewAppeared()
         {
             base.ViewAppeared();
+            _isViewShown = true;
             // A fresh subscription is taken each time the view appears and released in
             // ViewDisappeared, so offline warnings only arrive while the screen is visible.
             _token_Network = _messenger.Subscribe<NetworkMessage>(OnNetworkChanged);
@@ -73,6 +75,7 @@ namespace SELRIREN.ViewModels
         public override void ViewDisappeared()
         {
             base.ViewDisappeared();
+            _isViewShown = false;
             // The carousel timer is stopped whenever the view is hidden so it does not keep
             // changing CVPosition in the background; ViewAppeared then sees a null timer and
             // reloads.
@@ -224,8 +227,8 @@ namespace SELRIREN.ViewModels
             }
 
             // The slider is restarted even when offline or when nothing was loaded, so the timer
-            // always exists after this call.
-            AutoSlider();
+            // exists after this call while the view is shown; hidden, ViewAppeared restarts it.
+            if (_isViewShown) AutoSlider();
         }
         /// <summary>
         /// Unlike events, news is cleared before the request, so a response with no body leaves the
