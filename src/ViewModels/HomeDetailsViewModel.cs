@@ -28,6 +28,11 @@ namespace SELRIREN.ViewModels
         private bool _isLoading;
         private bool _isShowWaiting;
         private int _cvPosition;
+        /// <summary>
+        /// Counts the news loads begun: only the latest fills the list.
+        /// </summary>
+        private int _newsLoads;
+        private bool _isViewShown;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="T:SELRIREN.ViewModels.HomeDetailsViewModel"/> class.
@@ -54,6 +59,7 @@ namespace SELRIREN.ViewModels
         public override void ViewAppeared()
         {
             base.ViewAppeared();
+            _isViewShown = true;
             // A fresh subscription is taken each time the view appears and released in
             // ViewDisappeared, so offline warnings only arrive while the screen is visible.
             _token_Network = _messenger.Subscribe<NetworkMessage>(OnNetworkChanged);
@@ -69,6 +75,7 @@ namespace SELRIREN.ViewModels
         public override void ViewDisappeared()
         {
             base.ViewDisappeared();
+            _isViewShown = false;
             // The carousel timer is stopped whenever the view is hidden so it does not keep
             // changing CVPosition in the background; ViewAppeared then sees a null timer and
             // reloads.
@@ -220,8 +227,8 @@ namespace SELRIREN.ViewModels
             }
 
             // The slider is restarted even when offline or when nothing was loaded, so the timer
-            // always exists after this call.
-            AutoSlider();
+            // exists after this call while the view is shown; hidden, ViewAppeared restarts it.
+            if (_isViewShown) AutoSlider();
         }
         /// <summary>
         /// Unlike events, news is cleared before the request, so a response with no body leaves the
@@ -236,7 +243,9 @@ namespace SELRIREN.ViewModels
                 IsLoading = true;
                 ListNews.Clear();
 
+                var load = ++_newsLoads;
                 var response = await _api.Home.GetTopNewsAsync(year);
+                if (load != _newsLoads) return;
                 response.Body?.ForEach(lp =>
                 {
                     ListNews.Add(lp);
@@ -297,8 +306,9 @@ namespace SELRIREN.ViewModels
                 }
 
 
-                // The callback runs on a thread-pool thread and sets CVPosition from there.
-                CVTimer = new System.Threading.Timer((object stateInfo) =>
+                // The callback runs on a thread-pool thread and moves CVPosition on the UI thread,
+                // where ListEvents changes.
+                CVTimer = new System.Threading.Timer((object stateInfo) => Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                 {
 
                     if (ListEvents != null)
@@ -316,7 +326,7 @@ namespace SELRIREN.ViewModels
                         }
                     }
 
-                }, null, 5000, 2500);
+                }), null, 5000, 2500);
             }
             catch (Exception)
             {
