@@ -123,8 +123,8 @@ namespace SELRIREN.Views
         }
         /// <summary>
         /// On success, both tracks take the same colour and the open button carries the saved path
-        /// for OpenFileClickedAsync. On failure, only an alert is shown and the sheet stays as it
-        /// was.
+        /// for OpenFileClickedAsync. On failure, an alert is shown and the download button comes
+        /// back, so the download can be tried again.
         /// </summary>
         private void OnFileDownloaded(object sender, DownloadEventArgs e)
         {
@@ -136,6 +136,7 @@ namespace SELRIREN.Views
                 Btn_OpenFile.CommandParameter = e.FilePath;
                 return;
             }
+            ImgBtnFileDownload.IsVisible = true;
             DisplayAlert(AppResources.ErrorText, AppResources.DownloadFailedText, AppResources.OKText);
         }
         /// <summary>
@@ -144,7 +145,7 @@ namespace SELRIREN.Views
         /// </summary>
         private async void DownloaderClickedAsync(object sender, EventArgs e)
         {
-            string filePath = ((ImageButton)sender).CommandParameter.ToString();
+            string filePath = ((ImageButton)sender).CommandParameter?.ToString();
             if (string.IsNullOrEmpty(filePath))
             {
                 return;

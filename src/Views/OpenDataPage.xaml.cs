@@ -92,7 +92,7 @@ namespace SELRIREN.Views
         void OnFileDownloaded(object sender, DownloadEventArgs e)
         {
             // Only a saved file turns the bar fully to the accent colour and reveals the open
-            // button; on failure the sheet stays in its download state and just alerts.
+            // button; on failure the download button comes back for a retry and an alert shows.
             if (e.FileSaved)
             {
                 PBProgress.MinimumTrackColor = (Color)Application.Current.Resources["LogoSecondary"];
@@ -103,6 +103,7 @@ namespace SELRIREN.Views
             }
             else
             {
+                ImgBtnFileDownload.IsVisible = true;
                 // The alert task is discarded on purpose, since an event handler has nothing to
                 // wait for.
                 _ = DisplayAlert(AppResources.ErrorText, AppResources.DownloadFailedText, AppResources.OKText);
@@ -111,7 +112,7 @@ namespace SELRIREN.Views
 
         async void DownloaderClickedAsync(object sender, EventArgs e)
         {
-            var filePath = ((ImageButton)sender).CommandParameter.ToString();
+            var filePath = ((ImageButton)sender).CommandParameter?.ToString();
 
             // An item with no download URL leaves the sheet untouched.
             if (string.IsNullOrEmpty(filePath))

@@ -72,7 +72,7 @@ namespace SELRIREN.Tests
             Assert.Equal(Color.Red, phone.OnMain(() => Descendants(phone.App.MainPage).OfType<Label>().Single(l => l.IsVisible && l.Text == "This field is required").TextColor));
         }
 
-        static IEnumerable<Element> Descendants(Element element) =>
+        internal static IEnumerable<Element> Descendants(Element element) =>
             new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
 
         [Fact]

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using MvvmCross;
 using MvvmCross.Navigation;
 using SELRIREN.Stubs.Device;
 using SELRIREN.ViewModels;
+using SELRIREN.Views;
 using Xunit;
 
 namespace SELRIREN.Tests
@@ -100,6 +102,14 @@ namespace SELRIREN.Tests
             var file = Path.Combine(Environment.GetEnvironmentVariable("SELRIREN_DOWNLOADS"), "media-licensing-guide.pdf");
             Assert.StartsWith("opened " + file + "\n", phone.Run("tap Open File").Replace("\r", ""));
             Assert.True(File.Exists(file));
+
+            // A publication without a download URL: its sheet opens and the download button does nothing.
+            phone.Run("tap close_icon");
+            phone.OnMain(() => ContactUsTests.Descendants(phone.App.MainPage).OfType<MediaCenterTabbedPage>().Single().ViewModel.ListPublications[1].DownloadUrl = null);
+            Assert.Contains("annual-report", phone.Run("tap Download #2"));
+            var none = phone.Run("tap download_icon");
+            Assert.DoesNotContain("error:", none);
+            Assert.Contains("[image download_icon.png]\n<slider 0>\n0%", none);
         }
     }
 }
