@@ -10,15 +10,6 @@ namespace SELRIREN.Views
 {
     public partial class GalleryCarousalPage : CarouselPage
     {
-        /// <summary>
-        /// These fields belong to the carousel, so every photo page shares one zoom and offset
-        /// state.
-        /// </summary>
-        double currentScale = 1;
-        double startScale = 1;
-        double xOffset = 0;
-        double yOffset = 0;
-
         public GalleryCarousalPage(object ObjModel, int SelectedItem)
         {
             InitializeComponent();
@@ -37,6 +28,13 @@ namespace SELRIREN.Views
 
         ContentPage Page(PhotoItem item, int index, int SelectedItemIndx)
         {
+            // Each photo page keeps its own zoom and offset state, so a pinch on one photo starts
+            // from that photo's own scale and translation.
+            double currentScale = 1;
+            double startScale = 1;
+            double xOffset = 0;
+            double yOffset = 0;
+
             Label Title = new Label { Text = item.Title, FontAttributes = FontAttributes.Bold, TextColor = Color.White, HorizontalOptions = LayoutOptions.FillAndExpand, HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.End, Margin = new Thickness(0, 0, 0, 10), Opacity = 0 };
 
             string textCount = string.Empty;
