@@ -443,7 +443,7 @@ namespace SELRIREN.Views
             TabPhotos.BackgroundColor = Color.Gray;
             await Photos_FilterLoader();
             Btn_Photos.BackgroundColor = Color.Transparent;
-            Btn_Photos.TextColor = Color.FromHex("#004CFB2E");
+            Btn_Photos.TextColor = Color.White;
             TabVideos.BackgroundColor = Color.Transparent;
 
 

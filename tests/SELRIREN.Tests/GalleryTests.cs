@@ -80,6 +80,8 @@ namespace SELRIREN.Tests
 
             phone.Run("tap Videos");
             var videos = ScreenWith(phone, "Youth Media Forum Highlights");
+            // The photos tab's label stays readable while the videos tab is chosen.
+            Assert.NotEqual(0, phone.OnMain(() => ContactUsTests.Descendants(phone.App.MainPage).OfType<Button>().Single(b => b.Text == "Photos").TextColor.A));
             Assert.Contains("- [image 0.jpg] | [image icon_play.png] | Youth Media Forum Highlights", videos);
             Assert.Contains("How to Apply for a Media Licence", videos);
             Assert.DoesNotContain("International Book Fair", videos);
