@@ -75,7 +75,7 @@ namespace SELRIREN.Views
                 animation.PositionIn = MoveAnimationOptions.Bottom;
                 animation.PositionOut = MoveAnimationOptions.Bottom;
                 animation.DurationIn = 300;
-                animation.DurationIn = 300;
+                animation.DurationOut = 300;
                 animation.ScaleIn = 0;
                 animation.ScaleOut = 0;
                 var popupPage = new PopUpReaderPage("News",o);
@@ -89,7 +89,7 @@ namespace SELRIREN.Views
                 animation.PositionIn = MoveAnimationOptions.Bottom;
                 animation.PositionOut = MoveAnimationOptions.Bottom;
                 animation.DurationIn = 300;
-                animation.DurationIn = 300;
+                animation.DurationOut = 300;
                 animation.ScaleIn = 0;
                 animation.ScaleOut = 0;
                 var popupPage = new PopUpReaderPage("Events", o);
