@@ -18,7 +18,7 @@ namespace SELRIREN.Views
             {
                 Command = new Command(
                     async () => {
-                        Animation animation1 = new Animation(d => OpenFacebook.Scale = d, OpenFacebook.Scale - 0.5, OpenFacebook.Scale, Easing.SpringOut);
+                        Animation animation1 = new Animation(d => OpenFacebook.Scale = d, 0.5, 1, Easing.SpringOut);
                         animation1.Commit(OpenFacebook, "Loop", 16, 250, null, null, null);
                         await Task.Delay(250);
 
@@ -30,7 +30,7 @@ namespace SELRIREN.Views
             {
                 Command = new Command(
                     async () => {
-                        Animation animation1 = new Animation(d => OpenTwitter.Scale = d, OpenTwitter.Scale - 0.5, OpenTwitter.Scale, Easing.SpringOut);
+                        Animation animation1 = new Animation(d => OpenTwitter.Scale = d, 0.5, 1, Easing.SpringOut);
                         animation1.Commit(OpenTwitter, "Loop", 16, 250, null, null, null);
                         await Task.Delay(250);
 
@@ -42,7 +42,7 @@ namespace SELRIREN.Views
             {
                 Command = new Command(
                     async () => {
-                        Animation animation1 = new Animation(d => OpenInstagram.Scale = d, OpenInstagram.Scale - 0.5, OpenInstagram.Scale, Easing.SpringOut);
+                        Animation animation1 = new Animation(d => OpenInstagram.Scale = d, 0.5, 1, Easing.SpringOut);
                         animation1.Commit(OpenInstagram, "Loop", 16, 250, null, null, null);
                         await Task.Delay(250);
 
@@ -54,7 +54,7 @@ namespace SELRIREN.Views
             {
                 Command = new Command(
                     async () => {
-                        Animation animation1 = new Animation(d => OpenLinkedIn.Scale = d, OpenLinkedIn.Scale - 0.5, OpenLinkedIn.Scale, Easing.SpringOut);
+                        Animation animation1 = new Animation(d => OpenLinkedIn.Scale = d, 0.5, 1, Easing.SpringOut);
                         animation1.Commit(OpenLinkedIn, "Loop", 16, 250, null, null, null);
                         await Task.Delay(250);
 
@@ -67,7 +67,7 @@ namespace SELRIREN.Views
                 Command = new Command(
                     async () => {
 
-                        Animation animation1 = new Animation(d => OpenYoutube.Scale = d, OpenYoutube.Scale - 0.5, OpenYoutube.Scale, Easing.SpringOut);
+                        Animation animation1 = new Animation(d => OpenYoutube.Scale = d, 0.5, 1, Easing.SpringOut);
                         animation1.Commit(OpenYoutube, "Loop", 16, 250, null, null, null);
                         await Task.Delay(250);
 
