@@ -37,7 +37,7 @@ namespace SELRIREN.Views
                 {
                     // Right-to-left slides left; the extra 20 carries the list past its 10-unit
                     // margin.
-                    await Lv_Filter.TranslateTo(-Lv_Filter.Width + 20, 0, 300, Easing.Linear);
+                    await Lv_Filter.TranslateTo(-Lv_Filter.Width - 20, 0, 300, Easing.Linear);
                 }
                 else {
                     await Lv_Filter.TranslateTo(Lv_Filter.Width + 20, 0, 300, Easing.Linear);
