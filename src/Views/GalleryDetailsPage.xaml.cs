@@ -95,7 +95,9 @@ namespace SELRIREN.Views
     protected override void OnAppearing()
     {
       base.OnAppearing();
-      // Bindings are built in OnAppearing, so they are created again each time the page appears.
+      // Bindings are built in OnAppearing, so they are created again each time the page appears;
+      // the previous ones are cleared first so they do not pile up.
+      this.ClearAllBindings();
       var set = this.CreateBindingSet<GalleryDetailsPage, GalleryDetailsViewModel>();
       set.Bind(ImageViewer1)
         .For(v => v.Source)

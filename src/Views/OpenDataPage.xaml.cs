@@ -233,6 +233,8 @@ namespace SELRIREN.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            // OnAppearing runs again each time the page comes back, so the old bindings go first.
+            this.ClearAllBindings();
 
             var set = this.CreateBindingSet<OpenDataPage, OpenDataViewModel>();
 
