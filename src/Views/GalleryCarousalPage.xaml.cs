@@ -141,6 +141,7 @@ namespace SELRIREN.Views
                         break;
                 }
             });
+            stackLayout.GestureRecognizers.Add(panGesture);
 
             var pinchGesture = new PinchGestureRecognizer();
             pinchGesture.PinchUpdated += ((sender, e) =>
