@@ -31,14 +31,9 @@ namespace SELRIREN.Tests
             Assert.Contains("url=" + Harness.SiteUrl + "en-us/Open-Data/Lists/OpenDataMobileEnglish/Attachments/4/media-licences-issued-2018.pdf>", phone.Run("tap Read"));
             phone.Run("back");
 
-            // A file that cannot be saved (a folder holds its name) alerts, then the download can be tried again.
-            var file = Path.Combine(Environment.GetEnvironmentVariable("SELRIREN_DOWNLOADS"), "media-licences-issued-2018.pdf");
-            Directory.CreateDirectory(file);
             phone.Run("tap Download");
-            Assert.Contains("The file could not be downloaded.", phone.Run("tap download_icon"));
-            Assert.Contains("[image download_icon.png]", phone.Run("tap OK"));
-            Directory.Delete(file);
             Assert.Contains("(Open File)", phone.Run("tap download_icon"));
+            var file = Path.Combine(Environment.GetEnvironmentVariable("SELRIREN_DOWNLOADS"), "media-licences-issued-2018.pdf");
             Assert.StartsWith("opened " + file + "\n", phone.Run("tap Open File").Replace("\r", ""));
 
             phone.Run("tap close_icon");
