@@ -56,7 +56,7 @@ namespace SELRIREN.Views
 
         private async void OpenFileClickedAsync(object sender, EventArgs e)
         {
-            var filePath = ((EButton)sender).CommandParameter.ToString();
+            var filePath = ((EButton)sender).CommandParameter?.ToString();
             downloader.OpenFileAsync(filePath);
 
         }
@@ -85,7 +85,7 @@ namespace SELRIREN.Views
 
         private async void DownloaderClickedAsync(object sender, EventArgs e)
         {
-            var filePath = ((ImageButton)sender).CommandParameter.ToString();
+            var filePath = ((ImageButton)sender).CommandParameter?.ToString();
 
             // An item without a file URL leaves the command parameter empty, so nothing is
             // requested or downloaded.
@@ -199,8 +199,8 @@ namespace SELRIREN.Views
             LblDownloaderResult.Text = "";
             BottomDownloaderContainer.IsVisible = true;
             await this.BottomDownloaderSheet.TranslateTo(0, 0, 200);
-            DownloadFileName.Text = item.File_x0020_URL.Description;
-            ImgBtnFileDownload.CommandParameter = item.File_x0020_URL.Url;
+            DownloadFileName.Text = item.File_x0020_URL?.Description;
+            ImgBtnFileDownload.CommandParameter = item.File_x0020_URL?.Url;
             Btn_OpenFile.IsVisible = false;
             PBProgress.Value = 0;
 

@@ -6,6 +6,8 @@ using MvvmCross;
 using SELRIREN.Helpers;
 using SELRIREN.Stubs.Device;
 using SELRIREN.ViewModels;
+using SELRIREN.Views;
+using Xamarin.Forms;
 using Xunit;
 
 namespace SELRIREN.Tests
@@ -63,6 +65,13 @@ namespace SELRIREN.Tests
             Assert.Contains("federal-law-15-1980.pdf", phone.Run("tap Download #2"));
             Assert.Contains("(Open File)", phone.Run(new[] { "tap download_icon", "wait 1" }));
             Assert.Matches("opened .*/federal-law-15-1980.pdf", phone.Run("tap Open File"));
+
+            // A law with no file URL (the list leaves the field null) opens a sheet whose download does nothing.
+            phone.Run("tap close_icon");
+            phone.OnMain(() => ((LawsAndLegislationsPage)((MasterDetailPage)phone.App.MainPage).Detail.Navigation.NavigationStack.Last()).ViewModel.ListLaws[3].File_x0020_URL = null);
+            var noFile = phone.Run(new[] { "tap Download #4", "tap download_icon" });
+            Assert.DoesNotContain("error:", noFile);
+            Assert.DoesNotContain("(Open File)", noFile);
         }
 
         [Fact]
