@@ -20,11 +20,6 @@ namespace SELRIREN.Views
         {
             InitializeComponent();
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
-            // The drawer hides whenever the menu page sends "CloseDrawer".
-            MessagingCenter.Subscribe<HomePageMaster>(this, "CloseDrawer", (obj) =>
-            {
-                IsPresented = false;
-            });
             // Any culture name containing "ar", such as "ar-SA", gets right-to-left layout.
             if(CultureSettings.DeviceCulture.Contains("ar"))
             {
@@ -48,6 +43,12 @@ namespace SELRIREN.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            // The drawer hides whenever the menu page sends "CloseDrawer" while the page shows;
+            // OnDisappearing unsubscribes.
+            MessagingCenter.Subscribe<HomePageMaster>(this, "CloseDrawer", (obj) =>
+            {
+                IsPresented = false;
+            });
             // OnAppearing runs each time the page shows, so old bindings are cleared first to keep
             // them from stacking up.
             this.ClearAllBindings();
