@@ -131,10 +131,10 @@ namespace SELRIREN.Views
                         // the WebView at the URL, so the anchor stripping below can run first.
                         string result = await wc.DownloadStringTaskAsync(new Uri(userManualPDFURL));
 
-                        // The pattern removes everything from the first "<a" to the last "</a>" on
-                        // a line, and may cross at most one line break, because "." does not match
+                        // The pattern removes each link, from its "<a" tag to the nearest "</a>",
+                        // and may cross at most one line break, because "." does not match
                         // newlines. Links that span more lines are kept.
-                        var parsedHtmlString = Regex.Replace(result, @"<a.*[\r\n]?.*</a>", "");
+                        var parsedHtmlString = Regex.Replace(result, @"<a\b.*?[\r\n]?.*?</a>", "");
 
                         // BaseUrl is set to the download address so that relative images, styles
                         // and scripts in the downloaded page resolve against the server they came

@@ -1,4 +1,10 @@
+using System;
+using System.IO;
+using MvvmCross;
+using MvvmCross.Navigation;
+using SELRIREN.Models;
 using SELRIREN.Stubs.Device;
+using SELRIREN.ViewModels;
 using Xunit;
 
 namespace SELRIREN.Tests
@@ -46,6 +52,17 @@ namespace SELRIREN.Tests
 
             var manual = phone.Run("tap User manual");
             Assert.Contains("== popup ==\n<web " + Harness.SiteUrl + "en-us/Documents/UserManuals/ML-NEW-en.pdf>", manual);
+
+            // A manual written in HTML shows without its links, and keeps all the text around them.
+            phone.Run("back");
+            var html = Path.Combine(Path.GetTempPath(), "selriren-manual-" + Environment.ProcessId + ".html");
+            File.WriteAllText(html, "<p>Apply <a href=\"apply.html\">online</a> or at a <a href=\"centres.html\">centre</a> near you.</p>\n"
+                + "<p><abbr>ML</abbr> means media licence; see the <a href=\"glossary.html\">glossary</a>.</p>\n");
+            phone.OnMain(() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<ServiceDetailsViewModel, ServiceCard>(
+                new ServiceCard { Code = "ML-HTML", NameEn = "HTML manual", UserManualEn = new Uri(html).AbsoluteUri }));
+            var htmlManual = phone.Screen();
+            Assert.Contains("Apply or at a near you.", htmlManual);
+            Assert.Contains("ML means media licence; see the .", htmlManual);
         }
 
         [Fact]
