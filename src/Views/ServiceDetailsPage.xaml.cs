@@ -154,7 +154,7 @@ namespace SELRIREN.Views
             }
             catch (Exception ex)
             {
-
+                WVUserManual_Loader.IsRunning = false;
             }
             finally
             {
