@@ -20,11 +20,11 @@ namespace SELRIREN.Views {
                 switch (selectedItem.Id)
                 {
                     case 1:
-                        url = "http://online.fliphtml5.com/ntcly/udxo/";
+                        url = "https://online.fliphtml5.com/ntcly/udxo/";
                         // A substring match, so any device culture containing "ar" gets the Arabic
                         // brochure; all others keep the English one.
                         if (SELRIREN.Helpers.CultureSettings.DeviceCulture.Contains("ar")) {
-                            url = "http://online.fliphtml5.com/ntcly/ofbr/";
+                            url = "https://online.fliphtml5.com/ntcly/ofbr/";
                         }
                         moveAnimation = new SELRIREN.Animations.MoveAnimation
                         {

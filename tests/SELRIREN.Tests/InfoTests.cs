@@ -66,7 +66,7 @@ namespace SELRIREN.Tests
         {
             var phone = Harness.StartAtHome();
             phone.Run("tap Electronic Media System");
-            Assert.Contains("<web http://online.fliphtml5.com/ntcly/udxo/>", phone.Run("tap About the Electronic Media System"));
+            Assert.Contains("<web https://online.fliphtml5.com/ntcly/udxo/>", phone.Run("tap About the Electronic Media System"));
             phone.Run("tap close_icon");
 
             var faq = phone.Run("tap Electronic Media System FAQs");
