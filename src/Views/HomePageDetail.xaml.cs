@@ -48,7 +48,7 @@ namespace SELRIREN.Views
 				animationOptions.PositionIn = MoveAnimationOptions.Center;
 				animationOptions.PositionOut = MoveAnimationOptions.Center;
 				animationOptions.DurationIn = 100;
-				animationOptions.DurationIn = 300;
+				animationOptions.DurationOut = 300;
 				animationOptions.ScaleIn = 0;
 				animationOptions.ScaleOut = 0;
 
@@ -61,9 +61,9 @@ namespace SELRIREN.Views
 			{
 				Command = new Command(() =>
 				{
-					// The bell grows from half a unit below its current scale back to that scale
-					// with a spring easing, over 500 ms at 16 ms frames.
-					var animation = new Animation(v => NotificationMenu.Scale = v, NotificationMenu.Scale - 0.5, NotificationMenu.Scale, Easing.SpringOut);
+					// The bell grows from half its size back to full size with a spring easing,
+					// over 500 ms at 16 ms frames.
+					var animation = new Animation(v => NotificationMenu.Scale = v, 0.5, 1, Easing.SpringOut);
 					animation.Commit(NotificationMenu, "Loop", 16, 500);
 				})
 			});
