@@ -16,6 +16,12 @@ namespace SELRIREN.Views
             InitializeComponent();
             NavigationPage.SetTitleView(this, new TitleView(MediaContentServiceText));
 
+            Lv_MediaContentService.ItemTapped += (sender, e) =>
+            {
+                // Clearing the selection removes the row highlight, and lets the same card be
+                // tapped again later.
+                Lv_MediaContentService.SelectedItem = null;
+            };
         }
 
         protected override void OnAppearing()
@@ -27,13 +33,6 @@ namespace SELRIREN.Views
             bindingSet.Bind(Lv_MediaContentService).For(v => v.FlowItemsSource).To(vm => vm.ListMediaContentService);
             bindingSet.Bind(Lv_MediaContentService).For(v => v.FlowItemTappedCommand).To(vm => vm.ItemSelectedCommand);
             bindingSet.Apply();
-
-            Lv_MediaContentService.ItemTapped += (sender, e) =>
-            {
-                // Clearing the selection removes the row highlight, and lets the same card be
-                // tapped again later.
-                Lv_MediaContentService.SelectedItem = null;
-            };
         }
 
         protected override void OnDisappearing()

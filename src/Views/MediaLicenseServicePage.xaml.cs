@@ -7,6 +7,13 @@ namespace SELRIREN.Views {
         public MediaLicenseServicePage() {
             this.InitializeComponent();
             Xamarin.Forms.NavigationPage.SetTitleView(this, new SELRIREN.Controls.TitleView(SELRIREN.Resx.AppResources.MediaLicenseServiceText));
+            
+            // Tapping a FlowListView row selects the whole row, not one card. Clearing
+            // SelectedItem drops that highlight so no card stays marked. The tap itself reaches
+            // the view model through FlowItemTappedCommand.
+            this.Lv_MediaLicenseService.ItemTapped += (object sender, Xamarin.Forms.ItemTappedEventArgs e) => { 
+                this.Lv_MediaLicenseService.SelectedItem = null;
+             } ;
         }
         
         protected override void OnAppearing() {
@@ -18,13 +25,6 @@ namespace SELRIREN.Views {
             set.Bind(Lv_MediaLicenseService).For(v => v.FlowItemsSource).To(vm => vm.ListMediaLicenseService);
             set.Bind(Lv_MediaLicenseService).For(v => v.FlowItemTappedCommand).To(vm => vm.ItemSelectedCommand);
             set.Apply();
-            
-            // Tapping a FlowListView row selects the whole row, not one card. Clearing
-            // SelectedItem drops that highlight so no card stays marked. The tap itself reaches
-            // the view model through FlowItemTappedCommand.
-            this.Lv_MediaLicenseService.ItemTapped += (object sender, Xamarin.Forms.ItemTappedEventArgs e) => { 
-                this.Lv_MediaLicenseService.SelectedItem = null;
-             } ;
         }
         
         protected override void OnDisappearing() {
