@@ -128,6 +128,7 @@ namespace SELRIREN.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            LocationMap.Pins.Clear();
             LocationMap.Pins.Add(pin);
             //Binding context to Xaml controls
             this.ClearAllBindings();
