@@ -308,7 +308,7 @@ namespace SELRIREN.ViewModels
 
                 // The callback runs on a thread-pool thread and moves CVPosition on the UI thread,
                 // where ListEvents changes.
-                CVTimer = new System.Threading.Timer((object stateInfo) => Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                CVTimer = new System.Threading.Timer((object stateInfo) => InvokeOnMainThread(() =>
                 {
 
                     if (ListEvents != null)

@@ -27,6 +27,13 @@ namespace MvvmCross.ViewModels
             else PropertyChanged?.Invoke(this, args);
         }
 
+        /// <summary>Runs the action on the UI thread of the app the object was made in: at once there, else dispatched to it.</summary>
+        protected void InvokeOnMainThread(Action action)
+        {
+            if (_mainThread.IsInvokeRequired) _mainThread.BeginInvokeOnMainThread(action);
+            else action();
+        }
+
         protected virtual bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
         {
             if (EqualityComparer<T>.Default.Equals(storage, value)) return false;
