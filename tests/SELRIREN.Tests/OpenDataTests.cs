@@ -38,7 +38,7 @@ namespace SELRIREN.Tests
             phone.Run("back");
 
             phone.Run("tap Download");
-            Assert.Contains("(Open File)", phone.Run("tap download_icon"));
+            Assert.Contains("(Open File)", phone.Run(new[] { "tap download_icon", "wait 1" }));
             var file = Path.Combine(Environment.GetEnvironmentVariable("SELRIREN_DOWNLOADS"), "media-licences-issued-2018.pdf");
             Assert.StartsWith("opened " + file + "\n", phone.Run("tap Open File").Replace("\r", ""));
 
