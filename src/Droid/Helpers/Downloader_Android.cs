@@ -103,7 +103,6 @@ namespace SELRIREN.Droid.Helpers
         /// </summary>
         private void Completed(object sender, AsyncCompletedEventArgs e)
         {
-            var client = (WebClient)sender;
             if (e.Error != null)
             {
 
