@@ -95,9 +95,8 @@ namespace SELRIREN.Droid.Helpers
                 var view = renderer.View;
 
                 _dialog = new Dialog(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity);
-                // Feature 1 is no title. It must be requested before SetContentView, or Android
-                // throws.
-                _dialog.RequestWindowFeature(1);
+                // The no-title feature must be requested before SetContentView, or Android throws.
+                _dialog.RequestWindowFeature((int)Android.Views.WindowFeatures.NoTitle);
                 _dialog.SetCancelable(true);
                 _dialog.SetContentView(view);
 
@@ -167,7 +166,7 @@ namespace SELRIREN.Droid.Helpers
                 var view = renderer.View;
 
                 _dialog = new Dialog(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity);
-                _dialog.RequestWindowFeature(1);
+                _dialog.RequestWindowFeature((int)Android.Views.WindowFeatures.NoTitle);
                 _dialog.SetCancelable(true);
                 _dialog.SetContentView(view);
                 _dialog.Window.Attributes.WindowAnimations = Android.Resource.Style.AnimationInputMethod;
