@@ -124,9 +124,7 @@ namespace SELRIREN.Droid.Helpers
                 window.SetBackgroundDrawable(new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent));
 
                 // Existing visibility flags are kept, and the hide flags are added on top.
-                var systemUiVisibility = (int)window.DecorView.WindowSystemUiVisibility;
-
-                int flags = systemUiVisibility;
+                int flags = (int)window.DecorView.WindowSystemUiVisibility;
                 // Add Flag for Hide Navigation Bar
                 flags |= (int)Android.Views.SystemUiFlags.HideNavigation;
                 // And Flag for Immersive Mode
