@@ -52,7 +52,7 @@ namespace SELRIREN.Droid.Helpers
                 _moveAnimation = new MoveAnimation();
             }
 
-            InitPageAsync(page);
+            InitPage(page);
         }
 
         public void PushCarouselModalAsync(CarouselPage page, MoveAnimation animation = null)
@@ -66,12 +66,12 @@ namespace SELRIREN.Droid.Helpers
                 _moveAnimation = new MoveAnimation();
             }
 
-            InitPageAsync(page);
+            InitPage(page);
         }
 
      
 
-        private void InitPageAsync(ContentPage page)
+        private void InitPage(ContentPage page)
         {
             if (page != null)
             {
@@ -144,7 +144,7 @@ namespace SELRIREN.Droid.Helpers
         /// The carousel variant always uses the same animation. It removes the dim, so the page's
         /// semi-transparent background is the only shade.
         /// </summary>
-        private void InitPageAsync(CarouselPage page)
+        private void InitPage(CarouselPage page)
         {
             if (page != null)
             {
