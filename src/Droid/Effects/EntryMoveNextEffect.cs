@@ -12,17 +12,16 @@ namespace SELRIREN.Droid.Effects
     {
         protected override void OnAttached()
         {
-            Element xfControl = Element;
             // Only entries that have a next entry get the Next keyboard action. Other entries keep
             // their default action.
-            if (xfControl is MultiTextEntry && (xfControl as MultiTextEntry).NextEntry != null)
+            if (Element is MultiTextEntry entry && entry.NextEntry != null)
             {
                 var nControl = (EditText)Control;
                 nControl.ImeOptions = ImeAction.Next;
                 // Every editor action on this field calls OnNext, whichever key raised it.
                 nControl.EditorAction += (sender, args) =>
                 {
-                    (xfControl as MultiTextEntry).OnNext();
+                    entry.OnNext();
                 };
             }
         }
