@@ -10,8 +10,8 @@ namespace SELRIREN.Controls
         bool _isExpanded;
         StackLayout _content;
         Color _headerColor;
-        ImageSource _arrowRight;
-        ImageSource _arrowDown;
+        ImageSource _collapsedIcon;
+        ImageSource _expandedIcon;
         StackLayout _header;
         Image _headerIcon;
         Label _headerTitle;
@@ -30,8 +30,8 @@ namespace SELRIREN.Controls
             _headerColor = Color.White;
             // The plus icon shows while collapsed and the minus icon while expanded. The tap
             // handler keeps the icon in step with _isExpanded.
-            _arrowRight = ImageSource.FromFile("plus_icon.png");
-            _arrowDown = ImageSource.FromFile("minus_icon.png");
+            _collapsedIcon = ImageSource.FromFile("plus_icon.png");
+            _expandedIcon = ImageSource.FromFile("minus_icon.png");
 
             _header = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.FillAndExpand, Padding = new Thickness(5) };
             _headerIcon = new Image { VerticalOptions = LayoutOptions.Center, WidthRequest = 30 };
@@ -46,7 +46,7 @@ namespace SELRIREN.Controls
                 FontFamily = FontFamilyType.FontName_Bold,
             };
             _headerTitle.BackgroundColor = _headerColor;
-            _headerIcon.Source = _arrowRight;
+            _headerIcon.Source = _collapsedIcon;
             _header.BackgroundColor = _headerColor;
             _header.Children.Add(_headerIcon);
             _header.Children.Add(_headerTitle);
@@ -64,14 +64,14 @@ namespace SELRIREN.Controls
                 {
                     if (_isExpanded)
                     {
-                        _headerIcon.Source = _arrowRight;
+                        _headerIcon.Source = _collapsedIcon;
                         _content.HeightRequest = 0;
                         _content.IsVisible = false;
                         _isExpanded = false;
                     }
                     else
                     {
-                        _headerIcon.Source = _arrowDown;
+                        _headerIcon.Source = _expandedIcon;
                         // -1 clears the height request, so the content takes the height its
                         // children need.
                         _content.HeightRequest = -1;
