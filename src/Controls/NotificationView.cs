@@ -12,11 +12,11 @@ namespace SELRIREN.Controls
 
         public static readonly BindableProperty IconProperty = BindableProperty.Create(nameof(Icon), typeof(string), typeof(NotificationView), default(string), propertyChanged: ChangeIcon);
 
-        ImageSource imgSoure;
+        ImageSource _iconSource;
 
         Image _badgeIcon;
 
-        Button _headerTitle;
+        Button _countBadge;
 
         public string Count
         {
@@ -40,13 +40,13 @@ namespace SELRIREN.Controls
             int.TryParse(Count, out number);
             if (number > 0)
             {
-                _headerTitle.IsVisible = true;
+                _countBadge.IsVisible = true;
                 // The raw text is shown, not the parsed number. For example, "007" parses to 7 and
                 // displays as "007".
-                _headerTitle.Text = Count;
+                _countBadge.Text = Count;
             }
             else
-                _headerTitle.IsVisible = false;
+                _countBadge.IsVisible = false;
         }
 
         public string Icon
@@ -67,39 +67,39 @@ namespace SELRIREN.Controls
         {
             // A null Icon keeps the previous image instead of clearing it.
             if (Icon != null)
-                imgSoure = ImageSource.FromFile(Icon);
+                _iconSource = ImageSource.FromFile(Icon);
 
-            _badgeIcon.Source = imgSoure;
+            _badgeIcon.Source = _iconSource;
         }
 
         public NotificationView()
         {
-            imgSoure = ImageSource.FromFile("announcement_icon.png");
+            _iconSource = ImageSource.FromFile("announcement_icon.png");
 
             _badgeIcon = new Image
             {
                 Margin = new Thickness(0, 8, 0, 0)
             };
 
-            _headerTitle = new Button
+            _countBadge = new Button
             {
                 BackgroundColor = Color.Red,
                 TextColor = Color.White,
                 CornerRadius = 10
             };
 
-            _badgeIcon.Source = imgSoure;
+            _badgeIcon.Source = _iconSource;
 
             // With PositionProportional, (0,1) means left and bottom, while width and height stay
             // absolute at 35 by 35.
             AbsoluteLayout.SetLayoutBounds(_badgeIcon, new Rectangle(0, 1, 35, 35));
             AbsoluteLayout.SetLayoutFlags(_badgeIcon, AbsoluteLayoutFlags.PositionProportional);
 
-            AbsoluteLayout.SetLayoutBounds(_headerTitle, new Rectangle(1, 0, 20, 20));
-            AbsoluteLayout.SetLayoutFlags(_headerTitle, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutBounds(_countBadge, new Rectangle(1, 0, 20, 20));
+            AbsoluteLayout.SetLayoutFlags(_countBadge, AbsoluteLayoutFlags.PositionProportional);
 
             Children.Add(_badgeIcon);
-            Children.Add(_headerTitle);
+            Children.Add(_countBadge);
         }
     }
 }
