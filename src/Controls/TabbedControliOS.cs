@@ -70,20 +70,20 @@ namespace SELRIREN.Controls
             // The bound value must be a List<TabBarItem>. Because of the check above, adding or
             // removing items in the same list instance does not rebuild the strip.
             control.listTabItem = (List<TabBarItem>)newValue;
-            control.RenderAsync();
+            control.Render();
         }
 
         static void SelectedTabChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (oldValue == newValue) return;
             var control = (TabbedControliOS)bindable;
-            control.RenderAsync();
+            control.Render();
         }
         /// <summary>
-        /// Despite the name, this runs synchronously. It discards every tab and builds a fresh
-        /// layout each time ItemSource or SelectedTab changes.
+        /// Discards every tab and builds a fresh layout each time ItemSource or SelectedTab
+        /// changes.
         /// </summary>
-        void RenderAsync()
+        void Render()
         {
             var mainLayout = new StackLayout
             {
