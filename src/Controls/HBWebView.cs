@@ -18,7 +18,7 @@ namespace SELRIREN.Controls
         /// <summary>
         /// Each setter keeps only the latest callback; setting again replaces the earlier one.
         /// </summary>
-        private Action<string> action;
+        private Action<string> _jsCallBack;
         private Action<bool> _navigating;
         private Action<bool> _navigated;
         public string Uri
@@ -28,7 +28,7 @@ namespace SELRIREN.Controls
         }
         public void JSCallBack(Action<string> callback)
         {
-            action = callback;
+            _jsCallBack = callback;
         }
         public void Navigating(Action<bool> callback)
         {
@@ -43,17 +43,17 @@ namespace SELRIREN.Controls
         /// </summary>
         public void Cleanup()
         {
-            action = null;
+            _jsCallBack = null;
             _navigating = null;
             _navigated = null;
         }
         public void InvokeJSMethod(string data)
         {
             // Null data is dropped rather than passed to the callback.
-            if (action == null || data == null)
+            if (_jsCallBack == null || data == null)
                 return;
 
-            action.Invoke(data);
+            _jsCallBack.Invoke(data);
 
         }
         /// <summary>
