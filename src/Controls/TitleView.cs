@@ -14,7 +14,7 @@ namespace SELRIREN.Controls
             Thickness getMargin()
             {
 
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
 
                     // Matches any culture name containing "ar", not just a prefix.
