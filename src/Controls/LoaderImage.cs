@@ -69,8 +69,7 @@ namespace SELRIREN.Controls
             {
                 // Throws if no IImageResizer implementation is registered; UrlChangedAsync then
                 // shows the default image.
-                var data = await DependencyService.Get<IImageResizer>().MaxResizeImage(url, 400, 400);
-                var resizedImage = data;
+                var resizedImage = await DependencyService.Get<IImageResizer>().MaxResizeImage(url, 400, 400);
                 // The factory opens a new stream over the same bytes each time, so the source can
                 // be read more than once.
                 return ImageSource.FromStream(
