@@ -51,9 +51,8 @@ namespace SELRIREN.Controls
                 // on screen, so a failure can leave a partly built view.
                 Mycontrol.Render();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message;
             }
         }
 
