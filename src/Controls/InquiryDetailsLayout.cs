@@ -44,12 +44,12 @@ namespace SELRIREN.Controls
             // A null newValue casts without error and leaves the field null. Render then clears
             // the children and adds nothing.
             MediaLicenseItem = (MediaLicenseItem)newValue;
-            var Mycontrol = (InquiryDetailsLayout)bindable;
+            var control = (InquiryDetailsLayout)bindable;
             try
             {
                 // Any exception from Render is caught here. Children added before the throw stay
                 // on screen, so a failure can leave a partly built view.
-                Mycontrol.Render();
+                control.Render();
             }
             catch (Exception)
             {
@@ -110,7 +110,7 @@ namespace SELRIREN.Controls
                 // present, both are shown.
                 if (MediaLicenseItem.Individual != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.LicenseDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.LicenseDetailsText));
 
                     #region Person detials
        
@@ -136,7 +136,7 @@ namespace SELRIREN.Controls
 
                 if (MediaLicenseItem.Company != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.EstablishmentDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.EstablishmentDetailsText));
 
                     #region Establishment Name
                     var frmName = getContentLayout();
@@ -220,7 +220,7 @@ namespace SELRIREN.Controls
                 // several permit types shows that header several times.
                 if (MediaLicenseItem.PublishAndTextPrintingMapOT != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region Service
                     var frmService = getContentLayout();
@@ -286,7 +286,7 @@ namespace SELRIREN.Controls
                 #region PublishAndTextPrintingBook
                 if (MediaLicenseItem.PublishAndTextPrintingBook != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region Service
                     var frmService = getContentLayout();
@@ -323,13 +323,13 @@ namespace SELRIREN.Controls
                     #endregion
 
                     #region BookName
-                    var frmvBookName = getContentLayout();
-                    frmvBookName.Children.Add(getHeaderLabel(Resx.AppResources.BookNameText));
-                    frmvBookName.Children.Add(getSeprator());
-                    frmvBookName.Children.Add(getItemLabel(MediaLicenseItem.PublishAndTextPrintingBook.BookName));
-                    var frmvBookNameFrame = getContentFrame();
-                    frmvBookNameFrame.Content = frmvBookName;
-                    Children.Add(frmvBookNameFrame);
+                    var frmBookName = getContentLayout();
+                    frmBookName.Children.Add(getHeaderLabel(Resx.AppResources.BookNameText));
+                    frmBookName.Children.Add(getSeprator());
+                    frmBookName.Children.Add(getItemLabel(MediaLicenseItem.PublishAndTextPrintingBook.BookName));
+                    var frmBookNameFrame = getContentFrame();
+                    frmBookNameFrame.Content = frmBookName;
+                    Children.Add(frmBookNameFrame);
                     #endregion
 
                     #region AuthorName
@@ -379,7 +379,7 @@ namespace SELRIREN.Controls
                 #region PublishAndTextPrintingBookTrading
                 if (MediaLicenseItem.PublishAndTextPrintingBookTrading != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region Service
                     var frmService = getContentLayout();
@@ -399,13 +399,13 @@ namespace SELRIREN.Controls
                     #endregion
 
                     #region BookName
-                    var frmvBookName = getContentLayout();
-                    frmvBookName.Children.Add(getHeaderLabel(Resx.AppResources.BookNameText));
-                    frmvBookName.Children.Add(getSeprator());
-                    frmvBookName.Children.Add(getItemLabel(MediaLicenseItem.PublishAndTextPrintingBookTrading.BookName));
-                    var frmvBookNameFrame = getContentFrame();
-                    frmvBookNameFrame.Content = frmvBookName;
-                    Children.Add(frmvBookNameFrame);
+                    var frmBookName = getContentLayout();
+                    frmBookName.Children.Add(getHeaderLabel(Resx.AppResources.BookNameText));
+                    frmBookName.Children.Add(getSeprator());
+                    frmBookName.Children.Add(getItemLabel(MediaLicenseItem.PublishAndTextPrintingBookTrading.BookName));
+                    var frmBookNameFrame = getContentFrame();
+                    frmBookNameFrame.Content = frmBookName;
+                    Children.Add(frmBookNameFrame);
                     #endregion
 
                     #region AuthorName
@@ -485,7 +485,7 @@ namespace SELRIREN.Controls
                 #region PublishAndTextPrintingMVSRAD
                 if (MediaLicenseItem.PublishAndTextPrintingMVSRAD != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region Service
                     var frmService = getContentLayout();
@@ -546,7 +546,7 @@ namespace SELRIREN.Controls
                 #region PublishAndTextPrintingPrintBusinessDirectory
                 if (MediaLicenseItem.PublishAndTextPrintingPrintBusinessDirectory != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region Service
                     var frmService = getContentLayout();
@@ -593,7 +593,7 @@ namespace SELRIREN.Controls
                 // header with no cards under it.
                 if (MediaLicenseItem.MediaLicenseEconomicActivities != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.ActivitiesText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.ActivitiesText));
 
                     foreach (var item in MediaLicenseItem.MediaLicenseEconomicActivities)
                     {
@@ -663,7 +663,7 @@ namespace SELRIREN.Controls
                 #region RegulateEntries
                 if (MediaLicenseItem.RegulateEntries != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region AWBDECNumber
                     var frmAWBDECNumber = getContentLayout();
@@ -741,7 +741,7 @@ namespace SELRIREN.Controls
                 #region CirculationMediaMaterialPermit
                 if (MediaLicenseItem.CirculationMediaMaterialPermit != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region Title
                     var frmTitle = getContentLayout();
@@ -887,7 +887,7 @@ namespace SELRIREN.Controls
                 #region CirculationNewspaperMagazinePermit
                 if (MediaLicenseItem.CirculationNewspaperMagazinePermit != null)
                 {
-                    Children.Add(getContentLGroupLayout(Resx.AppResources.PermitDetailsText));
+                    Children.Add(getContentGroupLayout(Resx.AppResources.PermitDetailsText));
 
                     #region Title
                     var frmTitle = getContentLayout();
@@ -1156,12 +1156,12 @@ namespace SELRIREN.Controls
                         {
                             // A group header is reused as a sub-header inside the book card, with
                             // its own colour.
-                            var frmCategoryPersonalInformation = getContentLGroupLayout(Resx.AppResources.CategoryText);
-                            frmCategoryPersonalInformation.BackgroundColor = Color.FromHex("#a2b2bd");
+                            var frmCategory = getContentGroupLayout(Resx.AppResources.CategoryText);
+                            frmCategory.BackgroundColor = Color.FromHex("#a2b2bd");
                             // Negative side margins widen the sub-header by 5 on each side, past
                             // the inner stack's edges.
-                            frmCategoryPersonalInformation.Margin = new Thickness(-5, 10, -5, 0);
-                            frmAll.Children.Add(frmCategoryPersonalInformation);
+                            frmCategory.Margin = new Thickness(-5, 10, -5, 0);
+                            frmAll.Children.Add(frmCategory);
 
                             var frmBookSubjectCategoryName = getContentLayout();
                             frmBookSubjectCategoryName.Children.Add(getHeaderLabel(Resx.AppResources.NameText));
@@ -1252,23 +1252,23 @@ namespace SELRIREN.Controls
         /// </summary>
         private Label getItemLabel(string textName)
         {
-            var lblHeader = new Label { Text = textName };
-            lblHeader.Margin = new Thickness(5);
-            lblHeader.HorizontalOptions = LayoutOptions.FillAndExpand;
-            lblHeader.HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center;
-            lblHeader.TextColor = (Color)Xamarin.Forms.Application.Current.Resources["ParagraphColor"];
-            lblHeader.FontFamily = FontFamilyType.FontName_Regular;
-            return lblHeader;
+            var lblItem = new Label { Text = textName };
+            lblItem.Margin = new Thickness(5);
+            lblItem.HorizontalOptions = LayoutOptions.FillAndExpand;
+            lblItem.HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center;
+            lblItem.TextColor = (Color)Xamarin.Forms.Application.Current.Resources["ParagraphColor"];
+            lblItem.FontFamily = FontFamilyType.FontName_Regular;
+            return lblItem;
         }
 
         /// <summary>
         /// Full-width coloured band with a white, start-aligned title. It marks the start of a
         /// section.
         /// </summary>
-        private StackLayout getContentLGroupLayout(string groupName)
+        private StackLayout getContentGroupLayout(string groupName)
         {
 
-            var frmCategoryPersonalInformation = new StackLayout
+            var frmGroup = new StackLayout
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["LogoViolet"],
@@ -1276,7 +1276,7 @@ namespace SELRIREN.Controls
                 Margin = new Thickness(0, 10, 0, 0)
             };
 
-            frmCategoryPersonalInformation.Children.Add(new Label
+            frmGroup.Children.Add(new Label
             {
                 Text = groupName,
                 Margin = new Thickness(5),
@@ -1289,7 +1289,7 @@ namespace SELRIREN.Controls
                 VerticalTextAlignment = Xamarin.Forms.TextAlignment.Center,
                 HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Start,
             });
-            return frmCategoryPersonalInformation;
+            return frmGroup;
         }
 
         /// <summary>
