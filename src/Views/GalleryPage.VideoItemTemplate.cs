@@ -5,7 +5,7 @@ using Xamarin.Forms;
 namespace SELRIREN.Views {
     public partial class GalleryPage : global::MvvmCross.Forms.Views.MvxContentPage<global::SELRIREN.ViewModels.GalleryViewModel> {
 
-        private sealed partial class gy {
+        private sealed partial class VideoItemTemplate {
             internal object[] parentValues;
 
             internal object LoadDataTemplate() {

@@ -288,7 +288,7 @@ namespace SELRIREN.Views
 
         private object LoadVideoItemTemplate()
         {
-            return new gy { parentValues = new object[] { this } }.LoadDataTemplate();
+            return new VideoItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate();
         }
 
         private ListView CreateGalleryList(Label selectedYearLabel, ActivityIndicator loader, EButton loadMoreButton, IValueConverter flowDirectionConverter)

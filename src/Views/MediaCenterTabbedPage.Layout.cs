@@ -94,7 +94,7 @@ namespace SELRIREN.Views
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Style = (Style)Resources["CommonListItemContainer"],
                 };
-                layout2.Children.Add(((ViewCell)new eg().LoadDataTemplate()).View);
+                layout2.Children.Add(((ViewCell)new NewsEventsItemTemplate().LoadDataTemplate()).View);
                 return new ViewCell { View = layout2 };
             });
             eventsLayout.Children.Add(LV_Events);
@@ -167,7 +167,7 @@ namespace SELRIREN.Views
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Style = (Style)Resources["CommonListItemContainer"],
                 };
-                layout2.Children.Add(((ViewCell)new eg().LoadDataTemplate()).View);
+                layout2.Children.Add(((ViewCell)new NewsEventsItemTemplate().LoadDataTemplate()).View);
                 return new ViewCell { View = layout2 };
             });
             newsLayout.Children.Add(LV_News);
@@ -239,7 +239,7 @@ namespace SELRIREN.Views
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Style = (Style)Resources["CommonListItemContainer"],
                 };
-                layout2.Children.Add(((ViewCell)new ei { root = this }.LoadDataTemplate()).View);
+                layout2.Children.Add(((ViewCell)new PublicationItemTemplate { root = this }.LoadDataTemplate()).View);
                 return new ViewCell { View = layout2 };
             });
             publicationsLayout.Children.Add(LV_Publications);

@@ -7,7 +7,7 @@ namespace SELRIREN.Views {
 
     public partial class MediaCenterTabbedPage : MvvmCross.Forms.Views.MvxContentPage<SELRIREN.ViewModels.MediaCenterTabbedViewModel> {
 
-        private sealed partial class eg {
+        private sealed partial class NewsEventsItemTemplate {
 
             /// <summary>
             /// Builds the view for one list row; a fresh cell and control tree is created per call,

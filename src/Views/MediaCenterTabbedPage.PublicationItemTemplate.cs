@@ -5,7 +5,7 @@ using global::Xamarin.Forms.Xaml;
 
 namespace SELRIREN.Views {
 	public partial class MediaCenterTabbedPage : global::MvvmCross.Forms.Views.MvxContentPage<SELRIREN.ViewModels.MediaCenterTabbedViewModel> {
-		private sealed partial class ei {
+		private sealed partial class PublicationItemTemplate {
 			internal MediaCenterTabbedPage root;
 			/// <summary>
 			/// Builds one card per publication as a ViewCell, and must return a Cell rather than
