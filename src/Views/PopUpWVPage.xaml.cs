@@ -18,23 +18,23 @@ namespace SELRIREN.Views
 
             InitializeComponent();
 
-            WVUserManual.Source = src;
+            WVContent.Source = src;
             // Hooked after Source is set; Navigating and Navigated pair up per load, so the
             // spinner shows from request until finish.
-            WVUserManual.Navigating += WVUserManual_Navigating;
-            WVUserManual.Navigated += WVUserManual_Navigated;
+            WVContent.Navigating += WVContent_Navigating;
+            WVContent.Navigated += WVContent_Navigated;
         }  
         /// <summary>  
         /// Webview navigating event  
         /// </summary>  
         /// <param name="sender"></param>  
         /// <param name="e"></param>  
-        private void WVUserManual_Navigating(object sender, WebNavigatingEventArgs e)
+        private void WVContent_Navigating(object sender, WebNavigatingEventArgs e)
         {
             ProgressLoader.IsVisible = true;
         }
 
-        private void WVUserManual_Navigated(object sender, WebNavigatedEventArgs e)
+        private void WVContent_Navigated(object sender, WebNavigatedEventArgs e)
         {
             ProgressLoader.IsVisible = false;
         }
