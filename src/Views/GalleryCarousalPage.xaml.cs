@@ -14,11 +14,11 @@ namespace SELRIREN.Views
         {
             InitializeComponent();
             // The cast throws InvalidCastException if ObjModel is not a PhotoItem.
-            PhotoItem objEvent = (PhotoItem)ObjModel;
+            PhotoItem album = (PhotoItem)ObjModel;
 
-            for (int i = 0; i < objEvent.images.Count; i++)
+            for (int i = 0; i < album.images.Count; i++)
             {
-                Children.Add(Page(objEvent, i, SelectedItem));
+                Children.Add(Page(album, i, SelectedItem));
             }
 
             // SelectedItem must be between 0 and images.Count - 1, otherwise the indexer throws.

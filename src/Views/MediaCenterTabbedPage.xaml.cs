@@ -164,13 +164,13 @@ namespace SELRIREN.Views
         
         private async void ImgDownloaderSheetClickedAsync(object sender, EventArgs e)
         {
-            var image = (PublicationItem)((ImageButton)sender).CommandParameter;
-            await openSheetAsync(image);
+            var item = (PublicationItem)((ImageButton)sender).CommandParameter;
+            await openSheetAsync(item);
         }
         private async void BtnDownloaderSheetClickedAsync(object sender, EventArgs e)
         {
-            var image = (PublicationItem)((EButton)sender).CommandParameter;
-            await openSheetAsync(image);
+            var item = (PublicationItem)((EButton)sender).CommandParameter;
+            await openSheetAsync(item);
         }
         /// <summary>
         /// The one sheet is reused for every publication, so each opening resets the label, the
