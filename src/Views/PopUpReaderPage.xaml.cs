@@ -12,17 +12,17 @@ namespace SELRIREN.Views {
         /// other title leave it unset, so the XAML bindings resolve nothing and the image shows its
         /// fallback.
         /// </summary>
-        public PopUpReaderPage(string title, object listItems) {
+        public PopUpReaderPage(string title, object listItem) {
             this.InitializeComponent();
             if ((title != null)) {
                 if ((title == "News")) {
-                    // The "as" cast yields null when listItems is another type, leaving the page
+                    // The "as" cast yields null when listItem is another type, leaving the page
                     // unbound.
-                    this.BindingContext = (listItems as global::SELRIREN.Models.NewsItem);
+                    this.BindingContext = (listItem as global::SELRIREN.Models.NewsItem);
                     return;
                 }
                 if ((title == "Events")) {
-                    this.BindingContext = (listItems as global::SELRIREN.Models.EventsItem);
+                    this.BindingContext = (listItem as global::SELRIREN.Models.EventsItem);
                     return;
                 }
                 if ((title == "Gallery")) {
