@@ -4,12 +4,12 @@ using SELRIREN.Resx;
 namespace SELRIREN.Views {
 	public partial class FaqAgeClassificationPage : global::MvvmCross.Forms.Views.MvxContentPage<SELRIREN.ViewModels.FaqAgeClassificationViewModel> {
 
-		ViewCell LoadQuestian11Template ()
+		ViewCell LoadQuestion11Template ()
 		{
 			return CreateVerticalAnswerCell ("FaqAgeAnswer11Text");
 		}
 
-		ViewCell LoadQuestian14Template ()
+		ViewCell LoadQuestion14Template ()
 		{
 			return CreateVerticalAnswerCell ("FaqAgeAnswer14Text");
 		}

@@ -6,12 +6,12 @@ namespace SELRIREN.Views
 {
     public partial class FaqAgeClassificationPage : global::MvvmCross.Forms.Views.MvxContentPage<global::SELRIREN.ViewModels.FaqAgeClassificationViewModel>
     {
-        private object LoadQuestian15Template()
+        private object LoadQuestion15Template()
         {
             return CreateFaqAnswerCell("FaqAgeAnswer15Text");
         }
 
-        private object LoadQuestian16Template()
+        private object LoadQuestion16Template()
         {
             return CreateFaqAnswerCell("FaqAgeAnswer16Text");
         }

@@ -18,7 +18,7 @@ namespace SELRIREN.Views
 			this.LoadFromXaml(typeof(FaqAgeClassificationPage));
 		}
 
-		ViewCell LoadQuestian1Template()
+		ViewCell LoadQuestion1Template()
 		{
 			var answerLayout = new StackLayout
 			{
@@ -43,7 +43,7 @@ namespace SELRIREN.Views
 			return new ViewCell { View = answerLayout };
 		}
 
-		ViewCell LoadQuestian2Template()
+		ViewCell LoadQuestion2Template()
 		{
 			// This matches the first answer template except for the translation key, so layout
 			// changes belong in both.

@@ -33,37 +33,37 @@ namespace SELRIREN.Views
 
             var questionsStackLayout = new StackLayout { Orientation = StackOrientation.Vertical };
             var questions = questionsStackLayout.Children;
-            questions.Add(CreateSection("FaqAgeQuestian1Text", LoadQuestian1Template));
+            questions.Add(CreateSection("FaqAgeQuestian1Text", LoadQuestion1Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian2Text", LoadQuestian2Template));
+            questions.Add(CreateSection("FaqAgeQuestian2Text", LoadQuestion2Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian3Text", LoadQuestian3Template));
+            questions.Add(CreateSection("FaqAgeQuestian3Text", LoadQuestion3Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian4Text", LoadQuestian4Template));
+            questions.Add(CreateSection("FaqAgeQuestian4Text", LoadQuestion4Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian5Text", LoadQuestian5Template));
+            questions.Add(CreateSection("FaqAgeQuestian5Text", LoadQuestion5Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian6Text", LoadQuestian6Template));
+            questions.Add(CreateSection("FaqAgeQuestian6Text", LoadQuestion6Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian7Text", LoadQuestian7Template));
+            questions.Add(CreateSection("FaqAgeQuestian7Text", LoadQuestion7Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian8Text", LoadQuestian8Template));
+            questions.Add(CreateSection("FaqAgeQuestian8Text", LoadQuestion8Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian9Text", LoadQuestian9Template));
+            questions.Add(CreateSection("FaqAgeQuestian9Text", LoadQuestion9Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian10Text", LoadQuestian10Template));
+            questions.Add(CreateSection("FaqAgeQuestian10Text", LoadQuestion10Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian11Text", LoadQuestian11Template));
+            questions.Add(CreateSection("FaqAgeQuestian11Text", LoadQuestion11Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian14Text", LoadQuestian14Template));
+            questions.Add(CreateSection("FaqAgeQuestian14Text", LoadQuestion14Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian15Text", LoadQuestian15Template));
+            questions.Add(CreateSection("FaqAgeQuestian15Text", LoadQuestion15Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian16Text", LoadQuestian16Template));
+            questions.Add(CreateSection("FaqAgeQuestian16Text", LoadQuestion16Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian17Text", LoadQuestian17Template));
+            questions.Add(CreateSection("FaqAgeQuestian17Text", LoadQuestion17Template));
             questions.Add(CreateSeparator(lineSeparatorColor));
-            questions.Add(CreateSection("FaqAgeQuestian18Text", LoadQuestian18Template));
+            questions.Add(CreateSection("FaqAgeQuestian18Text", LoadQuestion18Template));
 
             var cardFrame = new Frame
             {
@@ -101,16 +101,16 @@ namespace SELRIREN.Views
             return section;
         }
 
-        private object LoadQuestian3Template() => CreateAgeAnswer3Template().CreateContent();
-        private object LoadQuestian4Template() => CreateAgeAnswer4Template().CreateContent();
-        private object LoadQuestian5Template() => CreateFaqAgeAnswer5Template().CreateContent();
-        private object LoadQuestian6Template() => CreateFaqAgeAnswer6Template().CreateContent();
-        private object LoadQuestian7Template() => new AnswerSevenTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
-        private object LoadQuestian8Template() => new AnswerEightTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
-        private object LoadQuestian9Template() => new AnswerNineTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
-        private object LoadQuestian10Template() => new AnswerTenTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
-        private object LoadQuestian17Template() => new AgeAnswer17Template { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
-        private object LoadQuestian18Template() => new AgeAnswer18Template { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestion3Template() => CreateAgeAnswer3Template().CreateContent();
+        private object LoadQuestion4Template() => CreateAgeAnswer4Template().CreateContent();
+        private object LoadQuestion5Template() => CreateFaqAgeAnswer5Template().CreateContent();
+        private object LoadQuestion6Template() => CreateFaqAgeAnswer6Template().CreateContent();
+        private object LoadQuestion7Template() => new AnswerSevenTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestion8Template() => new AnswerEightTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestion9Template() => new AnswerNineTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestion10Template() => new AnswerTenTemplate { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestion17Template() => new AgeAnswer17Template { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object LoadQuestion18Template() => new AgeAnswer18Template { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
 
         private static BoxView CreateSeparator(Color color)
         {
