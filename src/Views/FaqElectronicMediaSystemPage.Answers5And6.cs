@@ -8,7 +8,7 @@ namespace SELRIREN.Views
 		/// Builds one FAQ answer row as a ViewCell for a list data template. Each call creates a
 		/// fresh cell, so rows never share views.
 		/// </summary>
-		object LoadDataTemplate()
+		object LoadAnswer5DataTemplate()
 		{
 			var faqItemAnswerLabel = new global::Xamarin.Forms.Label ();
 			faqItemAnswerLabel.TextColor = (global::Xamarin.Forms.Color)FindStaticResource ("ParagraphColor");
@@ -28,10 +28,10 @@ namespace SELRIREN.Views
 		}
 
 		/// <summary>
-		/// Same row as LoadDataTemplate except for the answer text key, so layout changes must be
+		/// Same row as LoadAnswer5DataTemplate except for the answer text key, so layout changes must be
 		/// made in both.
 		/// </summary>
-		object LoadDataTemplate2()
+		object LoadAnswer6DataTemplate()
 		{
 			var faqItemAnswerLabel = new global::Xamarin.Forms.Label ();
 			faqItemAnswerLabel.TextColor = (global::Xamarin.Forms.Color)FindStaticResource ("ParagraphColor");

@@ -111,13 +111,13 @@ namespace SELRIREN.Views
         private sealed class Question5TemplateLoader
         {
             internal FaqElectronicMediaSystemPage root;
-            internal object LoadDataTemplate() => root.LoadDataTemplate();
+            internal object LoadDataTemplate() => root.LoadAnswer5DataTemplate();
         }
 
         private sealed class Question6TemplateLoader
         {
             internal FaqElectronicMediaSystemPage root;
-            internal object LoadDataTemplate() => root.LoadDataTemplate2();
+            internal object LoadDataTemplate() => root.LoadAnswer6DataTemplate();
         }
 
         private sealed class Question7TemplateLoader
