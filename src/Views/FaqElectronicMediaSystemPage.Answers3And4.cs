@@ -21,15 +21,15 @@ namespace SELRIREN.Views
         	/// translated text for the given key.
         	/// </summary>
         	private global::Xamarin.Forms.ViewCell CreateAnswerCell(string answerTextKey)
-        	{global::Xamarin.Forms.StackLayout __that = new global::Xamarin.Forms.StackLayout();
-        		__that.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.FillAndExpand);
+        	{global::Xamarin.Forms.StackLayout answerLayout = new global::Xamarin.Forms.StackLayout();
+        		answerLayout.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.FillAndExpand);
         		// Margin comes from the binding context through the converter with parameter
         		// "FaqItemAnswr", so it follows the item, not a fixed value.
-        		__that.SetBinding(global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Binding(".", converter: (global::Xamarin.Forms.IValueConverter)LookupStaticResource("PropertyConverter"), converterParameter: "FaqItemAnswr"));
-        		__that.SetValue(global::Xamarin.Forms.Layout.PaddingProperty, new global::Xamarin.Forms.Thickness(10));
-        		__that.SetValue(global::Xamarin.Forms.StackLayout.OrientationProperty, global::Xamarin.Forms.StackOrientation.Vertical);
-        		__that.Children.Add(new global::Xamarin.Forms.Label() {TextColor = (global::Xamarin.Forms.Color)LookupStaticResource("ParagraphColor"), Text=(global::System.String)new global::SELRIREN.Resx.TranslateExtension() { Text = answerTextKey }.ProvideValue(null)});
-        		return new global::Xamarin.Forms.ViewCell() {View = __that};
+        		answerLayout.SetBinding(global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Binding(".", converter: (global::Xamarin.Forms.IValueConverter)LookupStaticResource("PropertyConverter"), converterParameter: "FaqItemAnswr"));
+        		answerLayout.SetValue(global::Xamarin.Forms.Layout.PaddingProperty, new global::Xamarin.Forms.Thickness(10));
+        		answerLayout.SetValue(global::Xamarin.Forms.StackLayout.OrientationProperty, global::Xamarin.Forms.StackOrientation.Vertical);
+        		answerLayout.Children.Add(new global::Xamarin.Forms.Label() {TextColor = (global::Xamarin.Forms.Color)LookupStaticResource("ParagraphColor"), Text=(global::System.String)new global::SELRIREN.Resx.TranslateExtension() { Text = answerTextKey }.ProvideValue(null)});
+        		return new global::Xamarin.Forms.ViewCell() {View = answerLayout};
         	}
 
         	/// <summary>
