@@ -36,7 +36,7 @@ namespace SELRIREN.Views
             var answerLabel = new Label
             {
                 TextColor = (Color)FindStaticResource("ParagraphColor"),
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = answerTextKey }).ProvideValue(null)
+                Text = (string)new TranslateExtension { Text = answerTextKey }.ProvideValue(null)
             };
             answerLayout.Children.Add(answerLabel);
 

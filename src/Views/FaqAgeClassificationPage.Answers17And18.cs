@@ -50,7 +50,7 @@ namespace SELRIREN.Views
             var answerLabel = new Label
             {
                 TextColor = (Color)FindResource(parentValues, "ParagraphColor"),
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = answerKey }).ProvideValue(null)
+                Text = (string)new TranslateExtension { Text = answerKey }.ProvideValue(null)
             };
             answerLayout.Children.Add(answerLabel);
 

@@ -36,7 +36,7 @@ namespace SELRIREN.Views
 			var answerLabel = new Label
 			{
 				TextColor = (Xamarin.Forms.Color)FindStaticResource("ParagraphColor"),
-				Text = (string)((IMarkupExtension)new TranslateExtension { Text = "FaqAgeAnswer1Text" }).ProvideValue(null)
+				Text = (string)new TranslateExtension { Text = "FaqAgeAnswer1Text" }.ProvideValue(null)
 			};
 			answerLayout.Children.Add(answerLabel);
 
@@ -59,7 +59,7 @@ namespace SELRIREN.Views
 			var answerLabel = new Label
 			{
 				TextColor = (Xamarin.Forms.Color)FindStaticResource("ParagraphColor"),
-				Text = (string)((IMarkupExtension)new TranslateExtension { Text = "FaqAgeAnswer2Text" }).ProvideValue(null)
+				Text = (string)new TranslateExtension { Text = "FaqAgeAnswer2Text" }.ProvideValue(null)
 			};
 			answerLayout.Children.Add(answerLabel);
 

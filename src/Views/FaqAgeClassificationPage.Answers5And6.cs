@@ -40,7 +40,7 @@ namespace SELRIREN.Views
                 var answerLabel = new Label
                 {
                     TextColor = (Color)FindResource("ParagraphColor"),
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = textKey }).ProvideValue(null)
+                    Text = (string)new TranslateExtension { Text = textKey }.ProvideValue(null)
                 };
                 answerLayout.Children.Add(answerLabel);
 

@@ -34,7 +34,7 @@ namespace SELRIREN.Views
                 var answerLabel = new Label
                 {
                     TextColor = (Color)FindStaticResource("ParagraphColor"),
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = textKey }).ProvideValue(null)
+                    Text = (string)new TranslateExtension { Text = textKey }.ProvideValue(null)
                 };
                 answerLayout.Children.Add(answerLabel);
 

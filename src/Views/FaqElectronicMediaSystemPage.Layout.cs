@@ -140,7 +140,7 @@ namespace SELRIREN.Views
 
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private static Color CreateLineSeparatorBorderColor()

@@ -18,7 +18,7 @@ namespace SELRIREN.Views {
             var stlabel = new Label ();
             // If "ParagraphColor" is missing, the null cast to Color throws.
             stlabel.TextColor = (Color)FindResource ("ParagraphColor");
-            stlabel.Text = (string)((IMarkupExtension)new TranslateExtension { Text = "Answer13Text" }).ProvideValue (null);
+            stlabel.Text = (string)new TranslateExtension { Text = "Answer13Text" }.ProvideValue (null);
             stackLayout.Children.Add (stlabel);
 
             var viewcell = new ViewCell ();

@@ -42,7 +42,7 @@ namespace SELRIREN.Views
                 var answerLabel = new Label
                 {
                     TextColor = (Color)FindStaticResource("ParagraphColor"),
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = answerKey }).ProvideValue(null)
+                    Text = (string)new TranslateExtension { Text = answerKey }.ProvideValue(null)
                 };
                 answerLayout.Children.Add(answerLabel);
 

@@ -33,7 +33,7 @@ namespace SELRIREN.Views
             var answerLabel = new Label
             {
                 TextColor = (Color)FindResource("ParagraphColor"),
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = answerKey }).ProvideValue(null)
+                Text = (string)new TranslateExtension { Text = answerKey }.ProvideValue(null)
             };
             layout.Children.Add(answerLabel);
 

@@ -24,7 +24,7 @@ namespace SELRIREN.Views
                 var answerLabel = new Label
                 {
                     TextColor = (Color)FindStaticResource("ParagraphColor"),
-                    Text = ((IMarkupExtension)new TranslateExtension { Text = answerKey }).ProvideValue(null) as string
+                    Text = new TranslateExtension { Text = answerKey }.ProvideValue(null) as string
                 };
 
                 var answerLayout = new StackLayout

@@ -64,7 +64,7 @@ namespace SELRIREN.Views
             var translation = new TranslateExtension { Text = answerKey };
             // ProvideValue is passed a null service provider, so the extension must resolve the
             // text from Text alone.
-            answerLabel.Text = (string)((IMarkupExtension)translation).ProvideValue(null);
+            answerLabel.Text = (string)translation.ProvideValue(null);
 
             layout.Children.Add(answerLabel);
             cell.View = layout;

@@ -125,7 +125,7 @@ namespace SELRIREN.Views {
 		private static string Translate(string key) {
 			var translateExtension = new global::SELRIREN.Resx.TranslateExtension();
 			translateExtension.Text = key;
-			return (string)((global::Xamarin.Forms.Xaml.IMarkupExtension)translateExtension).ProvideValue(new global::Xamarin.Forms.Xaml.Internals.XamlServiceProvider());
+			return (string)translateExtension.ProvideValue(new global::Xamarin.Forms.Xaml.Internals.XamlServiceProvider());
 		}
 	}
 }
