@@ -18,7 +18,7 @@ namespace SELRIREN.Views
 			this.LoadFromXaml(typeof(FaqAgeClassificationPage));
 		}
 
-		ViewCell LoadQuestian1Template()
+		ViewCell LoadQuestion1Template()
 		{
 			var answerLayout = new StackLayout
 			{
@@ -36,14 +36,14 @@ namespace SELRIREN.Views
 			var answerLabel = new Label
 			{
 				TextColor = (Xamarin.Forms.Color)FindStaticResource("ParagraphColor"),
-				Text = (string)((IMarkupExtension)new TranslateExtension { Text = "FaqAgeAnswer1Text" }).ProvideValue(null)
+				Text = (string)new TranslateExtension { Text = "FaqAgeAnswer1Text" }.ProvideValue(null)
 			};
 			answerLayout.Children.Add(answerLabel);
 
 			return new ViewCell { View = answerLayout };
 		}
 
-		ViewCell LoadQuestian2Template()
+		ViewCell LoadQuestion2Template()
 		{
 			// This matches the first answer template except for the translation key, so layout
 			// changes belong in both.
@@ -59,7 +59,7 @@ namespace SELRIREN.Views
 			var answerLabel = new Label
 			{
 				TextColor = (Xamarin.Forms.Color)FindStaticResource("ParagraphColor"),
-				Text = (string)((IMarkupExtension)new TranslateExtension { Text = "FaqAgeAnswer2Text" }).ProvideValue(null)
+				Text = (string)new TranslateExtension { Text = "FaqAgeAnswer2Text" }.ProvideValue(null)
 			};
 			answerLayout.Children.Add(answerLabel);
 
