@@ -165,7 +165,7 @@ namespace SELRIREN.Services
                             var data = JsonConvert.DeserializeObject<ResponseModel>(_responseContent);
                             // Unlike events, news text is HTML-decoded after its tags are
                             // stripped, so entities such as &amp; come out as plain characters.
-                            var listNews = new APIModels.NewsItem(removeTgsWthDecode(data.d.Title), Client.BaseUrl2 + ExtractImageNews(data.d.PublishingPageImage), null, removeTgsWthDecode(data.d.PublishingPageContent), removeTgsWthDecode(data.d.ID), removeTgsWthDecode(data.d.Created), removeTgsWthDecode(data.d.Author));
+                            var listNews = new APIModels.NewsItem(removeTagsWithDecode(data.d.Title), Client.BaseUrl2 + ExtractImageNews(data.d.PublishingPageImage), null, removeTagsWithDecode(data.d.PublishingPageContent), removeTagsWithDecode(data.d.ID), removeTagsWithDecode(data.d.Created), removeTagsWithDecode(data.d.Author));
                             ListOfNews.Add(listNews);
                         }
                     }
@@ -237,7 +237,7 @@ namespace SELRIREN.Services
                     "Media-Center/News/_api/web/lists/GetByTitle('" + Client.PageTranslationDivertionPoint() + "')/items(" + id.ToString() + ")/FieldValuesAsHtml?$select=ID,Title,PublishingPageImage,PublishingPageContent,Created,Author";
         }
 
-        internal static string removeTgsWthDecode(string str)
+        internal static string removeTagsWithDecode(string str)
         {
             // Tags are removed before decoding so that encoded angle brackets in the text survive
             // as literal characters and are not taken as tags.

@@ -95,7 +95,7 @@ namespace SELRIREN.Services
                             // stripped of tags. The image field holds an img tag, and its src is
                             // prefixed with BaseUrl2. If no src matches, the result is just
                             // BaseUrl2.
-                            var eventItem = new EventsItem(ConvertToPlainText(eventItemResponsemodel.d.Title), Client.BaseUrl2 + MediaCenterService.HtmlAgilityPackParseImageSrc(eventItemResponsemodel.d.PublishingPageImage), null, ConvertToPlainText(eventItemResponsemodel.d.PublishingPageContent), ConvertToPlainText(eventItemResponsemodel.d.ID), ConvertToPlainText(eventItemResponsemodel.d.Created), ConvertToPlainText(eventItemResponsemodel.d.Author));
+                            var eventItem = new EventsItem(ConvertToPlainText(eventItemResponsemodel.d.Title), Client.BaseUrl2 + MediaCenterService.ParseImageSrc(eventItemResponsemodel.d.PublishingPageImage), null, ConvertToPlainText(eventItemResponsemodel.d.PublishingPageContent), ConvertToPlainText(eventItemResponsemodel.d.ID), ConvertToPlainText(eventItemResponsemodel.d.Created), ConvertToPlainText(eventItemResponsemodel.d.Author));
                             _eventsItem.Add(eventItem);
                         }
                     }
@@ -285,7 +285,7 @@ namespace SELRIREN.Services
         /// Returns the first img src, whether it is quoted with single or double quotes. It returns
         /// an empty string when nothing matches, and throws on null.
         /// </summary>
-        internal static string HtmlAgilityPackParseImageSrc(string str)
+        internal static string ParseImageSrc(string str)
         {
             return Regex.Match(str, @"<img.+?src=[""'](.+?)[""'].*?>", RegexOptions.IgnoreCase).Groups[1].Value;
         }
