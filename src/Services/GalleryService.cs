@@ -75,13 +75,13 @@ namespace SELRIREN.Services
                     // Every photo in the list is one list item; items that share a Title form one
                     // album, so albums are built from grouped rows, not from separate folder
                     // records.
-                    var result2 = baseResponse.d.results
+                    var albums = baseResponse.d.results
                         .GroupBy(x => x.Title)
                         .Select(grp => grp.ToList())
                         .ToList();
 
                     IList<PhotoItem> photoItems = new List<PhotoItem>();
-                    foreach (List<PhotoRootObject.D.Photo> row in result2)
+                    foreach (List<PhotoRootObject.D.Photo> row in albums)
                     {
                         IList<string> fileRefS = new List<string>();
                         foreach (PhotoRootObject.D.Photo item in row)

@@ -147,13 +147,13 @@ namespace SELRIREN.Services
                     foreach (var number in data.d.results)
                     {
                         var requestDataDetails = ReturnNewsDetailsRequestString(number.Id);
-                        var _httpRequest2 = new HttpRequestMessage();
+                        var _httpRequestDetails = new HttpRequestMessage();
 
-                        _httpRequest2.Headers.Add("Accept", "application/json;odata=verbose");
-                        _httpRequest2.Method = HttpMethod.Get;
-                        _httpRequest2.RequestUri = new Uri($"{Client.BaseUrl2}{requestDataDetails}");
+                        _httpRequestDetails.Headers.Add("Accept", "application/json;odata=verbose");
+                        _httpRequestDetails.Method = HttpMethod.Get;
+                        _httpRequestDetails.RequestUri = new Uri($"{Client.BaseUrl2}{requestDataDetails}");
                      
-                        httpResponse = await Client.HttpClient.SendAsync(_httpRequest2);
+                        httpResponse = await Client.HttpClient.SendAsync(_httpRequestDetails);
 
                         responseContent = await httpResponse.Content.ReadAsStringAsync();
                         str = responseContent;

@@ -70,14 +70,14 @@ namespace SELRIREN.Services
                     // documents costs N+1 requests, made one after another.
                     foreach (OpenDataItem itemdata in openDataResponseModel.d.results)
                     {
-                        string CodeAttachedfile = "Open-Data/_api/web/lists/GetByTitle('" + Client.OpenDataTitlePoint + "')/items(" + itemdata.Id + ")/AttachmentFiles";
+                        string attachedFileUrl = "Open-Data/_api/web/lists/GetByTitle('" + Client.OpenDataTitlePoint + "')/items(" + itemdata.Id + ")/AttachmentFiles";
 
-                        var _httpRequestCode = new HttpRequestMessage();
-                        _httpRequestCode.Headers.Add("Accept", "application/json;odata=verbose");
-                        _httpRequestCode.Method = HttpMethod.Get;
-                        _httpRequestCode.RequestUri = new System.Uri(Client.BaseUrl2 + Client.TranslationStartPoint() + CodeAttachedfile);
+                        var _httpRequestAttachedFile = new HttpRequestMessage();
+                        _httpRequestAttachedFile.Headers.Add("Accept", "application/json;odata=verbose");
+                        _httpRequestAttachedFile.Method = HttpMethod.Get;
+                        _httpRequestAttachedFile.RequestUri = new System.Uri(Client.BaseUrl2 + Client.TranslationStartPoint() + attachedFileUrl);
 
-                        _httpResponse = await Client.HttpClient.SendAsync(_httpRequestCode);
+                        _httpResponse = await Client.HttpClient.SendAsync(_httpRequestAttachedFile);
                         _responseContent = await _httpResponse.Content.ReadAsStringAsync();
                         // A document whose attachment request fails is left out of the list
                         // entirely, not added without a file.
