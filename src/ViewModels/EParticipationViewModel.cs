@@ -45,9 +45,9 @@ namespace SELRIREN.ViewModels
 
 
         MvxCommand<object> _tabItemTappedCommand;
-        public IMvxCommand TabItemTappedCommand => _tabItemTappedCommand ?? (_tabItemTappedCommand = new MvxCommand<object>(OnTappedAsync));
+        public IMvxCommand TabItemTappedCommand => _tabItemTappedCommand ?? (_tabItemTappedCommand = new MvxCommand<object>(OnTapped));
 
-        private void OnTappedAsync(object param)
+        private void OnTapped(object param)
         {
 
             // Both containers are hidden first so at most one is visible; an unknown tab value
