@@ -9,13 +9,13 @@ namespace SELRIREN.Models
     /// </summary>
     public class RENVOFENBranchItem
     {
-        public RENVOFENBranchItem(string branchName,string branchAddress,string telNo,string mobNo,string emaiLId,string workingPeriod,double latitude,double longitude) 
+        public RENVOFENBranchItem(string branchName,string branchAddress,string telNo,string mobNo,string emailId,string workingPeriod,double latitude,double longitude) 
         {
             BranchName = branchName;
             BranchAddress = branchAddress;
             TelNo = telNo;
             MobNo = mobNo;
-            EmaiLId = emaiLId;
+            EmailId = emailId;
             WorkingPeriod = workingPeriod;
             Latitude = latitude;
             Longitude = longitude;      
@@ -25,7 +25,7 @@ namespace SELRIREN.Models
         public string BranchAddress { get; set; }
         public string TelNo { get; set; }
         public string MobNo { get; set; }
-        public string EmaiLId { get; set; }
+        public string EmailId { get; set; }
         public string WorkingPeriod { get; set; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }

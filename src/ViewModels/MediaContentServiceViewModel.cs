@@ -29,11 +29,11 @@ namespace SELRIREN.ViewModels
             ?? (_itemSelectedCommand = new MvxCommand<ServiceItem>(OnItemSelected));
 
 
-        List<ServiceItem> _listMediaLContentService;
+        List<ServiceItem> _listMediaContentService;
         public List<ServiceItem> ListMediaContentService
         {
-            get => _listMediaLContentService;
-            set => SetProperty(ref _listMediaLContentService, value);
+            get => _listMediaContentService;
+            set => SetProperty(ref _listMediaContentService, value);
         }
 
         bool _isLoading;

@@ -62,7 +62,7 @@ namespace SELRIREN.ViewModels
         }
 
         bool _openDataPolicyContainerVisible;
-        public bool IsOpenDatPolicyContainerVisible
+        public bool IsOpenDataPolicyContainerVisible
         {
             get => _openDataPolicyContainerVisible;
             set => SetProperty(ref _openDataPolicyContainerVisible, value);
@@ -104,7 +104,7 @@ namespace SELRIREN.ViewModels
         private void OnTapped(object param)
         {
             IsOpenDataContainerVisible = false;
-            IsOpenDatPolicyContainerVisible = false;
+            IsOpenDataPolicyContainerVisible = false;
             string tabName = param as string;
             {
                 if (tabName != null)
@@ -117,7 +117,7 @@ namespace SELRIREN.ViewModels
                             getAllOpenDataAsync(selectedYear);
                             break;
                         case "OpenDataPolicy":
-                            IsOpenDatPolicyContainerVisible = true;
+                            IsOpenDataPolicyContainerVisible = true;
                             break;
                     }
                 }

@@ -43,9 +43,9 @@ namespace SELRIREN.Views
                     LineBreakMode = LineBreakMode.NoWrap,
                     FontSize = 12
                 };
-                // Binding paths are matched by name against the row's item; "EmaiLId" and "MobNo"
+                // Binding paths are matched by name against the row's item; "EmailId" and "MobNo"
                 // must keep this exact spelling or the label stays empty.
-                emailLabel.SetBinding(Label.TextProperty, "EmaiLId");
+                emailLabel.SetBinding(Label.TextProperty, "EmailId");
                 emailLabel.SetDynamicResource(Label.TextColorProperty, "ParagraphColor");
 
                 var mobileLabel = new Label

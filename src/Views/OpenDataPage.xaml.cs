@@ -241,7 +241,7 @@ namespace SELRIREN.Views
 
             set.Bind(TabbedControl).For("Command").To(vm => vm.TabItemTappedCommand);
             set.Bind(OpenDataContainer).For(v => v.IsVisible).To(vm => vm.IsOpenDataContainerVisible).WithFallback(false);
-            set.Bind(OpenDataPolicyContainer).For(v => v.IsVisible).To(vm => vm.IsOpenDatPolicyContainerVisible).WithFallback(false);
+            set.Bind(OpenDataPolicyContainer).For(v => v.IsVisible).To(vm => vm.IsOpenDataPolicyContainerVisible).WithFallback(false);
 
             set.Bind(LV_OpenData).For(v => v.ItemsSource).To(vm => vm.ListPublications);
             set.Bind(LV_OpenData).For(v => v.IsEnabled).To(vm => vm.IsVisibleLV);
