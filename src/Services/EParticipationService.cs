@@ -70,7 +70,7 @@ namespace SELRIREN.Services
                     foreach (var item in listByRating)
                     {
                         // Share of all votes, e.g. 3 votes of 12 gives 100 * 3/12 = 25.
-                        var votingPercentage = 100 * ((double)item.Count / (double)rates.d.results.Count());
+                        var votingPercentage = 100 * ((double)item.Count / rates.d.results.Count());
                         // Sum of the rating points in this group, e.g. rating 4 with 3 votes gives
                         // 12.
                         double totalVoting = item[0].UserRating * item.Count;

@@ -104,7 +104,7 @@ namespace SELRIREN.Services
    
                     }
 
-                    result.Body = (IList<OpenDataItem>)listOpenData;
+                    result.Body = listOpenData;
 
                 }
 
