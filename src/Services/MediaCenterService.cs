@@ -50,7 +50,6 @@ namespace SELRIREN.Services
                 var httpResponse = await Client.HttpClient.SendAsync(_httpRequest);
 
                 var responseContent = await httpResponse.Content.ReadAsStringAsync();
-                var str = responseContent;
 
                 result.Request = _httpRequest;
                 result.Response = httpResponse;
@@ -59,9 +58,9 @@ namespace SELRIREN.Services
                 {
                     BaseID data = new BaseID();
                     IList<EventsItem> _eventsItem = new List<EventsItem>();
-                    if (!string.IsNullOrEmpty(str))
+                    if (!string.IsNullOrEmpty(responseContent))
                     {
-                        data = JsonConvert.DeserializeObject<BaseID>(str);
+                        data = JsonConvert.DeserializeObject<BaseID>(responseContent);
                     }
 
                     // If the first response had an empty body, data keeps its default-constructed
@@ -81,15 +80,14 @@ namespace SELRIREN.Services
                         httpResponse = await Client.HttpClient.SendAsync(_httpRequestDetails);
 
                         responseContent = await httpResponse.Content.ReadAsStringAsync();
-                        str = responseContent;
 
 
                         // A failed detail request skips that one item and does not abort the list.
                         // The order then follows the ID query, which is newest first by
                         // ArticleStartDate.
-                        if (httpResponse.IsSuccessStatusCode && !string.IsNullOrEmpty(str))
+                        if (httpResponse.IsSuccessStatusCode && !string.IsNullOrEmpty(responseContent))
                         {
-                            var eventItemResponsemodel = JsonConvert.DeserializeObject<ResponseModel>(str);
+                            var eventItemResponsemodel = JsonConvert.DeserializeObject<ResponseModel>(responseContent);
 
                             // FieldValuesAsHtml returns every field as HTML, so each value is
                             // stripped of tags. The image field holds an img tag, and its src is
@@ -130,7 +128,6 @@ namespace SELRIREN.Services
                 var httpResponse = await Client.HttpClient.SendAsync(_httpRequest);
 
                 var responseContent = await httpResponse.Content.ReadAsStringAsync();
-                var str = responseContent;
 
                 result.Request = _httpRequest;
                 result.Response = httpResponse;
@@ -139,9 +136,9 @@ namespace SELRIREN.Services
                 {
                     BaseID data = new BaseID();
                     IList<NewsItem> _newsItem = new List<NewsItem>();
-                    if (!string.IsNullOrEmpty(str))
+                    if (!string.IsNullOrEmpty(responseContent))
                     {
-                        data = JsonConvert.DeserializeObject<BaseID>(str);
+                        data = JsonConvert.DeserializeObject<BaseID>(responseContent);
                     }
 
                     foreach (var number in data.d.results)
@@ -156,12 +153,11 @@ namespace SELRIREN.Services
                         httpResponse = await Client.HttpClient.SendAsync(_httpRequestDetails);
 
                         responseContent = await httpResponse.Content.ReadAsStringAsync();
-                        str = responseContent;
 
-                        if (httpResponse.IsSuccessStatusCode && !string.IsNullOrEmpty(str))
+                        if (httpResponse.IsSuccessStatusCode && !string.IsNullOrEmpty(responseContent))
                         {
 
-                            var newsItemResponsemodel = JsonConvert.DeserializeObject<ResponseModel>(str);
+                            var newsItemResponsemodel = JsonConvert.DeserializeObject<ResponseModel>(responseContent);
 
                             var newsItem = new NewsItem(MediaCenterService.ConvertNewsToPlainText(newsItemResponsemodel.d.Title), Client.BaseUrl2 + MediaCenterService.ParseNewsImageSrc(newsItemResponsemodel.d.PublishingPageImage), null, MediaCenterService.ConvertNewsToPlainText(newsItemResponsemodel.d.PublishingPageContent), MediaCenterService.ConvertNewsToPlainText(newsItemResponsemodel.d.ID), MediaCenterService.ConvertNewsToPlainText(newsItemResponsemodel.d.Created), MediaCenterService.ConvertNewsToPlainText(newsItemResponsemodel.d.Author));
                             _newsItem.Add(newsItem);
@@ -202,7 +198,6 @@ namespace SELRIREN.Services
                 var httpResponse = await Client.HttpClient.SendAsync(_httpRequest);
 
                 var responseContent = await httpResponse.Content.ReadAsStringAsync();
-                var str = responseContent;
 
                 result.Request = _httpRequest;
                 result.Response = httpResponse;
@@ -211,9 +206,9 @@ namespace SELRIREN.Services
                 {
                     PublicationResponseModel publicationResponseModel = new PublicationResponseModel();
                     List<PublicationItem> listPublications = new List<PublicationItem>();
-                    if (!string.IsNullOrEmpty(str))
+                    if (!string.IsNullOrEmpty(responseContent))
                     {
-                        publicationResponseModel = JsonConvert.DeserializeObject<PublicationResponseModel>(str);
+                        publicationResponseModel = JsonConvert.DeserializeObject<PublicationResponseModel>(responseContent);
                     }
 
                     foreach (var publi in publicationResponseModel.d.results)
@@ -228,13 +223,12 @@ namespace SELRIREN.Services
                         httpResponse = await Client.HttpClient.SendAsync(_httpRequestAttachement);
 
                         responseContent = await httpResponse.Content.ReadAsStringAsync();
-                        str = responseContent;
 
                         // A publication whose attachment request fails is dropped entirely.
                         // Compare this with one that has zero attachments, which is kept.
-                        if (httpResponse.IsSuccessStatusCode && !string.IsNullOrEmpty(str))
+                        if (httpResponse.IsSuccessStatusCode && !string.IsNullOrEmpty(responseContent))
                         {
-                            var attachedFileResponseModel = JsonConvert.DeserializeObject<AttachedFileResponseModel>(str);
+                            var attachedFileResponseModel = JsonConvert.DeserializeObject<AttachedFileResponseModel>(responseContent);
 
                             string fileName = "";
                             string fileURL = "";

@@ -48,7 +48,6 @@ namespace SELRIREN.Services
                 var httpResponse = await _apiService.HttpClient.SendAsync(_httpRequest);
 
                 var responseContent = await httpResponse.Content.ReadAsStringAsync();
-                var str = responseContent;
 
                 // Request and Response are set only after the body has been read, so if the send
                 // or the read throws, the caller gets back an empty result with no response
@@ -59,9 +58,9 @@ namespace SELRIREN.Services
                 if (httpResponse.IsSuccessStatusCode)
                 {
                     IList<ServiceCard> serviceDetails = new List<ServiceCard>();
-                    if (!string.IsNullOrEmpty(str))
+                    if (!string.IsNullOrEmpty(responseContent))
                     {
-                        serviceDetails = JsonConvert.DeserializeObject<IList<ServiceCard>>(str);
+                        serviceDetails = JsonConvert.DeserializeObject<IList<ServiceCard>>(responseContent);
                     }
 
                     result.Body = serviceDetails;
