@@ -1,518 +1,153 @@
 using System;
-using Plugin.Multilingual;
-using SELRIREN.Helpers;
-using SELRIREN.Controls;
-using Plugin.Settings.Abstractions;
-using Plugin.Settings;
-using Xamarin.Forms;
-using Xamarin.Forms.Internals;
-using Xamarin.Forms.Xaml;
-using SELRIREN.Interface;
-using MvvmCross;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using MvvmCross.Forms.Views;
-using SELRIREN.ViewModels;
+using SELRIREN.Animations;
+using SELRIREN.Constants.Enums;
+using SELRIREN.Controls;
+using SELRIREN.Models;
 using SELRIREN.Resx;
-using System.Net;
-using System.Text.RegularExpressions;
+using SELRIREN.Services.Common;
+using SELRIREN.ViewModels;
+using MvvmCross.Binding.BindingContext;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace SELRIREN.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ServiceDetailsPage : MvxContentPage<ServiceDetailsViewModel>
     {
-        /// <summary>
-        /// The fee list's row template: a row with an icon, a label bound to NameEn and a tap
-        /// arrow, above a 1-unit separator.
-        /// </summary>
-        private DataTemplate CreateFeeItemTemplate()
+        public ServiceDetailsPage()
         {
-            Xamarin.Forms.DataTemplate LeftSideTemplate = new DataTemplate(() => {
+            InitializeComponent();
+            NavigationPage.SetTitleView(this, new TitleView(AppResources.ServiceDetailsText));
+            Lv_ServiceFees.ItemTemplate = CreateFeeItemTemplate();
 
-                var TargetAudience_Img = new Image
+            // Holds the URL the inline manual last started navigating to, so the popup opens that
+            // page, including links followed inside the small view.
+            string umUrl = "";
+            WVUserManual.Navigating += (object sender, WebNavigatingEventArgs e) =>
+            {
+                umUrl = e.Url;
+                WVUserManual_Loader.IsVisible = true;
+            };
+            WVUserManual.Navigated += (object sender, WebNavigatedEventArgs e) =>
+            {
+                WVUserManual_Loader.IsVisible = false;
+            };
+
+            Lv_ServiceFees.ItemTapped += async (object sender, ItemTappedEventArgs e) =>
+            {
+                // Clearing the selection keeps the tapped fee row from staying highlighted when
+                // the user slides back to the list.
+                Lv_ServiceFees.SelectedItem = null;
+                var selectedItem = e.Item as ServiceFee;
+                // Getting Fee Items for Details Page 
+                LblFeeItemHeader.Text = selectedItem.NameEn;
+                Lv_Fee_Details.ItemSource = selectedItem.Items;
+                // The detail list and header are filled before the slide starts so the panel never
+                // animates in showing the previous fee.
+                await FeeForward();
+            };
+            // The popup animates in over 100 ms and out over 300 ms from the centre; a scale of 1
+            // means no zoom.
+            MoveAnimation animation = new MoveAnimation()
+            {
+                PositionIn = MoveAnimationOptions.Center,
+                PositionOut = MoveAnimationOptions.Center,
+                DurationIn = 100,
+                DurationOut = 300,
+                ScaleIn = 1,
+                ScaleOut = 1
+            };
+
+            Frame_UserManual.GestureRecognizers.Add(new TapGestureRecognizer
+            {
+                Command = new Command(() =>
                 {
-                    Source = "pay_cash.png",
-                    BackgroundColor = Color.Transparent,
-                    VerticalOptions = LayoutOptions.Start,
-                    HeightRequest = 30,
-                };
-
-                var TargetAudience_Label = new Label()
-                {
-                    VerticalOptions = LayoutOptions.Center,
-                    HorizontalOptions = LayoutOptions.StartAndExpand,
-                    VerticalTextAlignment = TextAlignment.Center,
-                    HorizontalTextAlignment = TextAlignment.Start,
-                    TextColor = (Color)Xamarin.Forms.Application.Current.Resources["ParagraphColor"],
-                    FontSize = 14,
-                };
-
-                // The "ServiceFeesItemImage" type name marks this arrow as belonging to a fee row.
-                var TargetAudience_TapArrowImageButton = new ArrowImageButton
-                {
-                    TypeName = "ServiceFeesItemImage",
-                    BackgroundColor = Color.Transparent,
-                    VerticalOptions = LayoutOptions.Start,
-                    HorizontalOptions = LayoutOptions.End,
-                    HeightRequest = 30,
-                };
-
-                var LeftView = new StackLayout
-                {
-                    Orientation = StackOrientation.Horizontal,
-                    Padding = new Thickness(10, 10, 0, 10),
-                    HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Children = { TargetAudience_Img, TargetAudience_Label, TargetAudience_TapArrowImageButton }
-                };
-
-                var separator = new BoxView()
-                {
-                    HorizontalOptions = LayoutOptions.FillAndExpand,
-                    HeightRequest = 1,
-                    BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["LineSeprator"]
-                };
-
-                var MainDataTemplate = new StackLayout
-                {
-                    Orientation = StackOrientation.Vertical,
-                    HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Spacing = 0,
-                    Children =
-                    {
-                        LeftView,
-                        separator,
-                    }
-                };
-
-                TargetAudience_Label.SetBinding(Label.TextProperty, new Binding("NameEn"));
-
-                var viewCell = new ViewCell
-                {
-                    View = MainDataTemplate,
-                };
-                // The cell gets its own name scope so names inside the template stay separate from
-                // the page's names.
-                NameScope.SetNameScope(viewCell, new NameScope());
-
-                return viewCell;
+                    // The push is not awaited, so the tap command returns before the popup has
+                    // finished opening.
+                    PopUpPageService.Instance.PushModalAsync(new PopUpWVPage(umUrl), animation);
+                }),
             });
-
-            return LeftSideTemplate;
         }
 
-        /// <summary>
-        /// Run by OnAppearing: builds the language-specific list templates and sets list heights
-        /// from the view model. It then loads the user manual HTML. Any exception inside the try
-        /// ends here without reaching the caller, and the finally block still reveals the page.
-        /// </summary>
-        async void LoadTemplatesAndUserManualAsync()
+        protected override void OnAppearing()
         {
-            try
-            {
-                // The same "ar" test picks the templates. Every other language gets the
-                // left-to-right English layout.
-                if (CultureSettings.DeviceCulture == "ar")
-                {
-                    ArTemplate();
-                }
-                else
-                    EnTemplate();
+            base.OnAppearing();
 
-                // The manual WebView is placed into its frame before loading starts, so the loader
-                // shows over it while the download is pending.
-                Frame_UserManual.Content = WVUserManual;
-                this.WVUserManual_Loader.IsRunning = true;
-                // The view model has already picked the manual of the app's language.
-                var userManualPDFURL = this.ViewModel.UserManualUrl;
-                // When there is no URL, no request is made and the loader is stopped at once.
-                if (!string.IsNullOrEmpty(userManualPDFURL))
-                {
-                    using (WebClient wc = new WebClient())
-                    {
-                        // The manual is downloaded as text and then injected, instead of pointing
-                        // the WebView at the URL, so the anchor stripping below can run first.
-                        string result = await wc.DownloadStringTaskAsync(new Uri(userManualPDFURL));
+            #region Remove Bindings
+            // BindingSet Cleared here on appearing when there were multiple instance with same bindings, i was seeing event getting fired when binding prop value changes many times
+            this.ClearAllBindings();
+            #endregion
 
-                        // The pattern removes each link, from its "<a" tag to the nearest "</a>",
-                        // and may cross at most one line break, because "." does not match
-                        // newlines. Links that span more lines are kept.
-                        var parsedHtmlString = Regex.Replace(result, @"<a\b.*?[\r\n]?.*?</a>", "");
+            // Bindings are rebuilt on every appearance after being cleared above, so each visible
+            // instance holds one set.
+            var set = this.CreateBindingSet<ServiceDetailsPage, ServiceDetailsViewModel>();
 
-                        // BaseUrl is set to the download address so that relative images, styles
-                        // and scripts in the downloaded page resolve against the server they came
-                        // from.
-                        WVUserManual.Source = new HtmlWebViewSource
-                        {
-                            BaseUrl = userManualPDFURL,
-                            Html = parsedHtmlString
-                        };
-                    }
-                    this.WVUserManual_Loader.IsRunning = false;
-                }
-                else
-                {
-                    WVUserManual_Loader.IsRunning = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                WVUserManual_Loader.IsRunning = false;
-            }
-            finally
-            {
-                // This runs whether the download succeeded, failed or was skipped, so the page
-                // never stays hidden behind the progress loader.
-                ProgressLoader.IsVisible = false;
-                LayoutPage.IsVisible = true;
-            }
+            set.Bind(LayoutPage).For(v => v.Title).To(vm => vm.Title);
+            set.Bind(ServiceCode).For(v => v.Text).To(vm => vm.Code);
+            set.Bind(ProgressLoader).For(v => v.IsVisible).To(vm => vm.IsLoading);
+            set.Bind(Lv_TargetAudience).For(v => v.ItemSource).To(vm => vm.ListTargetAudience);
+            // The list count is converted to visibility so each section's frame hides when its
+            // list is empty; the same rule applies to the frames below.
+            set.Bind(Frame_TargetAudience).For(v => v.IsVisible).To(vm => vm.ListTargetAudience.Count).WithConversion("Translate", "VisibiltyBasedOnArrayCount");
+            set.Bind(Lv_Procedure).For(v => v.ItemSource).To(vm => vm.ListProcedure);
+            set.Bind(Frame_Procedures).For(v => v.IsVisible).To(vm => vm.ListProcedure.Count).WithConversion("Translate", "VisibiltyBasedOnArrayCount");
+            set.Bind(Lv_GeneralConditions).For(v => v.ItemSource).To(vm => vm.ListGeneralConditions);
+            set.Bind(Frame_GeneralConditions).For(v => v.IsVisible).To(vm => vm.ListGeneralConditions.Count).WithConversion("Translate", "VisibiltyBasedOnArrayCount");
+            set.Bind(Lv_ChiefEditorConditions).For(v => v.ItemSource).To(vm => vm.ListChiefEditorConditions);
+            set.Bind(Frame_ChiefEditorConditions).For(v => v.IsVisible).To(vm => vm.ListChiefEditorConditions.Count).WithConversion("Translate", "VisibiltyBasedOnArrayCount");
+            set.Bind(Lv_SupportDocumentsRequired).For(v => v.ItemSource).To(vm => vm.ListSupportDocumentsRequired);
+            set.Bind(Frame_SupportDocumentsRequired).For(v => v.IsVisible).To(vm => vm.ListSupportDocumentsRequired.Count).WithConversion("Translate", "VisibiltyBasedOnArrayCount");
+            set.Bind(LblEstimatedDeliveryTime).For(v => v.Text).To(vm => vm.EstimatedDeliveryTime);
+            set.Bind(LblServiceChannels).For(v => v.Text).To(vm => vm.ServiceChannels);
+            // Fees go through the ServiceFee conversion before reaching the list, while the list's
+            // height comes separately from ServiceFeesHeight.
+            set.Bind(Lv_ServiceFees).For(vm => vm.ItemsSource).To(vm => vm.ListServiceFees).WithConversion("Translate", "ServiceFee");
+            set.Bind(Lv_ServiceFees).For(v => v.HeightRequest).To(vm => vm.ServiceFeesHeight);
+            set.Bind(Frame_ServiceFees).For(v => v.IsVisible).To(vm => vm.ListServiceFees.Count).WithConversion("Translate", "VisibiltyBasedOnArrayCount");
+            set.Bind(LblTotalTransactions).For(v => v.Text).To(vm => vm.TotalTransactions);
+            set.Bind(WVUserManual).For(v => v.Source).To(vm => vm.UserManualUrl);
+            set.Bind(Frame_UserManual).For(v => v.IsVisible).To(vm => vm.IsShowUserManual);
+
+            set.Apply();
+
+            LoadTemplatesAndUserManualAsync();
         }
 
-        /// <summary>
-        /// ArTemplate builds the right-to-left row layout bound to NameAr and applies it, with
-        /// computed heights, to each section list.
-        /// </summary>
-        void ArTemplate()
+        private async Task FeeForward()
         {
-            Xamarin.Forms.DataTemplate LeftSideTemplate;
-
-            // Each row is built by the template's factory, since a view can have only one parent.
-            LeftSideTemplate = new DataTemplate(() =>
-            {
-            // The arrow image is rotated 180 degrees so it points the other way for right-to-left
-            // reading. It is placed after the label, which puts the text first in the row.
-            var TargetAudience_Rightlayout = new StackLayout()
-            {
-                VerticalOptions = LayoutOptions.StartAndExpand,
-                HorizontalOptions = LayoutOptions.End,
-                Children =
-                        {
-                            new Image
-                            {
-                                Source = "enarow.png",
-                                VerticalOptions = LayoutOptions.Start,
-                                Rotation = 180,
-                                HeightRequest = 30
-                            }
-                        }
-            };
-
-            var TargetAudience_Label = new Label()
-            {
-                VerticalOptions = LayoutOptions.StartAndExpand,
-                HorizontalOptions = LayoutOptions.StartAndExpand,
-                HorizontalTextAlignment = TextAlignment.Start,
-                VerticalTextAlignment = TextAlignment.Center,
-                TextColor = (Color)Xamarin.Forms.Application.Current.Resources["ParagraphColor"],
-                FontSize = 16,
-            };
-            // Rows are bound to the Arabic name field. Items therefore need a NameAr property, or
-            // the label stays empty.
-            TargetAudience_Label.SetBinding(Label.TextProperty, new Binding("NameAr"));
-
-            var TargetAudience_TapArrowImageButton = new ArrowImageButton
-            {
-                TypeName = "ServiceTargetAudiences",
-                BackgroundColor = Color.Transparent,
-                VerticalOptions = LayoutOptions.Start,
-                HorizontalOptions = LayoutOptions.End,
-                HeightRequest = 30,
-            };
-
-            var TargetAudience_RightView = new StackLayout
-            {
-                Orientation = StackOrientation.Horizontal,
-                Padding = new Thickness(10, 10, 0, 10),
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Children = { TargetAudience_Label, TargetAudience_Rightlayout,  TargetAudience_TapArrowImageButton }
-            };
-
-            // Each layout gets its own name scope, so names registered inside it do not clash with
-            // names in the page's scope.
-            NameScope.SetNameScope(TargetAudience_RightView, new NameScope());
-
-            var MainDataTemplate = new StackLayout
-            {
-                Orientation = StackOrientation.Horizontal,
-                Children =
-                    {
-                        TargetAudience_RightView
-                    }
-            };
-
-            TargetAudience_Label.SetBinding(Label.TextProperty, new Binding("NameAr"));
-            NameScope.SetNameScope(MainDataTemplate, new NameScope());
-
-            // The factory returns a cell around the row's MainDataTemplate, followed by a 1-unit
-            // separator line whose colour comes from the LineSeprator resource.
-                return new ViewCell
-                {
-                    View = new StackLayout
-                    {
-                        Orientation = StackOrientation.Horizontal,
-                        Children =
-                        {
-                            MainDataTemplate,
-                            new BoxView
-                            {
-                                HorizontalOptions = LayoutOptions.FillAndExpand,
-                                HeightRequest = 1,
-                                BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["LineSeprator"]
-                            }
-                        },
-                        Spacing = 0,
-                    }
-                };
-            });
-            // Templates and heights are applied only on platforms other than iOS. On iOS the lists
-            // keep whatever the XAML gives them.
-            if (Device.RuntimePlatform != Device.iOS)
-            {
-
-
-                // More than 4 entries caps the list at 122 units so it scrolls. Otherwise the
-                // height is 31 per entry: 3 entries give 93, and 0 entries give 0. A null
-                // collection leaves the height and template unchanged.
-                if (this.ViewModel.ListTargetAudience != null && this.ViewModel.ListTargetAudience.Count > 4)
-                {
-                    this.Lv_TargetAudience.HeightRequest = 122;
-                    this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
-                    this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
-
-                }
-                else if (this.ViewModel.ListTargetAudience != null)
-                {
-                    this.Lv_TargetAudience.HeightRequest = this.ViewModel.ListTargetAudience.Count * 31;
-                    this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
-                    this.Lv_TargetAudience.ItemTemplate = LeftSideTemplate;
-                }
-
-                // In this branch the procedures list gets only a template. Its height is left as
-                // the XAML sets it.
-                if (this.ViewModel.ListProcedure != null && this.ViewModel.ListProcedure.Count > 4)
-                {
-                    this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
-                    this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListProcedure != null)
-                {
-                    this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
-                    this.Lv_Procedure.ItemTemplate = LeftSideTemplate;
-                }
-
-                if (this.ViewModel.ListGeneralConditions != null && this.ViewModel.ListGeneralConditions.Count > 4)
-                {
-                    this.Lv_GeneralConditions.HeightRequest = 122;
-                    this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
-                    this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListGeneralConditions != null)
-                {
-                    this.Lv_GeneralConditions.HeightRequest = this.ViewModel.ListGeneralConditions.Count * 31;
-                    this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
-                    this.Lv_GeneralConditions.ItemTemplate = LeftSideTemplate;
-                }
-
-                if (this.ViewModel.ListChiefEditorConditions != null && this.ViewModel.ListChiefEditorConditions.Count > 4)
-                {
-                    this.Lv_ChiefEditorConditions.HeightRequest = 122;
-                    this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
-                    this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListChiefEditorConditions != null)
-                {
-                    this.Lv_ChiefEditorConditions.HeightRequest = this.ViewModel.ListChiefEditorConditions.Count * 31;
-                    this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
-                    this.Lv_ChiefEditorConditions.ItemTemplate = LeftSideTemplate;
-                }
-
-                if (this.ViewModel.ListSupportDocumentsRequired != null && this.ViewModel.ListSupportDocumentsRequired.Count > 4)
-                {
-                    this.Lv_SupportDocumentsRequired.HeightRequest = 122;
-                    this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
-                    this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListSupportDocumentsRequired != null)
-                {
-                    this.Lv_SupportDocumentsRequired.HeightRequest = this.ViewModel.ListSupportDocumentsRequired.Count * 31;
-                    this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
-                    this.Lv_SupportDocumentsRequired.ItemTemplate = LeftSideTemplate;
-                }
-
-                // Fees use a lower threshold and taller rows. More than 3 fees cap the list at
-                // 122, otherwise the height is 39 per fee, so 3 fees give 117. Separators are made
-                // transparent for fees only.
-                if (this.ViewModel.ListServiceFees != null && this.ViewModel.ListServiceFees.Count > 3)
-                {
-                    this.Lv_ServiceFees.HeightRequest = 122;
-                    this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
-                    this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
-                }
-                else if (this.ViewModel.ListServiceFees != null)
-                {
-                    this.Lv_ServiceFees.HeightRequest = this.ViewModel.ListServiceFees.Count * 39;
-                    this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
-                    this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
-                }
-            }
+            List<Task> tasks = new List<Task>();
+            // The details frame must be visible before it slides in, or the move would happen
+            // unseen.
+            Frame_Fee_Details.IsVisible = true;
+            // Both frames move 360 units left together in 250 ms; TranslationY is passed back
+            // unchanged so only the horizontal position animates.
+            tasks.Add(Frame_ServiceFees.TranslateTo(-360, Frame_ServiceFees.TranslationY, 250));
+            tasks.Add(Frame_Fee_Details.TranslateTo(0, Frame_Fee_Details.TranslationY, 250));
+            await Task.WhenAll(tasks);
+            // The fee list is hidden only after both slides finish, so it stays on screen while
+            // moving out.
+            Frame_ServiceFees.IsVisible = false;
         }
 
-        /// <summary>
-        /// EnTemplate is the left-to-right counterpart of ArTemplate. The arrow image comes first,
-        /// then the label bound to NameEn, then the tap button.
-        /// </summary>
-        void EnTemplate()
+        private async void FeeBackward(object sender, EventArgs e)
         {
-            Xamarin.Forms.DataTemplate LeftSideTemplate;
+            List<Task> tasks = new List<Task>();
+            // This mirrors FeeForward: the list is shown first, slides back to 0, and details
+            // slide 360 units right before being hidden.
+            Frame_ServiceFees.IsVisible = true;
+            tasks.Add(Frame_ServiceFees.TranslateTo(0, Frame_ServiceFees.TranslationY, 250));
+            tasks.Add(Frame_Fee_Details.TranslateTo(360, Frame_Fee_Details.TranslationY, 250));
+            await Task.WhenAll(tasks);
+            Frame_Fee_Details.IsVisible = false;
+        }
 
-            // Each row is built by the template's factory, since a view can have only one parent.
-            LeftSideTemplate = new DataTemplate(() =>
-            {
-            var TargetAudience_Img = new Image
-            {
-                Source = "enarow.png",
-                BackgroundColor = Color.Transparent,
-                VerticalOptions = LayoutOptions.Start,
-                HeightRequest = 30,
-            };
-
-            var TargetAudience_Label = new Label()
-            {
-                VerticalOptions = LayoutOptions.Center,
-                HorizontalOptions = LayoutOptions.StartAndExpand,
-                VerticalTextAlignment = TextAlignment.Center,
-                HorizontalTextAlignment = TextAlignment.Start,
-                TextColor = (Color)Xamarin.Forms.Application.Current.Resources["ParagraphColor"],
-                FontSize = 14,
-            };
-
-            // Items must expose NameEn for the label to show text.
-            TargetAudience_Label.SetBinding(Label.TextProperty, new Binding("NameEn"));
-
-            // TypeName tells the ArrowImageButton which section it belongs to. Here it is
-            // "ServiceTargetAudiences".
-            var TargetAudience_TapArrowImageButton = new ArrowImageButton
-            {
-                TypeName = "ServiceTargetAudiences",
-                BackgroundColor = Color.Transparent,
-                VerticalOptions = LayoutOptions.Start,
-                HorizontalOptions = LayoutOptions.End,
-                HeightRequest = 30,
-            };
-
-            var LeftView = new StackLayout
-            {
-                Orientation = StackOrientation.Horizontal,
-                Padding = new Thickness(10, 10, 0, 10),
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                Children = { TargetAudience_Img, TargetAudience_Label, TargetAudience_TapArrowImageButton }
-            };
-
-            // The separator is a 1-unit-high layout whose background colour comes from the
-            // LineSeprator resource.
-            var separator = new StackLayout()
-            {
-                HorizontalOptions = LayoutOptions.FillAndExpand,
-                HeightRequest = 1,
-                BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["LineSeprator"]
-            };
-
-            NameScope.SetNameScope(TargetAudience_Img, new NameScope());
-            NameScope.SetNameScope(LeftView, new NameScope());
-
-            var MainDataTemplate = new StackLayout
-            {
-                Orientation = StackOrientation.Vertical,
-                Spacing = 0,
-                Children =
-                    {
-                        LeftView,
-                        separator,
-                    }
-            };
-
-            TargetAudience_Label.SetBinding(Label.TextProperty, new Binding("NameEn"));
-            NameScope.SetNameScope(MainDataTemplate, new NameScope());
-
-            // Every cell created by this factory wraps the MainDataTemplate built for it above.
-                return new ViewCell
-                {
-                    View = MainDataTemplate,
-                };
-            });
-
-            if (Device.RuntimePlatform != Device.iOS)
-            {
-                if (this.ViewModel.ListTargetAudience != null && this.ViewModel.ListTargetAudience.Count > 4)
-                {
-                    this.Lv_TargetAudience.HeightRequest = 122;
-                    this.Lv_TargetAudience.LeftTemplate = LeftSideTemplate;
-
-                }
-                else if (this.ViewModel.ListTargetAudience != null)
-                {
-                    this.Lv_TargetAudience.HeightRequest = this.ViewModel.ListTargetAudience.Count * 31;
-                    this.Lv_TargetAudience.LeftTemplate = LeftSideTemplate;
-                }
-
-                // Procedures use 35 per entry, so 4 procedures give 140. That is taller than the
-                // 122 used once there are more than 4.
-                if (this.ViewModel.ListProcedure != null && this.ViewModel.ListProcedure.Count > 4)
-                {
-                    this.Lv_Procedure.HeightRequest = 122;
-                    this.Lv_Procedure.LeftTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListProcedure != null)
-                {
-                    this.Lv_Procedure.HeightRequest = this.ViewModel.ListProcedure.Count * 35;
-                    this.Lv_Procedure.LeftTemplate = LeftSideTemplate;
-                }
-
-                if (this.ViewModel.ListGeneralConditions != null && this.ViewModel.ListGeneralConditions.Count > 4)
-                {
-                    this.Lv_GeneralConditions.HeightRequest = 122;
-                    this.Lv_GeneralConditions.LeftTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListGeneralConditions != null)
-                {
-                    this.Lv_GeneralConditions.HeightRequest = this.ViewModel.ListGeneralConditions.Count * 31;
-                    this.Lv_GeneralConditions.LeftTemplate = LeftSideTemplate;
-                }
-
-                if (this.ViewModel.ListChiefEditorConditions != null && this.ViewModel.ListChiefEditorConditions.Count > 4)
-                {
-                    this.Lv_ChiefEditorConditions.HeightRequest = 122;
-                    this.Lv_ChiefEditorConditions.LeftTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListChiefEditorConditions != null)
-                {
-                    this.Lv_ChiefEditorConditions.HeightRequest = this.ViewModel.ListChiefEditorConditions.Count * 31;
-                    this.Lv_ChiefEditorConditions.LeftTemplate = LeftSideTemplate;
-                }
-
-                if (this.ViewModel.ListSupportDocumentsRequired != null && this.ViewModel.ListSupportDocumentsRequired.Count > 4)
-                {
-                    this.Lv_SupportDocumentsRequired.HeightRequest = 122;
-                    this.Lv_SupportDocumentsRequired.LeftTemplate = LeftSideTemplate;
-                }
-                else if (this.ViewModel.ListSupportDocumentsRequired != null)
-                {
-                    this.Lv_SupportDocumentsRequired.HeightRequest = this.ViewModel.ListSupportDocumentsRequired.Count * 31;
-                    this.Lv_SupportDocumentsRequired.LeftTemplate = LeftSideTemplate;
-                }
-
-                // These are the same fee thresholds as in the Arabic branch. Fees always use
-                // ItemTemplate, while the other lists here take LeftTemplate.
-                if (this.ViewModel.ListServiceFees != null && this.ViewModel.ListServiceFees.Count > 3)
-                {
-                    this.Lv_ServiceFees.HeightRequest = 122;
-                    this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
-                    this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
-                }
-                else if (this.ViewModel.ListServiceFees != null)
-                {
-                    this.Lv_ServiceFees.HeightRequest = this.ViewModel.ListServiceFees.Count * 39;
-                    this.Lv_ServiceFees.ItemTemplate = LeftSideTemplate;
-                    this.Lv_ServiceFees.SeparatorColor = Color.Transparent;
-                }
-            }
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
         }
     }
 }
