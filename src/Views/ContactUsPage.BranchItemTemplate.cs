@@ -4,7 +4,7 @@ namespace SELRIREN.Views
 {
     public partial class ContactUsPage : MvxContentPage<ViewModels.ContactUsViewModel>
     {
-        private sealed partial class fj
+        private sealed partial class BranchItemTemplate
         {
             /// <summary>
             /// Builds the view for one branch row; a new ViewCell is created for each call, so no

@@ -23,11 +23,11 @@ namespace SELRIREN.Views
         {
             InitializeComponent();
             // Each branch row is built by the nested template loader.
-            BranchListView.ItemTemplate = new DataTemplate(new fj().LoadDataTemplate);
+            BranchListView.ItemTemplate = new DataTemplate(new BranchItemTemplate().LoadDataTemplate);
 
             NavigationPage.SetTitleView(this, new TitleView(AppResources.ContactUsText));
 
-            DropDown_ChangedAsync.GestureRecognizers.Add(new TapGestureRecognizer
+            BranchDropDown.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(async () =>
                 {
@@ -56,11 +56,11 @@ namespace SELRIREN.Views
 
             // The map opens on the default office, with a 15-mile radius around it.
             LocationMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(24.4618738, 54.3891703), Distance.FromMiles(15)));
-            Position x = new Position(24.4618738, 54.3891703);
+            Position officePosition = new Position(24.4618738, 54.3891703);
             pin = new Xamarin.Forms.Maps.Pin()
             {
                 Type = PinType.SavedPin,
-                Position = x,
+                Position = officePosition,
                 Label = AppResources.RENVOFENTitle,
                 Address = AppResources.FederalGovernmentOfficeText
             };
