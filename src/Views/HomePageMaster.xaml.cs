@@ -51,9 +51,9 @@ namespace SELRIREN.Views
 
 
                     // Instance of the Popup Page.
-                    var renewTerminationDetailPage = new PopUpRatingPage();
+                    var ratingPage = new PopUpRatingPage();
                     // Not awaited, so the command returns while the popup is still animating in.
-                    PopUpPageService.Instance.PushModalAsync(renewTerminationDetailPage, options);
+                    PopUpPageService.Instance.PushModalAsync(ratingPage, options);
                 })
             });
 
