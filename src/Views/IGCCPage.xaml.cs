@@ -13,21 +13,21 @@ namespace SELRIREN.Views
         {
             InitializeComponent();
 			var titleView = new TitleView(SELRIREN.Resx.AppResources.IGCCHeadText);
-            var x = (Label)titleView.Children[0];
+            var titleLabel = (Label)titleView.Children[0];
             // The font name format differs by platform: iOS takes the font's name, Android takes
             // the asset file plus "#" and the family.
             if (Xamarin.Forms.Device.RuntimePlatform == "iOS")
             {
-                x.FontFamily = "DroidArabicKufi-Bold";
+                titleLabel.FontFamily = "DroidArabicKufi-Bold";
             }
             else
             {
-                x.FontFamily = "DroidKufi-Bold.ttf#DroidKufi";
+                titleLabel.FontFamily = "DroidKufi-Bold.ttf#DroidKufi";
             }
 
             // Only the label taken from titleView is used as the title view, so whatever else
             // TitleView lays out around it is not shown.
-            NavigationPage.SetTitleView(this, x);
+            NavigationPage.SetTitleView(this, titleLabel);
 			downloader = DependencyService.Get<IDownloader>();
             // The navigation bar is hidden only on iOS; other platforms keep it.
             if (Device.RuntimePlatform == Device.iOS) { 
