@@ -72,13 +72,13 @@ namespace SELRIREN.Views
         void BtnReadClickedAsync(object sender, System.EventArgs e)
         {
 
-            var swipeUrl = url;
+            var viewerUrl = url;
 
             if (Xamarin.Forms.Device.RuntimePlatform == Device.Android)
             {
                 // On Android the PDF is wrapped in the Google Docs viewer so the web view can
                 // display it inline; other platforms load the PDF address directly.
-                swipeUrl = "https://docs.google.com/gview?embedded=true&url=" + url;
+                viewerUrl = "https://docs.google.com/gview?embedded=true&url=" + url;
 
             }
             var animationModel = new MoveAnimation()
@@ -90,15 +90,15 @@ namespace SELRIREN.Views
                 ScaleIn = 1,
                 ScaleOut = 1
             };
-            PopUpPageService.Instance.PushModalAsync(new PopUpWVPage(swipeUrl), animationModel);
+            PopUpPageService.Instance.PushModalAsync(new PopUpWVPage(viewerUrl), animationModel);
         }
         async void ImgReadClickedAsync(object sender, System.EventArgs e)
         {
-            var swipeUrl = url;
+            var viewerUrl = url;
 
             if (Xamarin.Forms.Device.RuntimePlatform == Device.Android)
             {
-                swipeUrl = "https://docs.google.com/gview?embedded=true&url=" + url;
+                viewerUrl = "https://docs.google.com/gview?embedded=true&url=" + url;
             }
             var animationModel = new MoveAnimation()
             {
@@ -109,7 +109,7 @@ namespace SELRIREN.Views
                 ScaleIn = 1,
                 ScaleOut = 1
             };
-            PopUpPageService.Instance.PushModalAsync(new PopUpWVPage(swipeUrl), animationModel);
+            PopUpPageService.Instance.PushModalAsync(new PopUpWVPage(viewerUrl), animationModel);
         }
 
         async void ImgDownloaderSheetClickedAsync(object sender, System.EventArgs e)
