@@ -26,10 +26,10 @@ namespace SELRIREN.Views
 
             // Holds the URL the inline manual last started navigating to, so the popup opens that
             // page, including links followed inside the small view.
-            string umUrl = "";
+            string userManualUrl = "";
             WVUserManual.Navigating += (object sender, WebNavigatingEventArgs e) =>
             {
-                umUrl = e.Url;
+                userManualUrl = e.Url;
                 WVUserManual_Loader.IsVisible = true;
             };
             WVUserManual.Navigated += (object sender, WebNavigatedEventArgs e) =>
@@ -68,7 +68,7 @@ namespace SELRIREN.Views
                 {
                     // The push is not awaited, so the tap command returns before the popup has
                     // finished opening.
-                    PopUpPageService.Instance.PushModalAsync(new PopUpWVPage(umUrl), animation);
+                    PopUpPageService.Instance.PushModalAsync(new PopUpWVPage(userManualUrl), animation);
                 }),
             });
         }
