@@ -13,12 +13,10 @@ namespace SELRIREN.Views
         /// Must match the name of the JavaScript function that the widget's data-on-finish
         /// attribute calls.
         /// </summary>
-        const string LoginCallback = "onFinished";
+        const string FinishCallback = "onFinished";
         public PopUpHappinessMeterPage()
         {
             InitializeComponent();
-            HtmlWebViewSource hs = new HtmlWebViewSource();
-
 
             if (CultureSettings.IsArabic)
             {
