@@ -48,11 +48,6 @@ namespace SELRIREN
         {
             this.InitializeComponent();
 
-            var execAssembley = typeof(App).GetTypeInfo().Assembly;
-
-            foreach (string element in execAssembley.GetManifestResourceNames()) { }
-
-
             // Only "ar" and "en" pick a neutral culture by its English name; First throws if none
             // matches.
             switch (CultureSettings.DeviceCulture)
