@@ -164,8 +164,8 @@ namespace SELRIREN.Views
             if (string.IsNullOrEmpty(url)) return;
             // Storage permission must be granted before the download is started; any other status
             // leaves the sheet unchanged with the download button still visible.
-            var permissionsOn = await Helpers.Permissions.RequestStorageAsync();
-            switch (permissionsOn)
+            var status = await Helpers.Permissions.RequestStorageAsync();
+            switch (status)
             {
                 case PermissionStatus.Granted:
                     // Hiding the download button while a download runs prevents a second download
