@@ -104,7 +104,7 @@ namespace SELRIREN.Stubs.Device
             timer.Change(interval < TimeSpan.Zero ? TimeSpan.Zero : interval, Timeout.InfiniteTimeSpan);
         }
 
-        /// <summary>Marks work of the device itself (a download) that the idle wait waits for.</summary>
+        /// <summary>Marks work of the device itself (a download, a running animation) that the idle wait waits for.</summary>
         public IDisposable Busy()
         {
             lock (_gate)

@@ -84,11 +84,15 @@ namespace SELRIREN.Stubs.Device
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
     }
 
-    /// <summary>The animation ticker: a tick on the main thread every 16 ms while animations run.</summary>
+    /// <summary>
+    /// The animation ticker: a tick on the main thread every 16 ms while animations run. A running
+    /// animation is work that the idle wait waits for, however late its ticks come.
+    /// </summary>
     sealed class LoopTicker : Ticker
     {
         readonly MainLoop _loop;
         Timer _timer;
+        IDisposable _busy;
         int _queued;
 
         public LoopTicker(MainLoop loop)
@@ -98,6 +102,7 @@ namespace SELRIREN.Stubs.Device
 
         protected override void EnableTimer()
         {
+            _busy = _busy ?? _loop.Busy();
             _timer?.Dispose();
             _timer = new Timer(_ =>
             {
@@ -114,6 +119,8 @@ namespace SELRIREN.Stubs.Device
         {
             _timer?.Dispose();
             _timer = null;
+            _busy?.Dispose();
+            _busy = null;
         }
     }
 
