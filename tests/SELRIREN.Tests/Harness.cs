@@ -18,6 +18,16 @@ namespace SELRIREN.Tests
         static readonly Lazy<string> Server = new Lazy<string>(StartServer);
         static Phone _phone;
 
+        static Harness()
+        {
+            // A test runs on a thread of the pool and blocks it while the phone waits, as the test
+            // host's message loop blocks another. On two cores the pool then kept no thread for the
+            // app's timers and animation ticks until it added one, half a second or more later, and
+            // the phone took the app for idle. Two threads more than its least keep them served.
+            ThreadPool.GetMinThreads(out var workers, out var ports);
+            ThreadPool.SetMinThreads(workers + 2, ports);
+        }
+
         public static string MailDir => Path.Combine(Work, "mail");
         public static string StateDir => Path.Combine(Work, "state");
         public static string SiteUrl => Server.Value;
